@@ -1,0 +1,29 @@
+using CasualPoker.Model.Ability;
+
+namespace CasualPoker.Dto
+{
+    public static class ParseContextExtentions
+    {
+        /// <summary>
+        /// Looks the ability up by the hero of the given player, not by the player id itself.
+        /// </summary>
+        public static AbilityData GetAbility(this IParseContext pc, int playerId, string abilityId)
+        {
+            var heroId = pc.GetHeroId(playerId);
+            var hero = pc.gameData.GetAbilityData(heroId, abilityId);
+            return hero;
+        }
+
+        /// <summary>
+        /// Any id other than userID yields userID, so unknown ids count as the rival.
+        /// </summary>
+        public static int GetOppositePlayerId(this IParseContext pc, int playerId)
+        {
+            if (pc.userID == playerId)
+            {
+                return pc.rivalID;
+            }
+            return pc.userID;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using TinyJSON;
+using CasualPoker.Model.CommandType;
+
+namespace CasualPoker.Dto.Request.Lobby
+{
+    public class GetOnlineUsersRequestDto : BaseRequestDto
+    {
+        /// <summary>
+        /// Sends only the command, with no params.
+        /// </summary>
+        public GetOnlineUsersRequestDto() : base(EServerCommand.GetOnlineUsers)
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using CasualPoker.Model.CommandType;
+
+namespace CasualPoker.Dto.Request.Main
+{
+    public class SendLogsRequestDto : BaseRequestDto
+    {
+        /// <summary>
+        /// The logs dictionary is the whole payload.
+        /// </summary>
+        public SendLogsRequestDto(Dictionary<string, object> logs) : base(EServerCommand.SendSystemLogs)
+        {
+            overrideJsonData = logs;
+        }
+    }
+}

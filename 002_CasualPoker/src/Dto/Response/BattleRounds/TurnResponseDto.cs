@@ -1,0 +1,27 @@
+using CasualPoker.Dto.Response.Utils;
+using CasualPoker.Model;
+using CasualPoker.Model.Battle;
+using CasualPoker.Model.CommandType;
+using TinyJSON;
+
+namespace CasualPoker.Dto.Response.BattleRounds
+{
+	/// <summary>
+	/// Turn stage: one shared card plus the updated bank and blinds.
+	/// </summary>
+	public class TurnResponseDto : ResponseDto
+	{
+		public int bank { get; private set; }
+		public AdvancedCard card { get; private set; }
+		public int smallBlind { get; private set; }
+		public int bigBlind { get; private set; }
+
+		public TurnResponseDto(Variant data, IParseContext pc) : base(EClientCommand.GameStageTurn)
+		{
+			bank = (int) int.Parse(data["bank"]);
+			card = AdvancedCardParseUtil.ParseAdvancedCard(data["card"], pc.userID);
+			bigBlind = (int) int.Parse(data["blindBig"]);
+			smallBlind = (int) int.Parse(data["blindSmall"]);
+		}
+	}
+}

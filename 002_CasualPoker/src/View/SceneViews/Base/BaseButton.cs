@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace CasualPoker.View.SceneViews.Base
+{
+	/// <summary>
+	/// Holds inspector references to a button and its label.
+	/// </summary>
+	public class BaseButton : MonoBehaviour
+	{
+		public UIButton button;
+
+		public UILabel buttonLabel;
+	}
+}
