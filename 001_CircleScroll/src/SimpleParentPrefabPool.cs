@@ -5,7 +5,7 @@ public class SimpleParentPrefabPool<TObject> : PrefabPool<TObject> where TObject
     private readonly bool _resetTransform;
     private readonly bool _returnToTheParent;
 
-    public SimpleParentPrefabPool(Transform parent, TObject aPrefab, bool resetTransform, bool returnToTheParent) : base(aPrefab) {
+    public SimpleParentPrefabPool(Transform parent, TObject aPrefab, bool resetTransform = true, bool returnToTheParent = true) : base(aPrefab) {
         _parent = parent;
         _resetTransform = resetTransform;
         _returnToTheParent = returnToTheParent;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Assertions;
 
 public static class TransformUtils {
     public static Vector3 ConvertPoint(Vector3 p, Transform fromTrans, Transform toTrans) {

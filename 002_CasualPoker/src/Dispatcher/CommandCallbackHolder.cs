@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using UnityEngine;
 
 namespace CasualPoker.Dispatcher

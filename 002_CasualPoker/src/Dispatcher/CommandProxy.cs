@@ -4,7 +4,7 @@ using CasualPoker.Dto;
 using CasualPoker.Dto.Response;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Errors;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Network.Responses;
 
 namespace CasualPoker.Dispatcher

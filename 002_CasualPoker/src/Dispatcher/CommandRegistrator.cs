@@ -3,7 +3,7 @@ using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Errors;
 using CasualPoker.Model;
 using CasualPoker.Dto.Response;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Network.Responses;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using NorleTia.Bank;
-using NorleTia.Misc;
 
 namespace CasualPoker.Purchases
 {

@@ -412,7 +412,7 @@ namespace CasualPoker.Purchases
 
                 // The hash is taken from the raw store JSON, before the currency is added. The
                 // server events are matched on this value.
-                _hash = Digest.MD5(json);
+                _hash = HashUtils.MD5Hash(json);
                 Log.Write("ConfirmCommand", "Run() hash=" + _hash);
 
                 // Listeners are registered before the request is sent, so a fast server reply is

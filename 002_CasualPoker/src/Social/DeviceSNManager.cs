@@ -6,7 +6,7 @@ using CasualPoker.Dto.Response;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Dispatcher;
 using CasualPoker.Logic.Controllers.States;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using UnityEngine;
 
 namespace CasualPoker.Social

@@ -1,5 +1,5 @@
 using System;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Dto.Response.Social;
 using CasualPoker.Dto.Request.Social;
 using CasualPoker.Dto.Response;

@@ -5,7 +5,7 @@ using NorleTia.Social;
 using NorleTia.Social.VK;
 using NorleTia.Social.FacebookNS;
 using CasualPoker.Model;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Dto.Response;
 using CasualPoker.Dto.Request.Social;
 using CasualPoker.Dto.Response.Social;

@@ -6,7 +6,7 @@ using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Dispatcher;
 using CasualPoker.Logic.Controllers.Money;
 using CasualPoker.Model;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.View.Bank;
 using CasualPoker.View.Bonus;
 using JetBrains.Annotations;

@@ -21,7 +21,7 @@ namespace CasualPoker.View
         private readonly bool _hideAsDefault;
         private float _showAlpha;
 
-        public RectAlphaAnimation(UIRect alphaWidget, float animTime, bool hideAsDefault)
+        public RectAlphaAnimation(UIRect alphaWidget, float animTime, bool hideAsDefault = true)
         {
             _alphaWidget = alphaWidget;
             _animTime = animTime;

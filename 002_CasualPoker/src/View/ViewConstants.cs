@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using NorleTia.Tools;
 using CasualPoker.Model.Ability;
 using CasualPoker.Model.Battle;
 using CasualPoker.Model.Capsules;

@@ -10,7 +10,7 @@ namespace NorleTia.WinSystem {
 
         private IOpenCloseAnimation[] _animArray;
 
-        public CompositeAnimation(IOpenCloseAnimation[] array) {
+        public CompositeAnimation(params IOpenCloseAnimation[] array) {
             _animArray = array;
         }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using CasualPoker.Logic.Controllers.Bank;
 using CasualPoker.Model;
 using CasualPoker.Model.Bank;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using UnityEngine;
 
 namespace CasualPoker.Dto.Request

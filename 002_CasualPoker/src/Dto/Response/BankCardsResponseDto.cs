@@ -1,7 +1,6 @@
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Model;
 using CasualPoker.Model.Bank;
-using CasualPoker.Model.Common;
 using TinyJSON;
 
 namespace CasualPoker.Dto.Response

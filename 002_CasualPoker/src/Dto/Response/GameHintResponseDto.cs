@@ -2,7 +2,7 @@ using System;
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Model;
 using CasualPoker.Model.Battle;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using NorleTia;
 using TinyJSON;
 

@@ -1,7 +1,7 @@
 using System;
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Model.Battle.Timing;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using TinyJSON;
 
 namespace CasualPoker.Dto.Response

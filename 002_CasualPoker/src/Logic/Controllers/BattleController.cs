@@ -8,14 +8,12 @@ using CasualPoker.Model;
 using CasualPoker.Model.Battle;
 using CasualPoker.Model.Battle.Ability;
 using CasualPoker.Model.Battle.Ability.Confirmation.IncomingConfirmationParams;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Dto.Response;
 using CasualPoker.Dto.Response.BattleAbilities;
 using CasualPoker.Dto.Response.BattleActions;
 using CasualPoker.Dto.Response.BattleCommon;
 using CasualPoker.Dto.Response.BattleRounds;
-using CasualPoker.Dto.Response.Core;
-using CasualPoker.Dto.Response.Tutorial;
 using CasualPoker.Model.Ability;
 using CasualPoker.Model.Battle.Actions;
 using CasualPoker.Model.Battle.Anim;
@@ -495,13 +493,13 @@ namespace CasualPoker.Logic.Controllers
 			OnAbilityAppliedByPlayer.Fire(tmp.appliedAbilityData);
 
 			// A winner prediction is raised only when it is non-empty, and a combination
-			// prediction only when it is not None. Most abilities raise neither.
+			// prediction only when it is not Undefined. Most abilities raise neither.
 			if (tmp.predictedWinners != null && tmp.predictedWinners.Length > 0)
 			{
 				OnWinPrediction.Fire(tmp.predictedWinners);
 			}
 
-			if (tmp.predictedCombination != ECombination.None)
+			if (tmp.predictedCombination != ECombination.Undefined)
 			{
 				OnCombinationPrediction.Fire(tmp.predictedCombination);
 			}

@@ -9,7 +9,6 @@ using CasualPoker.Model;
 using CasualPoker.Model.Ability;
 using CasualPoker.Model.Arenas;
 using CasualPoker.Model.Res;
-using CasualPoker.Logic.Controllers.Game;
 using CasualPoker.Model.Capsules;
 using CasualPoker.Model.Leagues;
 using UnityEngine;

@@ -4,7 +4,6 @@ using CasualPoker.Model.Battle.Actions;
 using CasualPoker.Model.Battle.Anim;
 using CasualPoker.Model.Battle.Money;
 using CasualPoker.Model.Battle.Specials;
-using CasualPoker.Network.Events;
 using CasualPoker.View.SceneViews.Battle.History;
 using System;
 using System.Collections.Generic;

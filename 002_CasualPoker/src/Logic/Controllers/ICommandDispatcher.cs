@@ -1,7 +1,7 @@
 using System;
 using CasualPoker.Dto.Request;
 using CasualPoker.Dto.Response;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Network.Responses;
 
 namespace CasualPoker.Logic.Controllers

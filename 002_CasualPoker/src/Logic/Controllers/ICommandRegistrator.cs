@@ -1,6 +1,6 @@
 using System;
 using CasualPoker.Dto.Response;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Network.Responses;
 
 namespace CasualPoker.Logic.Controllers

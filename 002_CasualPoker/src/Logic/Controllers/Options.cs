@@ -1,7 +1,7 @@
 using CasualPoker.Logic.Controllers.Dispatcher;
 using CasualPoker.Dto.Response;
 using CasualPoker.Dto.Request.Main;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using System;
 using System.Collections.Generic;
 using CasualPoker.Dto.Request;

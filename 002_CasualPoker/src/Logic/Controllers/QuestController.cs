@@ -1,5 +1,5 @@
 using CasualPoker.Model;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Model.Quests;
 using CasualPoker.Dto.Response;
 using CasualPoker.Dto.Response.Quests;

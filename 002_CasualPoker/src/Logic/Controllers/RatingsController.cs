@@ -3,7 +3,7 @@ using CasualPoker.Dto.Request.Ratings;
 using CasualPoker.Dto.Response;
 using CasualPoker.Dto.Response.Ratings;
 using CasualPoker.Dispatcher;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Model.Ratings;
 using System.Collections.Generic;
 using CasualPoker.Dto.Request;

@@ -1,7 +1,7 @@
 using CasualPoker.Model.Ability;
 using CasualPoker.Model.Battle.Ability.Confirmation;
 using CasualPoker.Model.Battle.Ability.Confirmation.OutgoingConfirmationParams;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 
 using CasualPoker.Dto;
 using CasualPoker.Dto.Request.Abilities;

@@ -5,7 +5,7 @@ using CasualPoker.Dto.Request.Main;
 using CasualPoker.Dto.Response;
 using CasualPoker.Dto.Response.Main;
 
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 
 namespace CasualPoker.Logic.Controllers
 {

@@ -1,5 +1,5 @@
 using CasualPoker.Logic.Controllers.Dispatcher;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Dto.Request.Main;
 using CasualPoker.Dto.Response;
 using CasualPoker.Dto.Response.Main;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using CasualPoker.Model.Battle.Anim;
-using CasualPoker.Utils;
 
 namespace CasualPoker.Model.Battle {
   /// <summary>

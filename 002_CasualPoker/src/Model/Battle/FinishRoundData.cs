@@ -7,7 +7,7 @@ namespace CasualPoker.Model.Battle {
     public AdvancedCard[] boardCards;
     public FinishRoundCardInfo[] cardInfos;
 
-    public FinishRoundData(EWinType type, RoundWinner[] winners, FinishRoundCardInfo[] infos, AdvancedCard[] boardCards) {
+    public FinishRoundData(EWinType type, RoundWinner[] winners, FinishRoundCardInfo[] infos = null, AdvancedCard[] boardCards = null) {
       winType = type;
       cardInfos = infos;
       this.winners = winners;

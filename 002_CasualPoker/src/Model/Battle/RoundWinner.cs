@@ -8,7 +8,7 @@ namespace CasualPoker.Model.Battle
         public int id { get; private set; }
         public int prize { get; private set; }
 
-        public RoundWinner(int id, int prize)
+        public RoundWinner(int id, int prize = 0)
         {
             this.id = id;
             this.prize = prize;

@@ -1,4 +1,4 @@
-using CasualPoker.Utils;
+using Utils;
 
 namespace CasualPoker.Model.Events
 {

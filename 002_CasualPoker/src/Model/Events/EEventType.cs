@@ -18,6 +18,8 @@ namespace CasualPoker.Model.Events
         LeagueFinish = 10,
         QuestProgress = 11,
         OldUser = 12,
-        PaymentPromoSuccess = 13
+        PaymentPromoSuccess = 13,
+        PaymentCapsuleSuccess = 14,
+        PaymentGoodSuccess = 15
     }
 }

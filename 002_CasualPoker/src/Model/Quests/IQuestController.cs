@@ -1,4 +1,4 @@
-using CasualPoker.Utils;
+using Utils;
 using System;
 
 namespace CasualPoker.Model.Quests

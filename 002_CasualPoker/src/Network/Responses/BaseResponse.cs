@@ -1,9 +1,6 @@
 using CasualPoker.Dto;
 using CasualPoker.Dto.Response;
 using CasualPoker.Dto.Response.Arenas;
-using CasualPoker.Dto.Response.BankCards;
-using CasualPoker.Dto.Response.BankNeed;
-using CasualPoker.Dto.Response.BankPromos;
 using CasualPoker.Dto.Response.BattleAbilities;
 using CasualPoker.Dto.Response.BattleActions;
 using CasualPoker.Dto.Response.BattleCommon;

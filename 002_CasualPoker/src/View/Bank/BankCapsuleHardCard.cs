@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Utils.Ngui;
 
 using CasualPoker.Model.Bank;
 

@@ -2,10 +2,8 @@ using UnityEngine;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Events;
 using CasualPoker.Logic.Controllers.UserLogic;
-using CasualPoker.Logic.Controllers.Inventory;
 using CasualPoker.Model;
 using CasualPoker.Model.Capsules;
-using CasualPoker.Model.Inventory;
 using CasualPoker.Model.Events;
 using CasualPoker.Model.Res;
 using CasualPoker.View.Bonus.Capsules;
@@ -20,7 +18,6 @@ using CasualPoker.View.Leagues.LeagueFinishing;
 using CasualPoker.View.Command;
 using CasualPoker.View.Bonus.Abilities;
 using DG.Tweening;
-using CasualPoker.Model.MoneyData;
 
 namespace CasualPoker.View.Bonus
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Dto.Request.Events;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Model.Events;
 using CasualPoker.View.Common.BaseEvents;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CasualPoker.Utils;
 using TinyJSON;
 using UnityEngine;
 
@@ -51,7 +50,7 @@ namespace CasualPoker.View.Bundles
                     Variant value;
                     if (jsonObject.TryGetValue(KEY_TYPE, out value))
                     {
-                        value.ToString().TryParseEnum(out type);
+                        StringUtils.TryParseEnum(value.ToString(), out type);
                     }
 
                     if (jsonObject.TryGetValue(KEY_GROUPS, out value))

@@ -1,6 +1,5 @@
 using System;
 using NorleTia.Loading;
-using Ugui.Utils;
 using UnityEngine.SceneManagement;
 
 // ReSharper disable once CheckNamespace

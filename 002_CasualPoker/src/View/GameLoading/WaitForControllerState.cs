@@ -1,7 +1,5 @@
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.States;
-using CasualPoker.Logic.Models;
-using CasualPoker.Logic.Orders;
 using CasualPoker.View.Bundles;
 using UnityEngine;
 

@@ -1,7 +1,7 @@
 using System;
 using CasualPoker.Audio;
 using CasualPoker.View.SceneViews.Base;
-using CasualPoker.View.Utils.Ngui;
+using Utils.Ngui;
 using JetBrains.Annotations;
 using UnityEngine;
 

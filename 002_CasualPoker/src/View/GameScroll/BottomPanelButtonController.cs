@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using CasualPoker.Audio;
-using CasualPoker.View.Scroll;
+using Scroll;
 using CasualPoker.View.SceneViews.Base;
-using CasualPoker.View.Utils.Ngui;
+using Utils.Ngui;
 using UnityEngine;
 
 namespace CasualPoker.View.GameScroll

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using CasualPoker.View.Scroll;
-using CasualPoker.View.Utils.Ngui;
+using Scroll;
+using Utils.Ngui;
 using UnityEngine;
 
 namespace CasualPoker.View.GameScroll

@@ -1,5 +1,4 @@
-using CasualPoker.View.Scroll;
-using CasualPoker.View.Utils.Ngui;
+using Scroll;
 using UnityEngine;
 
 namespace CasualPoker.View.GameScroll {

@@ -42,7 +42,7 @@ namespace CasualPoker.View.Quests
             if (data.isCompleted)
                 return null;
             if (IsSocialGroupQuest(data))
-                return new SocialGroupBB(data.classType == VK_QUEST_TYPE ? SNNames.VK : SNNames.FB);
+                return new SocialGroupBB(data.classType == VK_QUEST_TYPE ? SNNames.vk : SNNames.fb);
             return null;
         }
 

@@ -7,7 +7,6 @@ using CasualPoker.View.Common;
 using CasualPoker.View.SceneViews.MainMenu;
 using CasualPoker.View.SceneViews.MainMenu.ExpAnimation;
 using CasualPoker.Model.Bank;
-using Utils.Ngui;
 
 namespace CasualPoker.View.Quests
 {

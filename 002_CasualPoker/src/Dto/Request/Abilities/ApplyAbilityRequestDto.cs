@@ -1,4 +1,4 @@
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Dto.Request.GameActions;
 
 namespace CasualPoker.Dto.Request.Abilities

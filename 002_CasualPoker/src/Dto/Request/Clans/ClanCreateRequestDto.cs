@@ -1,5 +1,5 @@
 using CasualPoker.Model.Clans;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 
 namespace CasualPoker.Dto.Request.Clans
 {

@@ -1,5 +1,5 @@
 using CasualPoker.Model.Clans;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using UnityEngine;
 
 namespace CasualPoker.Dto.Request.Clans

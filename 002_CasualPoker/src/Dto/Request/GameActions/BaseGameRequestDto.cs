@@ -1,4 +1,4 @@
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 
 namespace CasualPoker.Dto.Request.GameActions
 {

@@ -1,5 +1,5 @@
 using TinyJSON;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 
 namespace CasualPoker.Dto.Request.GameActions
 {

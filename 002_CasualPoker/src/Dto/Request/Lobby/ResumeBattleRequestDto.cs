@@ -1,6 +1,6 @@
 using TinyJSON;
 using CasualPoker.Model;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 
 namespace CasualPoker.Dto.Request.Lobby
 {

@@ -1,5 +1,5 @@
 using System.Text;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using UnityEngine;
 using NorleTia;
 

@@ -1,4 +1,4 @@
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Model;
 
 namespace CasualPoker.Dto.Request.Main

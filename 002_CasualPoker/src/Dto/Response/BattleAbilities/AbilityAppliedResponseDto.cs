@@ -2,10 +2,9 @@ using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Model;
 using CasualPoker.Model.Battle;
 using CasualPoker.Model.Battle.Impact;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using TinyJSON;
 using UnityEngine;
-using ILogger = UnityEngine.ILogger;
 
 namespace CasualPoker.Dto.Response.BattleAbilities
 {

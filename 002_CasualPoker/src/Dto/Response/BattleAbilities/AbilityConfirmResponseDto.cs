@@ -7,7 +7,7 @@ using CasualPoker.Model;
 using CasualPoker.Model.Battle;
 using CasualPoker.Model.Battle.Ability.Confirmation;
 using CasualPoker.Model.Battle.Ability.Confirmation.IncomingConfirmationParams;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using TinyJSON;
 
 namespace CasualPoker.Dto.Response.BattleAbilities

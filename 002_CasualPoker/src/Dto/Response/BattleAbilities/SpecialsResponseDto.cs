@@ -1,7 +1,7 @@
 using System;
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Model;
-using CasualPoker.Model.Battle.Card;
+using static CasualPoker.Model.Battle.Card;
 using CasualPoker.Model.Battle.Specials;
 using TinyJSON;
 

@@ -3,7 +3,7 @@ using CasualPoker.Dto.Response.BattleAbilities;
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Model;
 using CasualPoker.Model.Battle.Anim;
-using CasualPoker.Model.Battle.Card;
+using static CasualPoker.Model.Battle.Card;
 using TinyJSON;
 using UnityEngine;
 
@@ -144,7 +144,7 @@ namespace CasualPoker.Dto.Response.BattleCommon
                     place = EAnimPlace.Bank;
                     break;
                 case "heroForce":
-                    place = userPlaceId ? EAnimPlace.UserHeroForce : EAnimPlace.RivalHeroForce;
+                    place = userPlaceId ? EAnimPlace.UserHeroAbility : EAnimPlace.RivalHeroAbility;
                     break;
                 default:
                     throw new Exception("Unknown anim place: " + sPlace);

@@ -22,7 +22,7 @@ namespace CasualPoker.Dto.Response.BattleCommon
             // Winner, reward and price must be present; "exp" is read through the tolerant helper.
             this.finishBattleData = new FinishBattleData(
                 winnerId: (int) data["winnerId"],
-                winnerReward: (int) data["moneySoft"],
+                moneySoft: (int) data["moneySoft"],
                 battlePrice: (int) data["battlePrice"],
                 exp: CommonParseUtils.GetValueSave<long>(dataObj, "exp"),
                 leagueData: ParseLeagueData(data as ProxyObject)

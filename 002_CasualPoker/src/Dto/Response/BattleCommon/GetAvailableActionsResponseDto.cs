@@ -1,7 +1,7 @@
 using System;
 using CasualPoker.Dto.Response.BattleActions;
 using CasualPoker.Model.Battle.Actions;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using PlayerAction = CasualPoker.Model.Battle.Actions.PlayerAction;
 using TinyJSON;
 using UnityEngine;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Model;
 using CasualPoker.Model.Battle;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using TinyJSON;
 using DateTimeFormatInfo = System.Globalization.DateTimeFormatInfo;
 

@@ -1,7 +1,7 @@
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Model;
 using CasualPoker.Model.Battle;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using TinyJSON;
 
 namespace CasualPoker.Dto.Response.BattleRounds

@@ -2,7 +2,7 @@ using System;
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Model;
 using CasualPoker.Model.Capsules;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using UnityEngine;
 
 using TinyJSON;
@@ -35,9 +35,9 @@ namespace CasualPoker.Dto.Response.Capsules
 		private static CapsuleType ParseCapsuleType(ProxyObject json)
 		{
 			int id = json["id"];
-			// An unknown category is only logged, and the capsule is still added with Undefined.
+			// An unknown category is only logged, and the capsule is still added with undefined.
 			CapsuleType.ECategory category = json["category"].AsEnum<CapsuleType.ECategory>();
-			if (category == CapsuleType.ECategory.Undefined) Debug.LogWarning("[ParseCapsuleType] can't parse category: " + (string)json["category"]);
+			if (category == CapsuleType.ECategory.undefined) Debug.LogWarning("[ParseCapsuleType] can't parse category: " + (string)json["category"]);
 			string type = json["type"];
 			string title = json["title"];
 			int unlockTime = json["unlockTime"];

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Model.Clans.Events;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using TinyJSON;
 
 namespace CasualPoker.Dto.Response.Clans

@@ -1,5 +1,5 @@
 using CasualPoker.Model.Clans;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using TinyJSON;
 
 namespace CasualPoker.Dto.Response.Clans

@@ -1,6 +1,6 @@
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Model.Clans;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using TinyJSON;
 
 namespace CasualPoker.Dto.Response.Clans

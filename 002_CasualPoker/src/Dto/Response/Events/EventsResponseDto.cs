@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Model.Events;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using TinyJSON;
 using UnityEngine;
 

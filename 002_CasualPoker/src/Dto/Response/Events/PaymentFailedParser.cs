@@ -2,7 +2,7 @@ using NorleTia;
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Model.Events;
 using CasualPoker.Model.Res;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using TinyJSON;
 
 namespace CasualPoker.Dto.Response.Events

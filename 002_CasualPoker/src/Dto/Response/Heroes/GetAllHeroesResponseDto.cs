@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Model.Ability;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using TinyJSON;
 
 namespace CasualPoker.Dto.Response.Heroes

@@ -1,6 +1,6 @@
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Model.Leagues;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using TinyJSON;
 using Utils;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Model.Leagues;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using System.Collections.Generic;
 using TinyJSON;
 

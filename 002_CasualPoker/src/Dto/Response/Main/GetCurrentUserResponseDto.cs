@@ -2,13 +2,10 @@ using System;
 using CasualPoker.Dto.Response;
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Logic.Controllers;
-using CasualPoker.Logic.Controllers.HeroAbilities;
 using CasualPoker.Model;
-using CasualPoker.Model.Abilities;
-using CasualPoker.Model.Battle.Abilities;
 using CasualPoker.Model.Clans;
 using CasualPoker.Model.Quests;
-using CasualPoker.Model.User;
+using static CasualPoker.Model.User;
 using TinyJSON;
 
 namespace CasualPoker.Dto.Response.Main {

@@ -54,7 +54,7 @@ namespace CasualPoker.Logic.Controllers.Clans {
         protected override void HandleResponse(ResponseDto dto) {
             ClanTopsResponseDto ctrDto = dto as ClanTopsResponseDto;
             // An unknown type cannot be a cache key, so the response is dropped.
-            if (ctrDto.topType == ClanTopsType.unknown) {
+            if (ctrDto.topType == ClanTopsType.undefined) {
                 Log.Error("[ClanTops] undefined tops type");
                 return;
             }

@@ -5,7 +5,6 @@ using CasualPoker.Model;
 using System;
 using System.Collections.Generic;
 using CasualPoker.Model.Battle;
-using CasualPoker.Model.UserLogic;
 using CasualPoker.Purchases;
 using UnityEngine;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using CasualPoker.Logic.Controllers.Dispatcher;
 using CasualPoker.Model;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Dto.Request.News;
 using CasualPoker.Dto.Response;
 using CasualPoker.Dto.Response.News;

@@ -3,7 +3,7 @@ using UnityEngine;
 using CasualPoker.Dto.Request.Main;
 using CasualPoker.Dto.Response;
 using CasualPoker.Dto.Response.Main;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 namespace CasualPoker.Logic.Controllers.Proxy
 {
     /// <summary>

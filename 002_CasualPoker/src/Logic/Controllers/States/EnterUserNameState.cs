@@ -55,7 +55,7 @@ namespace CasualPoker.Logic.Controllers.States
         {
             string result = String.Empty;
             if (_isRequired) {
-                var user = Social.localUser;
+                var user = UnityEngine.Social.localUser;
                 if (user != null && user.authenticated) {
                     result = user.userName;
                 }

@@ -1,4 +1,4 @@
-using CasualPoker.Utils;
+using Utils;
 using UnityEngine;
 
 namespace CasualPoker.Logic.Controllers.Timing

@@ -69,7 +69,7 @@ namespace CasualPoker.Logic.Controllers.UserLogic
 					break;
 				}
 
-				if (item.state == RSItem.EState.locked)
+				if (item.state == RSItem.EState.not_ready)
 				{
 					item.state = RSItem.EState.ready;
 					changed = true;

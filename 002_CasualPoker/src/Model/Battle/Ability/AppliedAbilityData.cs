@@ -1,5 +1,4 @@
 using CasualPoker.Model.Ability;
-using CasualPoker.Model.Cards;
 
 namespace CasualPoker.Model.Battle.Ability
 {

@@ -59,7 +59,7 @@ namespace CasualPoker.Model.Battle.Ability
 		public readonly EDisableReason disableReason;
 
 
-		public BattleAbilityState(bool enabled, AbilityUsePrice usePrice, ECardSpecial[] specials, BaseAbilityParams ap, EDisableReason dr)
+		public BattleAbilityState(bool enabled, AbilityUsePrice usePrice, ECardSpecial[] specials, BaseAbilityParams ap = null, EDisableReason dr = EDisableReason.undefined)
 		{
 			this.enabled = enabled;
 			this.usePrice = usePrice;

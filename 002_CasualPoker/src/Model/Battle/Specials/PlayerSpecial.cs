@@ -1,5 +1,4 @@
 using System;
-using CasualPoker.Model.CP;
 
 namespace CasualPoker.Model.Battle.Specials
 {

@@ -1,4 +1,3 @@
-using CasualPoker.Model.CP;
 
 namespace CasualPoker.Model.Battle.Specials
 {

@@ -1,4 +1,4 @@
-using CasualPoker.Model.Utils;
+using Utils;
 
 namespace CasualPoker.Model.Battle.Timing
 {

@@ -3,7 +3,6 @@ using CasualPoker.Model;
 using CasualPoker.Model.Ability;
 using CasualPoker.Model.Events;
 using CasualPoker.Model.Res;
-using CasualPoker.View.Bank.P2P;
 using CasualPoker.View.Common.BaseEvents;
 using CasualPoker.View.Windows;
 

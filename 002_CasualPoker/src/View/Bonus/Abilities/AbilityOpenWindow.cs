@@ -4,13 +4,11 @@ using CasualPoker.Dto;
 using NorleTia.WinSystem;
 using CasualPoker.Model;
 using CasualPoker.Model.Ability;
-using CasualPoker.Model.CommandType;
 using CasualPoker.Model.Events;
 using CasualPoker.View.Bonus.Capsules;
 using CasualPoker.View.SceneViews.Common;
 using CasualPoker.View.Windows;
 using DG.Tweening;
-using CasualPoker.View.Bank.P2P;
 using CasualPoker.Model.Res;
 using CasualPoker.Logic.Controllers;
 

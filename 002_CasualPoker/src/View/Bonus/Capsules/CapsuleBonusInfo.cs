@@ -1,12 +1,9 @@
 using System;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.UserLogic;
-using CasualPoker.Logic.Network;
 using CasualPoker.Model;
 using CasualPoker.Model.Capsules;
-using CasualPoker.Model.CommandType;
 using CasualPoker.Model.Events;
-using CasualPoker.Model.Inventory;
 using CasualPoker.Model.Res;
 using CasualPoker.View.Windows;
 using CasualPoker.View.Common.BaseEvents;

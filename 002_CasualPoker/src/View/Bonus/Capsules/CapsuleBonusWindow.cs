@@ -9,6 +9,7 @@ using CasualPoker.Model.Capsules;
 using CasualPoker.View.Common;
 using CasualPoker.View.SceneViews.Common;
 using CasualPoker.View.Capsules.Wnd;
+using CapsuleOpenCommands = CasualPoker.View.Capsules.Wnd.CapsuleOpenCommands;
 using CasualPoker.View.Command;
 using CasualPoker.Model.Events;
 

@@ -95,8 +95,8 @@ namespace CasualPoker.View.Bonus.Capsules
 
                     var myResource = new MoneyResource(new MoneyData(currentResource, moneyResource.money.type));
                     // Any money type other than Soft is labeled as dust.
-                    var locKey = moneyResource.money.type == Model.Money.Soft ? "ET_MONEY_SOFT" : "ET_MONEY_DUST";
-                    var yourLocKey = moneyResource.money.type == Model.Money.Soft ? "ET_YOUR_GOLD" : "ET_YOUR_DUST";
+                    var locKey = moneyResource.money.type == MoneyData.EType.soft ? "ET_MONEY_SOFT" : "ET_MONEY_DUST";
+                    var yourLocKey = moneyResource.money.type == MoneyData.EType.soft ? "ET_YOUR_GOLD" : "ET_YOUR_DUST";
 
                     SetValueResource(currentResource, moneyResource.money.value, myResource,
                         locKey, yourLocKey);

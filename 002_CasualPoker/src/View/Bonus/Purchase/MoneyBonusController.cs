@@ -1,6 +1,6 @@
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Model;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Model.Events;
 using CasualPoker.Purchases;
 

@@ -1,7 +1,7 @@
 using NorleTia.WinSystem;
 using CasualPoker.Model.Events;
 using CasualPoker.View.SceneViews.Common;
-using CasualPoker.View.Utils.Ngui;
+using Utils.Ngui;
 using CasualPoker.View.Windows;
 using CasualPoker.View.Windows.Loading;
 using UnityEngine;

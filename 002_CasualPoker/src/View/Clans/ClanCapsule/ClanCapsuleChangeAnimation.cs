@@ -1,5 +1,4 @@
 using System;
-using NorleTia.ScheduledTasks;
 using CasualPoker.Logic.Controllers.Localization;
 using CasualPoker.Model.Clans;
 using JetBrains.Annotations;

@@ -1,8 +1,6 @@
-using NorleTia.ScheduledTasks;
 using CasualPoker.Dto.Request.Events;
 using CasualPoker.Logic.Controllers;
-using CasualPoker.Logic.Providers;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Model.Events;
 using CasualPoker.View.Common.BaseEvents;
 using Utils;

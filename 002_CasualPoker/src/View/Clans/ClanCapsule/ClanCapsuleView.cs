@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using NorleTia.ScheduledTasks;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Events;
 using CasualPoker.Logic.Controllers.Localization;

@@ -1,7 +1,6 @@
 using JetBrains.Annotations;
 using CasualPoker.Logic.Controllers.Localization;
 using CasualPoker.Model.Clans.Events;
-using CasualPoker.View.Buttons;
 using UnityEngine;
 using NorleTia;
 

@@ -2,7 +2,6 @@ using JetBrains.Annotations;
 using NorleTia;
 using CasualPoker;
 using CasualPoker.Logic.Controllers.Localization;
-using CasualPoker.Model.Clans.Essences;
 using CasualPoker.Model.Clans.Events;
 using DG.Tweening;
 using UnityEngine;

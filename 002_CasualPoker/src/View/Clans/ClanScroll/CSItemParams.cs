@@ -1,6 +1,5 @@
 using CasualPoker.Logic.Controllers.Clans;
 using CasualPoker.Model.Clans;
-using CasualPoker.Model.Clans.Essences;
 
 namespace CasualPoker.View.Clans.ClanScroll
 {

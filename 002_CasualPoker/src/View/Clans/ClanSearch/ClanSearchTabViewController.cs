@@ -5,7 +5,6 @@ using CasualPoker.Dto.Response.Clans;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Model.Clans;
 using CasualPoker.Model.Leagues;
-using CasualPoker.Model.Locations;
 using CasualPoker.View.Clans.Tabs;
 using EClientCommand = CasualPoker.Model.CommandType.EClientCommand;
 

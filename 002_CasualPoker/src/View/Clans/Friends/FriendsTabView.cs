@@ -204,7 +204,7 @@ namespace CasualPoker.View.Clans.Friends
         {
             switch (_manager.name)
             {
-                case SNName.Mailru:
+                case SNNames.vk:
                 {
                     // This branch sends one invite with empty token, name and avatar instead of
                     // picking a friend from the popup.
@@ -212,7 +212,7 @@ namespace CasualPoker.View.Clans.Friends
                     break;
                 }
 
-                case SNName.Facebook:
+                case SNNames.fb:
                 {
                     var invitePopupInfo = new FriendsInviteInfo(_invitables, InviteSelectedHandler);
                     Singleton<WinManager>.instance.ShowWindow(invitePopupInfo);
@@ -264,10 +264,10 @@ namespace CasualPoker.View.Clans.Friends
             }
             else
             {
-                // Relies on SNManagerStates ordering: every state from Logouting upward counts as
+                // Relies on SNManagerStates ordering: every state from Authorizing upward counts as
                 // still authorizing, and any lower state ends the attempt and drops the wait
                 // window.
-                _state = _manager.state >= SNManagerStates.Logouting ? State.Authorizing : State.Idle;
+                _state = _manager.state >= SNManagerStates.Authorizing ? State.Authorizing : State.Idle;
                 if (_state == State.Idle)
                 {
                     Log.Warning("[FriendsTabView] login problem");

@@ -242,7 +242,7 @@ namespace CasualPoker.View.Clans.Options
             // The chosen list index is turned into that league's id; this needs _leagues to match
             // the list given to the component.
             data.leagueMin = _leagues[_leagueMinComponent.curIndex].id;
-            data.type = _openCloseComponent.GetIsEnabled() ? ClanOptions.EType.Open : ClanOptions.EType.Close;
+            data.type = _openCloseComponent.GetIsEnabled() ? ClanOptions.EType.Open : ClanOptions.EType.Closed;
         }
 
         private void SetStateVisibility(bool showCreation)

@@ -8,7 +8,7 @@ using CasualPoker.Logic.Controllers.Localization;
 using CasualPoker.Model;
 using CasualPoker.Model.Capsules;
 using CasualPoker.Model.Clans;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.View.Clans.ClanIcons;
 using CasualPoker.View.Common;
 using CasualPoker.View.Common.Tabs;

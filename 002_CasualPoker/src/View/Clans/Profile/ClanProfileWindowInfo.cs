@@ -5,7 +5,6 @@ using CasualPoker.Dto.Request.Clans;
 using CasualPoker.Logic.Controllers.Clans;
 using CasualPoker.Model;
 using CasualPoker.Model.Clans;
-using CasualPoker.Model.CommandType;
 using CasualPoker.View.Windows;
 using CasualPoker.View.Windows.PlayerProfile;
 

@@ -1,5 +1,4 @@
 using CasualPoker.Model.Battle.Anim;
-using CasualPoker.Model.Battle.EventRecorder;
 using CasualPoker.View.SceneViews.Battle.Cards.Animations;
 using CasualPoker.View.SceneViews.Battle.ManaAnim;
 

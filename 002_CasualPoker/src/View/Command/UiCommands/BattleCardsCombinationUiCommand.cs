@@ -1,4 +1,3 @@
-using CasualPoker.Logic.Game.Poker;
 using CasualPoker.Model.Battle;
 using CasualPoker.Model.Battle.Anim;
 using CasualPoker.View.SceneViews.Battle.Cards;

@@ -1,4 +1,3 @@
-using CasualPoker.Controller.Commands;
 using CasualPoker.View.SceneViews.Battle;
 using CasualPoker.View.SceneViews.Battle.History;
 

@@ -3,8 +3,6 @@ using CasualPoker.Logic.Controllers;
 using CasualPoker.Model.Battle;
 using CasualPoker.Model.Battle.Ability;
 using CasualPoker.View.SceneViews.Battle;
-using Localization = CasualPoker.Logic.Controllers.Localization.LocalizationHelper;
-using Locale = CasualPoker.Logic.Controllers.Localization.LocalizationHelper;
 
 namespace CasualPoker.View.Command.UserActionCommands {
 	/// <summary>
@@ -96,7 +94,7 @@ namespace CasualPoker.View.Command.UserActionCommands {
 		}
 
 		private void ShowWaitingForTheOtherPlayer() {
-			_battleSceneLogic.userActionButtons.ShowBasicHint(Localization.GetText("ET_WAITING_FOR_THE_OTHER_PLAYER"), false);
+			_battleSceneLogic.userActionButtons.ShowBasicHint(Locale.GetText("ET_WAITING_FOR_THE_OTHER_PLAYER"), false);
 		}
 	}
 }

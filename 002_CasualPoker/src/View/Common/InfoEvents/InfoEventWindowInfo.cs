@@ -1,6 +1,5 @@
 using NorleTia.WinSystem;
 using CasualPoker.Logic.Controllers;
-using CasualPoker.Model.CommandType;
 using CasualPoker.Model.Events;
 using CasualPoker.View.Common.BaseEvents;
 using JetBrains.Annotations;

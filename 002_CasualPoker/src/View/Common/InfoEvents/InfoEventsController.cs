@@ -1,4 +1,3 @@
-using CasualPoker.Common;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Model.Events;
 using CasualPoker.View.Common.BaseEvents;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using CasualPoker.Utils.Ngui;
+using Utils.Ngui;
 using DG.Tweening;
 using JetBrains.Annotations;
 using UnityEngine;
@@ -33,7 +33,7 @@ namespace CasualPoker.View.Common.Tabs
 
         #region Api
 
-        public void Init(string[] buttonsTexts, int startIndex)
+        public void Init(string[] buttonsTexts, int startIndex = 0)
         {
             _curIndex = startIndex;
 

@@ -2,11 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using NorleTia.AssetsManager;
 using CasualPoker.Logic.Controllers;
-using CasualPoker.Utils.Logging;
 using CasualPoker.View.Bundles;
 using CasualPoker.View.UIIcons;
 using JetBrains.Annotations;
-using Ugui.Utils;
 using UnityEngine;
 using IAssetBundle = NorleTia.AssetsManager.IAssetBundle;
 

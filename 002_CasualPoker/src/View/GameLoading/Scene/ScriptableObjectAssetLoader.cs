@@ -1,6 +1,5 @@
 using System;
 using NorleTia.AssetsManager;
-using Ugui.Utils;
 using UnityEngine;
 
 namespace CasualPoker.View.GameLoading.Scene {

@@ -2,7 +2,6 @@ using CasualPoker.Logic.Controllers;
 using CasualPoker.View.Bundles;
 using CasualPoker.View.UIIcons;
 using JetBrains.Annotations;
-using Ugui.Utils;
 using UnityEngine;
 using IAssetBundle = NorleTia.AssetsManager.IAssetBundle;
 

@@ -4,7 +4,7 @@ using NorleTia.WinSystem;
 using CasualPoker.Logic.Controllers.Events;
 using CasualPoker.Logic.Controllers.Leagues;
 using CasualPoker.Model.Capsules;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Model.Events;
 using CasualPoker.Model.Res;
 using CasualPoker.View.Bonus.Capsules;

@@ -2,7 +2,6 @@ using System;
 using System.Text.RegularExpressions;
 using NorleTia.WinSystem;
 using CasualPoker.Audio;
-using CasualPoker.Model.Core;
 using CasualPoker.Model.Events;
 using CasualPoker.View.Clans.ClanIcons;
 using CasualPoker.View.Windows;
@@ -113,7 +112,7 @@ namespace CasualPoker.View.Leagues.LeagueFinishing
 		}
 
 		/// <summary>
-		/// Runs only once, because it unsubscribes itself. Trigger choice: "same" progress gives
+		/// Runs only once, because it unsubscribes itself. Trigger choice: "none" progress gives
 		/// sameEverything. Otherwise an unchanged league type gives same, and a changed type gives
 		/// up or down by progress. isPromotionArrow is true for any up move, including one within
 		/// the same type.
@@ -127,7 +126,7 @@ namespace CasualPoker.View.Leagues.LeagueFinishing
 
 			bool isPromotionArrow = _info.leagueProgress == LeagueFinishEvent.LeagueData.EProgress.up;
 			
-			if (_info.leagueProgress == LeagueFinishEvent.LeagueData.EProgress.same)
+			if (_info.leagueProgress == LeagueFinishEvent.LeagueData.EProgress.none)
 			{
 				// лига не перенесена вообще
 				trigger = TRIGGER_SAME_EVERYTHING;

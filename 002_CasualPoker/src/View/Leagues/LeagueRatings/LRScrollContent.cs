@@ -1,5 +1,3 @@
-using Utils.Ngui;
-using Scroll;
 using Scroll.Content;
 
 namespace CasualPoker.View.Leagues.LeagueRatings {

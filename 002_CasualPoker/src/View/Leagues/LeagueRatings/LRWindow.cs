@@ -1,6 +1,5 @@
 using JetBrains.Annotations;
 using CasualPoker.Logic.Controllers.Leagues;
-using CasualPoker.View.Windows.InfoWin;
 using CasualPoker.View.Windows.Loading;
 using CasualPoker.Model.Leagues;
 using CasualPoker.Model.Ratings;

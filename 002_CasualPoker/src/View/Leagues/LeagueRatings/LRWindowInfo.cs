@@ -1,7 +1,6 @@
 using System;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Leagues;
-using CasualPoker.Logic.Controllers.Ratings;
 using CasualPoker.View.Windows;
 using CasualPoker.View.Windows.PlayerProfile;
 using CasualPoker.Model.Ratings;

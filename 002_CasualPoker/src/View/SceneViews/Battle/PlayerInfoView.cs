@@ -4,8 +4,8 @@ using NorleTia.Utils;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Model.Ability;
 using CasualPoker.Model.Battle;
-using CasualPoker.Utils.Ngui;
-using CasualPoker.View.Clans;
+using Utils.Ngui;
+using ClanIcons = CasualPoker.View.Clans.ClanIcons;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -122,7 +122,7 @@ namespace CasualPoker.View.SceneViews.Common
 			}
 		}
 
-		public void ShowMoney(MoneyData data, bool isEnoughResource)
+		public void ShowMoney(MoneyData data, bool isEnoughResource = true)
 		{
 			// Money types other than dust or soft stay Undefined, which gives no icon and scale 1.
 			Type type = Type.Undefined;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CasualPoker.Model.MoneyData;
+using static CasualPoker.Model.MoneyData;
 using CasualPoker.View.Permanent.Hint;
 using CasualPoker.View.SceneViews.FlyAnim;
 using UnityEngine;

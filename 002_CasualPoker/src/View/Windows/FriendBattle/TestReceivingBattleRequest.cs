@@ -1,4 +1,3 @@
-using NorleTia.Time;
 using NorleTia.WinSystem;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
-using CasualPoker.Utils;
-using CasualPoker.Utils.Ngui;
+using Utils.Ngui;
 using JetBrains.Annotations;
 using UnityEngine;
 

@@ -38,7 +38,7 @@ namespace CasualPoker.View.Windows.Modal
         public readonly string title;
         private List<ButtonData> _buttons;
 
-        public ModalData(string aMessage, string aTitle)
+        public ModalData(string aMessage, string aTitle = null)
         {
             message = aMessage;
             title = aTitle;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CasualPoker.Utils.Ngui;
+using Utils.Ngui;
 using UnityEngine;
 
 namespace CasualPoker.View.Windows.Modal

@@ -1,5 +1,5 @@
 using CasualPoker.Model;
-using CasualPoker.Model.SettingsData;
+using static CasualPoker.Model.SettingsData;
 
 namespace CasualPoker.View.Windows.PlayerProfile
 {

@@ -1,5 +1,4 @@
 using NorleTia.WinSystem;
-using CasualPoker.Arithmetics;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Localization;
 using CasualPoker.Logic.Controllers.States;
@@ -7,7 +6,6 @@ using CasualPoker.View.Pvp;
 using CasualPoker.View.SceneViews.Battle.Cards;
 using CasualPoker.View.SceneViews.Heroes.Abilities;
 using CasualPoker.View.SceneViews.Heroes.Cards;
-using CasualPoker.View.SceneViews.Teams;
 using CasualPoker.View.Windows.Loading;
 using Utils.Behaviours;
 using Utils.Ngui;
@@ -243,7 +241,7 @@ public class PlayerProfileWindow : PokerWindowWithLoading
 	private void SetCombination() {
 		// Both a combination type and at least one card are needed, otherwise the whole block
 		// stays hidden.
-		var hasBestCombination = _info.data.bestCombination != EOpponentCombinationType.None && _info.data.bestCombinationCards.Length > 0;
+		var hasBestCombination = _info.data.bestCombination != Model.Battle.ECombination.Undefined && _info.data.bestCombinationCards.Length > 0;
 		_allCombinationView.SetActive(hasBestCombination);
 
 		if (hasBestCombination)

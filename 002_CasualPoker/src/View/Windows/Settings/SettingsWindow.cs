@@ -81,7 +81,7 @@ namespace CasualPoker.View.Windows.Settings {
             _musicSwitcher.OnValueChange += OnValueChangeMusic;
             _localizationController = _info.localizationController;
             nameLabel.text = _info.currentPlayerData.id.ToString();
-            changeLocaleButton.SetData(_localizationController.currentLocale);
+            changeLocaleButton.SetData(_localizationController.currentLocale, true, isMenuButton: true);
             versionLabel.text = Locale.GetText(VERSION_KEY) + Application.version;
             DeviceSNManager.OnAuthStateChanged += UpdateNativeSnButtons;
             snManager.StateChanged += SocialStateChangedHandler;

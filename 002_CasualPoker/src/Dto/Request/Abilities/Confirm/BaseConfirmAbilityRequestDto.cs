@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Dto.Request.GameActions;
-using CasualPoker.Utils;
 
 namespace CasualPoker.Dto.Request.Abilities.Confirm
 {

@@ -1,4 +1,4 @@
-using CasualPoker.Model.Battle.Card;
+using static CasualPoker.Model.Battle.Card;
 
 namespace CasualPoker.Dto.Request.Abilities.Confirm
 {

@@ -1,5 +1,5 @@
 using CasualPoker.Model.Battle;
-using CasualPoker.Model.Battle.Card;
+using static CasualPoker.Model.Battle.Card;
 
 namespace CasualPoker.Dto.Request.Abilities.Confirm
 {

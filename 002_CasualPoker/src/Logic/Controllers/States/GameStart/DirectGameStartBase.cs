@@ -1,6 +1,6 @@
 using System;
 using CasualPoker.Model;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Dto.Response;
 using CasualPoker.Dto.Response.GameStart;
 using CasualPoker.Dto.Request.Lobby;

@@ -1,5 +1,5 @@
 using System;
-using CasualPoker.Model.CommandType;
+using static CasualPoker.Model.CommandType;
 using CasualPoker.Dto.Response;
 using CasualPoker.Dto.Response.GameStart;
 using CasualPoker.Dto.Request;

@@ -4,7 +4,6 @@ namespace CasualPoker.Logic.Tutor.Scenario.Commands
 	using TinyJSON;
 	using CasualPoker.Model.Battle.Ability;
 	using CasualPoker.View.SceneViews.Battle;
-	using CasualPoker.View.SceneViews.Battle.Ability;
 
 	/// <summary>
 	/// The step ends on ability selection, not on a click.

@@ -1,4 +1,3 @@
-using NorleTia.Effect;
 using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Logic.Tutor.View;
 using CasualPoker.View;

@@ -3,6 +3,7 @@ using NorleTia.WinSystem;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.UserLogic;
 using CasualPoker.Model;
+using Ability = CasualPoker.Model.Ability;
 using CasualPoker.View;
 using CasualPoker.View.GameScroll;
 using CasualPoker.View.Pvp;

@@ -32,7 +32,7 @@ public class TTutorBattleHint : TAnyClick {
 		if (ps != null) {
 			foreach (var p in ps) {
 				BattleHint.EHighlightPlace e = p.AsEnum<BattleHint.EHighlightPlace>();
-				if (e != BattleHint.EHighlightPlace.none) {
+				if (e != BattleHint.EHighlightPlace.undefined) {
 					_highlightedPlaces.Add(e);
 				}
 			}

@@ -1,3 +1,4 @@
+using CasualPoker.Dto.Response.Utils;
 using CasualPoker.Logic.Tutor;
 using CasualPoker.Logic.Tutor.View;
 using CasualPoker.View.Command;

@@ -2,7 +2,6 @@ using NorleTia.WinSystem;
 using CasualPoker.Audio;
 using CasualPoker.View.Bonus.Capsules;
 using CasualPoker.View.Command;
-using CasualPoker.View.Command.Views;
 using CasualPoker.View.Windows;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System;
-using CasualPoker.GameLogic;
 using CasualPoker.Model.Battle.Ability;
 using UnityEngine;
 

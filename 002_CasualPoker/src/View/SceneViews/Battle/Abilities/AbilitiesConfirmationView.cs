@@ -1,5 +1,6 @@
 using CasualPoker.Model.Ability;
 using CasualPoker.Model.Battle.Ability.Confirmation;
+using OutgoingConfirmationParams = CasualPoker.Model.Battle.Ability.Confirmation.OutgoingConfirmationParams;
 using CasualPoker.View.SceneViews.Battle.Cards.Animations;
 using CasualPoker.View.SceneViews.Battle.ChooseCards;
 using Strategy = CasualPoker.View.SceneViews.Battle.ChooseCards.Strategy;

@@ -1,8 +1,7 @@
 using System.Collections.Generic;
-using CasualPoker.GameLogic;
 using CasualPoker.Logic.Controllers.Localization;
 using CasualPoker.Model.Battle.Ability;
-using CasualPoker.Utils.Ngui;
+using Utils.Ngui;
 using UnityEngine;
 
 namespace CasualPoker.View.SceneViews.Battle.Abilities

@@ -1,6 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
-using CasualPoker.Utils;
+using Utils;
 
 namespace CasualPoker.View.SceneViews.Battle.Abilities {
 

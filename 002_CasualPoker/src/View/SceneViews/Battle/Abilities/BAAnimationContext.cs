@@ -1,4 +1,4 @@
-using CasualPoker.Utils.Ngui;
+using Utils.Ngui;
 using UnityEngine;
 
 namespace CasualPoker.View.SceneViews.Battle.Abilities {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Utils.Ngui;
 
 namespace CasualPoker.View.SceneViews.Battle.Abilities {
     /// <summary>

@@ -1,6 +1,5 @@
 using CasualPoker.View.SceneViews.Battle.Common;
 using CasualPoker.Model.Battle;
-using CasualPoker.View.GameLogic.Battle.Abilities;
 using DG.Tweening;
 using UnityEngine;
 

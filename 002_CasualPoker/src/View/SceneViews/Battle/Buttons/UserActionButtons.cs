@@ -161,7 +161,7 @@ namespace CasualPoker.View.SceneViews.Battle.Buttons
         /// <summary>
         /// The buttons are hidden first; the hint is shown only once their hide clips end.
         /// </summary>
-        public void ShowBasicHint(string hintText, bool showBlackOut)
+        public void ShowBasicHint(string hintText, bool showBlackOut = true)
         {
             ResetViewState();
             _viewState.showBlackout = showBlackOut;
@@ -175,7 +175,7 @@ namespace CasualPoker.View.SceneViews.Battle.Buttons
         }
 
 
-        public void ShowConfirmButton(string buttonText, Action callback, bool showBlackOut)
+        public void ShowConfirmButton(string buttonText, Action callback, bool showBlackOut = true)
         {
             ResetViewState();
             _viewState.showBlackout = showBlackOut;
@@ -186,7 +186,7 @@ namespace CasualPoker.View.SceneViews.Battle.Buttons
 
         public void ShowTwoSelectionButtonsWithDesc(string leftButtonText, Action leftCallback,
                                                     string rightButtonText, Action rightCallback,
-                                                    string description, bool showBlackOut)
+                                                    string description, bool showBlackOut = true)
         {
             ResetViewState();
             _viewState.showBlackout = showBlackOut;
@@ -200,7 +200,7 @@ namespace CasualPoker.View.SceneViews.Battle.Buttons
         public void ShowTwoSelectionButtonsWithConfirmButton(string leftButtonText, Action leftCallback,
                                                              string rightButtonText, Action rightCallback,
                                                              string confirmButtonText, Action confirmButtonCallback,
-                                                             bool showBlackOut)
+                                                             bool showBlackOut = true)
         {
             ResetViewState();
             _viewState.showBlackout = showBlackOut;

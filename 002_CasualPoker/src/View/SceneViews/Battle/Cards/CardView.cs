@@ -1,6 +1,4 @@
-using IxveVik.Utils;
 using CasualPoker.Model.Battle;
-using NGUILib.Utils;
 using UnityEngine;
 using Utils.Ngui;
 
@@ -44,7 +42,7 @@ namespace CasualPoker.View.SceneViews.Battle.Cards
 				NGUIUtils.SetSprite(_rankSprite, rankName);
                 
 				// Jack and higher ranks turn on the special back.
-				var changeBack = (int) card.value >= (int) Card.ECardValue.Jack;
+				var changeBack = (int) card.value >= (int) Card.EValue.Jack;
 				_highCardBack.SetActive(changeBack);
 			}
 		}

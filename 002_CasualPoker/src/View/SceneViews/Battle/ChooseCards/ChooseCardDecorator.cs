@@ -165,7 +165,7 @@ namespace CasualPoker.View.SceneViews.Battle.ChooseCards
         /// </summary>
         private void CheckWidgetForCollider(int depthValue)
         {
-            UIWidget widget = clickCollider.GetOrAddComponent<UIWidget>();
+            UIWidget widget = NGUITools.AddMissingComponent<UIWidget>(clickCollider.gameObject);
             widget.depth = depthValue;
         }
 

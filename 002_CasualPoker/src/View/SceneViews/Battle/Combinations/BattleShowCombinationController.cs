@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using CasualPoker.Common.Utils;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Model.Battle;
 using CasualPoker.Model.Battle.Anim;
-using CasualPoker.Model.Battle.Card;
 using CasualPoker.View.Common;
 using CasualPoker.View.SceneViews.Battle.Cards;
 using CasualPoker.View.SceneViews.Battle.Cards.Animations;

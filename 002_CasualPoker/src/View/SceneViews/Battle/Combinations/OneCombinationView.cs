@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using CasualPoker.Logic.Controllers.Localization;
 using CasualPoker.Model.Battle;
-using CasualPoker.Model.Battle.Card;
 using CasualPoker.View.SceneViews.Battle.Cards;
 using UnityEngine;
 using Utils.Ngui;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using CasualPoker.Common.Utils;
 using CasualPoker.Model.Battle;
-using CasualPoker.Model.Battle.Card;
 using UnityEngine;
 using Utils.Ngui;
 

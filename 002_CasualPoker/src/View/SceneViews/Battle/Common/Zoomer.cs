@@ -28,6 +28,10 @@ namespace CasualPoker.View.SceneViews.Battle.Common
         public WhenPlayZoomSound whenPlayZoomSound = WhenPlayZoomSound.DuringZooming;
 
 
+        // The rest pose is the transform's local position and scale at construction.
+        public Zoomer(ZoomSettings settings, Transform originalTransform, Transform zoomParent)
+            : this(settings, originalTransform, zoomParent, originalTransform.localPosition, originalTransform.localScale) { }
+
         public Zoomer(ZoomSettings settings, Transform originalTransform, Transform zoomParent, Vector3 normalPosition, Vector3 normalScale)
 		{
 			_originalParent = originalTransform.parent;

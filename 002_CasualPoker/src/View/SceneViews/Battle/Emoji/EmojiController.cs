@@ -3,7 +3,6 @@ using CasualPoker.Model.Battle;
 using CasualPoker.Model.Battle.Proxy;
 using CasualPoker.Storage;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace CasualPoker.View.SceneViews.Battle.Emoji
 {

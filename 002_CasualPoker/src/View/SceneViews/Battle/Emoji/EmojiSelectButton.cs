@@ -1,7 +1,6 @@
 using CasualPoker.Model.Battle.Proxy;
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 using Utils.Ngui;
 
 namespace CasualPoker.View.SceneViews.Battle.Emoji

@@ -2,7 +2,6 @@ using CasualPoker.Model.Battle.Proxy;
 using CasualPoker.Storage;
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace CasualPoker.View.SceneViews.Battle.Emoji
 {
@@ -126,7 +125,7 @@ namespace CasualPoker.View.SceneViews.Battle.Emoji
 
             foreach (EmojiProxyCommand.E_EmojiType emojiType in EnumUtils.GetValues<EmojiProxyCommand.E_EmojiType>())
             {
-                if (emojiType == EmojiProxyCommand.E_EmojiType.NONE)
+                if (emojiType == EmojiProxyCommand.E_EmojiType.Undefined)
                 {
                     continue;
                 }

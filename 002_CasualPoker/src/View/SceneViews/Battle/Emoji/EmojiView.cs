@@ -1,7 +1,6 @@
 using CasualPoker.Model.Battle.Proxy;
 using CasualPoker.View.SceneViews.Battle.Heroes;
 using UnityEngine;
-using UnityEngine.UI;
 using Utils.Ngui;
 
 namespace CasualPoker.View.SceneViews.Battle.Emoji
@@ -35,7 +34,7 @@ namespace CasualPoker.View.SceneViews.Battle.Emoji
 
         public void ShowEmoji(EmojiProxyCommand.E_EmojiType emojiType)
         {
-            if (emojiType == EmojiProxyCommand.E_EmojiType.NONE)
+            if (emojiType == EmojiProxyCommand.E_EmojiType.Undefined)
             {
                 return;
             }

@@ -84,7 +84,7 @@ namespace CasualPoker.View.SceneViews.Battle.History
 					foreach (BaseCardSlot slot in _slots)
 					{
 						slot.Reset();
-						slot.touchController.SetEnabledVariables(!value);
+						slot.touchController.SetEnabledVariables(!value, false, true);
 					}
 				}
 			}
@@ -163,7 +163,7 @@ namespace CasualPoker.View.SceneViews.Battle.History
 			{
 				latestSlot.touchController.OnZoom -= ShowHistoryView;
 			}
-			slot.touchController.SetEnabledVariables(!locked);
+			slot.touchController.SetEnabledVariables(!locked, false, true);
 			_slots.Insert(0, slot);
 			slot.transform.parent = grid.transform;
 			slot.transform.localScale = Vector3.one;

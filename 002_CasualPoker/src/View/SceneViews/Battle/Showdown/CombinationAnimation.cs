@@ -2,7 +2,6 @@ using System;
 using NorleTia;
 using CasualPoker.Logic.Controllers.Localization;
 using CasualPoker.Model.Battle;
-using CasualPoker.Utils.Ngui;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -154,7 +153,7 @@ namespace CasualPoker.View.SceneViews.Battle.Showdown
                 string wName = isUserWinner ? "<UserName>" : "<Rival>";
                 if (MainViewController.instance.mainLogicController != null)
                 {
-                    IBattleController battleController =
+                    Logic.Controllers.IBattleController battleController =
                         MainViewController.instance.mainLogicController.battleController;
                     if (battleController != null)
                     {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using NorleTia.Utils;
 using CasualPoker.Model.Battle;
 using CasualPoker.Model.Battle.Anim;
-using CasualPoker.Utils.Ngui;
+using Utils.Ngui;
 using CasualPoker.View.SceneViews.Battle.Cards;
 using CasualPoker.View.SceneViews.Battle.Cards.Animations;
 using CasualPoker.View.SceneViews.Battle.ChooseCards;

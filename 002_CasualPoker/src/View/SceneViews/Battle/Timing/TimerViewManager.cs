@@ -119,7 +119,7 @@ namespace CasualPoker.View.SceneViews.Battle.Timing
         
 		private void UpdateView()
 		{
-			if (_controller.state == ETimingState.Disabled)
+			if (_controller.state == ETimingState.Idle)
 			{
 				_userTimer.Hide();
 				_opponentTimer.Hide();

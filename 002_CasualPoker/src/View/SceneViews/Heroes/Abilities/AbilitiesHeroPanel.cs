@@ -1,6 +1,5 @@
 using CasualPoker.Model.Ability;
-using CasualPoker.Utils.Ngui;
-using CasualPoker.View.Assets;
+using Utils.Ngui;
 using UnityEngine;
 
 namespace CasualPoker.View.SceneViews.Heroes.Abilities

@@ -1,5 +1,4 @@
 using System;
-using CasualPoker.Logic.Controllers.LocalSettingsLogic;
 using CasualPoker.Logic.Controllers.Money;
 using CasualPoker.Logic.Controllers.UserLogic;
 using CasualPoker.Model.Ability;

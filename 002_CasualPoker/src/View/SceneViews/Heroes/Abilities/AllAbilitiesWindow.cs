@@ -7,7 +7,6 @@ using CasualPoker.View.Windows;
 using NorleTia;
 using NorleTia.WinSystem;
 using UnityEngine;
-using Utils.Ngui;
 
 namespace CasualPoker.View.SceneViews.Heroes.Abilities
 {

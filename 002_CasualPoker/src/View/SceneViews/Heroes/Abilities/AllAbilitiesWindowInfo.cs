@@ -15,7 +15,7 @@ namespace CasualPoker.View.SceneViews.Heroes.Abilities
 	/// </summary>
 	public class AllAbilitiesWindowInfo : TreeContainingInfo
     {
-        public AllAbilitiesWindowInfo([NotNull] HeroScreenData data, [NotNull] UserController uc, [NotNull] HintManager hm, [NotNull] HeroCardData hcd, Action startCloseCallback) 
+        public AllAbilitiesWindowInfo([NotNull] HeroScreenData data, [NotNull] UserController uc, [NotNull] HintManager hm, [NotNull] HeroCardData hcd, Action startCloseCallback = null) 
 			: base(hm, hcd, startCloseCallback)
         {
             this.data = data;

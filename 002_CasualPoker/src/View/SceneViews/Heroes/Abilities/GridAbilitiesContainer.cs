@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Utils.Ngui;
-using Utils.Ngui.Scripts.Extensions;
 
 
 namespace CasualPoker.View.SceneViews.Heroes.Abilities

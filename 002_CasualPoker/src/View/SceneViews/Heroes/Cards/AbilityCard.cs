@@ -2,7 +2,6 @@ using System;
 using CasualPoker.Model.Ability;
 using JetBrains.Annotations;
 using UnityEngine;
-using Utils.Ngui;
 
 
 namespace CasualPoker.View.SceneViews.Heroes.Cards

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using Utils.Ngui;
 
 
 namespace CasualPoker.View.SceneViews.Heroes.Cards

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using CasualPoker.View.Utils.Ngui;
+using Utils.Ngui;
 using UnityEngine;
 
 

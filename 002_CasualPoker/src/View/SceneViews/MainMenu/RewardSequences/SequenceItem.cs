@@ -206,11 +206,11 @@ namespace CasualPoker.View.SceneViews.MainMenu.RewardSequences
 		}
 
 		/// <summary>
-		/// Only notReady to ready and ready to received animate; other changes, including a first
+		/// Only not_ready to ready and ready to received animate; other changes, including a first
 		/// display, jump straight to the end state.
 		/// </summary>
 		static string GetAnimatorTrigger( RSItem.EState oldState, RSItem.EState newState ) {
-			if( oldState == RSItem.EState.notReady &&
+			if( oldState == RSItem.EState.not_ready &&
 			    newState == RSItem.EState.ready ) {
 				return READY_WITH_ANIM;
 			}

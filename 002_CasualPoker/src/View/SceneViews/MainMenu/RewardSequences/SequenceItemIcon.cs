@@ -4,7 +4,7 @@ using CasualPoker.Model;
 using CasualPoker.Model.Ability;
 using CasualPoker.Model.Capsules;
 using CasualPoker.Model.Res;
-using CasualPoker.View.Utils.Ngui;
+using Utils.Ngui;
 using UnityEngine;
 
 

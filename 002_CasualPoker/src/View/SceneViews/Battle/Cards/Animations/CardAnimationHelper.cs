@@ -142,8 +142,8 @@ namespace CasualPoker.View.SceneViews.Battle.Cards.Animations
 		}
         
 		private float GetPosDelay(CardPosition cardPos) {
-			if (cardPos.place == ECardPlace.Hand) {
-				// Hand cards get a random delay in [0, hideDelayRandomRange) instead of a stagger
+			if (cardPos.place == ECardPlace.User) {
+				// The user's hand cards get a random delay in [0, hideDelayRandomRange) instead of a stagger
 				// by slot index.
 				return Random.value * _settings.hideDelayRandomRange;
 			}

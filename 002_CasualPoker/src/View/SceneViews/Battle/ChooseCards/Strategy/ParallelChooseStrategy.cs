@@ -4,7 +4,6 @@ using CasualPoker.Model.Battle;
 using CasualPoker.Model.Battle.Ability.Confirmation;
 using CasualPoker.Model.Battle.Ability.Confirmation.IncomingConfirmationParams;
 using CasualPoker.Model.Battle.Ability.Confirmation.OutgoingConfirmationParams;
-using CasualPoker.View.Elements;
 namespace CasualPoker.View.SceneViews.Battle.ChooseCards.Strategy
 {
     /// <summary>

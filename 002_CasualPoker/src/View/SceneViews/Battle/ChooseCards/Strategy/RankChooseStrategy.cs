@@ -1,7 +1,6 @@
-using CasualPoker.Common.Extensions;
-using CasualPoker.Common.Utils;
 using CasualPoker.Model.Battle.Ability.Confirmation;
-using CasualPoker.Model.Battle.Card;
+using OutgoingConfirmationParams = CasualPoker.Model.Battle.Ability.Confirmation.OutgoingConfirmationParams;
+using static CasualPoker.Model.Battle.Card;
 using UnityEngine;
 
 namespace CasualPoker.View.SceneViews.Battle.ChooseCards.Strategy
@@ -56,7 +55,7 @@ namespace CasualPoker.View.SceneViews.Battle.ChooseCards.Strategy
 
             // The buttons are rebuilt on every change, so both arrows start enabled and only the
             // edge rank disables one.
-            _view.actionButtons.ShowTwoSelectionButtonsWithConfirmButton("-1", OnMinusClick, "+1", OnPlusClick, Locale.GetText("ET_DONE"), OnConfirmClick, isConfirmButtonEnabled: true);
+            _view.actionButtons.ShowTwoSelectionButtonsWithConfirmButton("-1", OnMinusClick, "+1", OnPlusClick, Locale.GetText("ET_DONE"), OnConfirmClick);
             // Ace and Two are the ends of the range; disabling the arrow here is what keeps the
             // rank from stepping past them.
             if (_curRank == EValue.Ace)

@@ -1,8 +1,7 @@
-using CasualPoker.Common.Utils;
 using CasualPoker.Model.Battle.Ability.Confirmation;
 using CasualPoker.Model.Battle.Ability.Confirmation.IncomingConfirmationParams;
 using CasualPoker.Model.Battle.Ability.Confirmation.OutgoingConfirmationParams;
-using CasualPoker.Model.Battle.Card;
+using static CasualPoker.Model.Battle.Card;
 
 namespace CasualPoker.View.SceneViews.Battle.ChooseCards.Strategy
 {

@@ -1,7 +1,5 @@
-using CasualPoker.Common;
 using CasualPoker.Model.Battle.Ability.Confirmation.IncomingConfirmationParams;
 using CasualPoker.Model.Battle.Ability.Confirmation.OutgoingConfirmationParams;
-using CasualPoker.Model.Battle.Card;
 using DG.Tweening;
 
 namespace CasualPoker.View.SceneViews.Battle.ChooseCards.Strategy

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CasualPoker.Common.Extensions;
 using CasualPoker.Model.Battle.Ability.Confirmation;
 using CasualPoker.Model.Battle.Ability.Confirmation.IncomingConfirmationParams;
 using CasualPoker.Model.Battle.Ability.Confirmation.OutgoingConfirmationParams;

@@ -1,0 +1,7 @@
+namespace CircleScroll
+{
+    public interface ICircleScrollElementFactory
+    {
+        ICircleScrollElement CreateElement();
+    }
+}

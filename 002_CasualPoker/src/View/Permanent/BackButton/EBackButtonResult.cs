@@ -1,0 +1,8 @@
+namespace View.Permanent.BackButton
+{
+    public enum EBackButtonResult
+    {
+        NotHandled,
+        Handled
+    }
+}

@@ -1,0 +1,61 @@
+// Stand-in for Unity's Component (UnityEngine): a part of a GameObject; lookups go to its object.
+using System;
+
+namespace UnityEngine {
+    public class Component : Object {
+        private GameObject _gameObject;
+
+        internal void Attach(GameObject go) { _gameObject = go; }
+
+        public GameObject gameObject { get { return _gameObject; } }
+        public Transform transform { get { return _gameObject == null ? null : _gameObject.transform; } }
+
+        public override string name {
+            get { return _gameObject == null ? base.name : _gameObject.name; }
+            set { if (_gameObject == null) { base.name = value; } else { _gameObject.name = value; } }
+        }
+
+        public string tag {
+            get { return _gameObject.tag; }
+            set { _gameObject.tag = value; }
+        }
+
+        /// <summary>Called when the component becomes part of an active hierarchy.</summary>
+        internal virtual void OnActivated() { }
+
+        /// <summary>Called when the component leaves an active hierarchy.</summary>
+        internal virtual void OnDeactivated() { }
+
+        /// <summary>Runs OnDestroy where the component has one.</summary>
+        internal virtual void OnDestroyed() { }
+
+        internal override void DestroyNow() {
+            if (_destroyed) { return; }
+            if (this is Transform) {
+                Debug.LogError("Can't destroy Transform component of '" + name + "'.");
+                return;
+            }
+            if (_gameObject.activeInHierarchy) { OnDeactivated(); }
+            OnDestroyed();
+            _gameObject.RemoveComponent(this);
+            _destroyed = true;
+            var mb = this as MonoBehaviour;
+            if (mb != null) { EngineHost.Unregister(mb); }
+        }
+
+        public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
+        public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
+        public Component[] GetComponents(Type type) { return _gameObject.GetComponents(type); }
+        public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
+        public Component GetComponentInChildren(Type type) { return _gameObject.GetComponentInChildren(type); }
+        public Component GetComponentInChildren(Type type, bool includeInactive) { return _gameObject.GetComponentInChildren(type, includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
+        public Component[] GetComponentsInChildren(Type type) { return _gameObject.GetComponentsInChildren(type); }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return _gameObject.GetComponentsInChildren(type, includeInactive); }
+        public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
+        public Component GetComponentInParent(Type type) { return _gameObject.GetComponentInParent(type); }
+    }
+}
