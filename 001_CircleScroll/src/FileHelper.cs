@@ -79,11 +79,11 @@ public static class FileHelper {
     }
 
     /// <summary>
-    /// Checked again for each subfolder, which stops recursion when the target is nested inside the
-    /// source.
+    /// Each subfolder is checked against the top target, which stops recursion when the target is
+    /// nested inside the source.
     /// </summary>
-    static void CopyAllInternal(DirectoryInfo source, DirectoryInfo target, Func<FileInfo, bool> skipPredicate) {
-        if (source.FullName.ToLower() == target.FullName.ToLower()) {
+    static void CopyAllInternal(DirectoryInfo source, DirectoryInfo target, Func<FileInfo, bool> skipPredicate, DirectoryInfo rootTarget = null) {
+        if (source.FullName.ToLower() == (rootTarget ?? target).FullName.ToLower()) {
             // we are copy into same directory, can lead to infinitive loop
             return;
         }
@@ -100,7 +100,7 @@ public static class FileHelper {
         }
         foreach (var diSourceSubDir in source.GetDirectories()) {
             var nextTargetSubDir = new DirectoryInfo(Path.Combine(target.FullName, diSourceSubDir.Name));
-            CopyAllInternal(diSourceSubDir, nextTargetSubDir, skipPredicate);
+            CopyAllInternal(diSourceSubDir, nextTargetSubDir, skipPredicate, rootTarget ?? target);
         }
     }
 }

@@ -49,8 +49,9 @@ public class ImageLoader : MonoBehaviour
             return;
         }
 
-        // Reset fires the previous callback before the new one is stored.
-        if (inProgress)
+        // Reset fires the previous callback before the new one is stored. A loader still waiting
+        // for a download slot has no request yet but is still polling, so a set url counts too.
+        if (inProgress || _url != null)
         {
             Reset();
         }

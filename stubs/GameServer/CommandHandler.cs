@@ -126,6 +126,9 @@ namespace GameServerStandIn
                         ["maxQuests"] = 3,
                         ["quests"] = new JsonArray()
                     });
+                case "systemCommands.exceptions.add":
+                    Console.WriteLine("client exception report: " + Str(data["type"]) + ": " + Str(data["message"]));
+                    return Ok("client.ok", new JsonObject());
                 case "news.get":
                     return Ok("client.news.all", new JsonObject { ["list"] = new JsonArray() });
                 case "game.heroes":
@@ -213,8 +216,9 @@ namespace GameServerStandIn
         }
 
         /// <summary>
-        /// Shaped for GetCurrentUserResponseDto: the top-level keys it reads plus the player record
-        /// (id, name, token, heroId/hero, isPlaying, isTester, avatarUrl).
+        /// Shaped for GetCurrentUserResponseDto: the top-level keys it reads (money, lang, socialNet, counts,
+        /// idClan, exp, registerSince) plus the player record of BasicParseUtils.ParsePlayer (id, name, token,
+        /// heroId, isPlaying, isTester, avatarUrl). socialNet must name a network SNManager knows (fb or vk).
         /// </summary>
         private static JsonObject Profile(JsonObject user)
         {
@@ -225,11 +229,11 @@ namespace GameServerStandIn
                 ["name"] = Str(user["name"]),
                 ["token"] = Str(user["token"]),
                 ["heroId"] = heroId,
-                ["hero"] = new JsonObject { ["id"] = heroId, ["level"] = 1 },
                 ["isPlaying"] = false,
                 ["isTester"] = false,
                 ["avatarUrl"] = string.Empty,
                 ["lang"] = Str(user["lang"]),
+                ["socialNet"] = "fb",
                 ["moneySoft"] = (int)Num(user["moneySoft"]),
                 ["moneyDust"] = (int)Num(user["moneyDust"]),
                 ["countGames"] = (int)Num(user["countGames"]),

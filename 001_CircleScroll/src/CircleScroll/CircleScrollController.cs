@@ -90,7 +90,7 @@ namespace CircleScroll
             {
                 TweenStart.Fire();
                 _targetScrollIndex = curIndex;
-                var from = _curScrollIndex + _lastScrollPosition;
+                var from = _curScrollIndex - _lastScrollPosition;
                 var to = _targetScrollIndex;
                 _tweener.Tween(OnTween, OnTweenComplete, from, to);
             }

@@ -237,12 +237,12 @@ namespace math
 					{
 						if (RectHelper.Intersect(rectangles[i], rectangles[j]))
 						{
-							// An intersecting pair is replaced by its bounding rect; --j rechecks
-							// the slot the removal shifted down. Touching edges count as
-							// intersecting.
+							// An intersecting pair is replaced by its bounding rect, and the check
+							// starts over, since the grown rect may now reach rects checked
+							// before. Touching edges count as intersecting.
 							rectangles[i] = RectHelper.JoinRects(rectangles[i], rectangles[j]);
 							rectangles.RemoveAt(j);
-							--j;
+							i = -1; break;
 						}
 					}
 					else

@@ -21,16 +21,16 @@ namespace CasualPoker.View.Bonus
 
         public override TEvent TryGetEvent()
         {
-            if (_allEvents.Count > 0)
+            while (_allEvents.Count > 0)
             {
                 TEvent result = _allEvents[0];
                 _allEvents.RemoveAt(0);
-                // An id already confirmed returns null so the same reward is never shown or
-                // confirmed twice.
+                // An id already confirmed is skipped so the same reward is never shown or
+                // confirmed twice, and the events after it are still handed out.
                 if (_sentEvents.Contains(result.eventId))
                 {
                     // іноді сервер надсилає старі події
-                    result = null;
+                    continue;
                 } else
                 {
                     _sentEvents.Add(result.eventId);

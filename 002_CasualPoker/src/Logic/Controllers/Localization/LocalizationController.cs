@@ -96,7 +96,7 @@ namespace CasualPoker.Logic.Controllers.Localization
             }
             _localeResource = loaded as LocaleProviderResource;
             
-            if (loaded == null) {
+            if (_localeResource == null) {
                 throw new Exception("Localization settings file has wrong format");
             }
         }

@@ -1,0 +1,316 @@
+using System.Collections.Generic;
+using System.Linq;
+using CasualPoker.Dispatcher;
+using CasualPoker.Dto;
+using CasualPoker.Logic.Controllers;
+using CasualPoker.Logic.Controllers.Clans;
+using CasualPoker.Logic.Controllers.Errors;
+using CasualPoker.Logic.Controllers.Money;
+using CasualPoker.Logic.Controllers.UserLogic;
+using CasualPoker.Model;
+using CasualPoker.Model.Clans;
+using CasualPoker.View.Clans.ClanCapsule;
+using CasualPoker.View.Clans.Profile;
+using CasualPoker.View.Clans.Roles;
+using CasualPoker.View.SceneViews.MainMenu;
+using CasualPoker.View.Windows.PlayerProfile;
+using CasualPoker.Model.Clans.Events;
+using CasualPoker.Network;
+using CasualPoker.Network.Requests;
+using CasualPoker.Network.Responses;
+using TinyJSON;
+using UnityEngine;
+using Xunit;
+
+namespace CasualPoker.Tests
+{
+    /// <summary>Test-owned dispatcher: sent commands kept as wire JSON; server messages parsed by the client.</summary>
+    internal sealed class ClanTestServer : BaseCommandDispatcher, IErrorHandler, IParseContext
+    {
+        public readonly List<ProxyObject> sent = new List<ProxyObject>();
+        public readonly SessionCommandDispatcher session;
+        public int userId = 1;
+
+        /// <summary>With bare, the program's MainController makes the session and runs Init itself.</summary>
+        public ClanTestServer(bool authorized = true, bool bare = false)
+        {
+            if (bare)
+                return;
+            session = new SessionCommandDispatcher(this, "en");
+            Init(this, this);
+            if (authorized)
+                session.OnAuthorizationComplete();
+        }
+
+        public override IPingSender pingSender => null;
+        protected override void InternalInit() { CallInitComplete(); }
+        protected override void InternalReset() { }
+
+        protected override void SendRequest(RequestContainer rc)
+        {
+            var batch = (ProxyObject)JSON.Load(JSON.Dump(rc, EncodeOptions.NoTypeHints));
+            foreach (Variant command in (ProxyArray)batch["commands"])
+                sent.Add((ProxyObject)command);
+        }
+
+        public string[] sentCommands => sent.Select(c => (string)c["cmd"]).ToArray();
+
+        public ProxyObject LastData(string cmd) => (ProxyObject)sent.Last(c => (string)c["cmd"] == cmd)["data"];
+
+        /// <summary>One server message with one command; ' stands for ".</summary>
+        public void Receive(string cmd, string data)
+        {
+            string json = "{'timeExecTotal':'0','commands':{'1':[{'cmd':'" + cmd + "','status':'ok','data':" + data + "}]}}";
+            OnMessageRecieved(new ResponseContainer(parseContext, (ProxyObject)JSON.Load(json.Replace('\'', '"'))));
+        }
+
+        ICustomHandlersList IErrorHandler.customHandlers => null;
+        void IErrorHandler.HandleError(E_ErrorCode info) { }
+
+        int IParseContext.userID => userId;
+        int IParseContext.rivalID => 0;
+        string IParseContext.battleID => null;
+        IGameDataController IParseContext.gameData => null;
+        int IParseContext.GetHeroId(int playerId) { return 0; }
+    }
+
+    public class ClanTests : EngineScope
+    {
+        private readonly ClanTestServer _server = new ClanTestServer();
+        private readonly UserController _users;
+        private readonly ClanEvents _clan;
+
+        public ClanTests()
+        {
+            _users = new UserController(_server.session, new MoneyPredictionController(_server, null));
+            _clan = new ClanEvents(_users, new UserProfiles(_server.session), _server.session);
+        }
+
+        internal static string Profile(int id, int clanId) =>
+            "{'id':" + id + ",'name':'me','token':'t','heroId':1,'lang':'en','moneySoft':10,'moneyDust':0," +
+            "'countGames':0,'countNameChanges':0,'idClan':" + clanId + ",'exp':0,'registerSince':0}";
+
+        private static string Chest(string active, int start, int end) =>
+            ",'chest':{'active':" + active + ",'start':" + start + ",'end':" + end + ",'level':1,'pointsTotal':0,'pointsRequire':10}";
+
+        private static readonly string CHEST_WAITS = Chest("false", 100, 0);
+
+        private static string Clan(int id, string chest = null, string users = "[{'id':1,'name':'me','role':'Leader'},{'id':2,'name':'b','role':'Member'}]") =>
+            "{'id':" + id + ",'title':'Aces','icon':3,'league_min':0,'type':'open','tag':'#AC','members_limit':30,'members_total':2," +
+            "'users':" + users + (chest ?? CHEST_WAITS) + "}";
+
+        private static string Event(long id, string type, int user, string message = "hi") =>
+            "{'id':" + id + ",'type':'" + type + "','message':'" + message + "','time_add':0,'params':{'user':{'id':" + user + ",'name':'u'}}}";
+
+        [Fact]
+        public void JoiningAClanFetchesItsProfileAndEventFeed()
+        {
+            int feeds = 0;
+            ClanInfo got = null;
+            _clan.AllEventsUpdated += () => feeds++;
+            _clan.profiles.GetClanProfile += c => got = c;
+
+            _server.Receive("client.user.profile", Profile(1, 7));
+            Assert.Equal(new[] { "clan.profile", "clan.events.getList" }, _server.sentCommands);
+            Assert.Equal(7, (int)_server.LastData("clan.profile")["idClan"]);
+
+            _server.Receive("client.clan.profile", Clan(7));
+            Assert.Same(got, _clan.profiles.TryGetClan(7));
+            Assert.Equal("Aces", got.options.title);
+            Assert.Equal(ClanOptions.EType.Open, got.options.type);
+            Assert.Equal(ClanRole.Leader, got.GetRole(1));
+
+            _server.Receive("client.clan.events.getList",
+                "{'listType':'all','list':[" + Event(5, "user_message", 2) + "," + Event(3, "user_message", 1) + "]}");
+            Assert.Equal(1, feeds);
+            Assert.Equal(new long[] { 3, 5 }, _clan.allEvents.Select(e => e.id).ToArray());
+            Assert.Equal(ClanEventType.user_own_message, _clan.allEvents[0].type);
+            Assert.Equal(ClanEventType.user_message, _clan.allEvents[1].type);
+        }
+    
+        internal const string SETTINGS =
+            "{'settings':{'supportUrl':'','countGamesNameChange':3,'countNameChangesMax':1,'priceForClan':{'type':'soft','value':1000}," +
+            "'clanMembersLimit':30,'roleInClan':{'Member':[],'Elder':['member_accept','member_kick']," +
+            "'Co-leader':['member_accept','member_kick','demote','promote'],'Leader':['clan_edit','member_accept','member_kick','demote','promote']}," +
+            "'clanChestLevels':[{'pointsRequire':100,'idCapsule':1}],'dayNextRemain':0}}";
+
+        private ClanRoleProfileController RoleController(string myRole, int targetId, string targetRole)
+        {
+            var gameData = new GameDataController();
+            gameData.SetDispatcher(_server.session);
+            _server.Receive("client.settings.all", SETTINGS);
+            _server.Receive("client.user.profile", Profile(1, 7));
+            _server.Receive("client.clan.profile", Clan(7, users:
+                "[{'id':1,'name':'me','role':'" + myRole + "'},{'id':" + targetId + ",'name':'b','role':'" + targetRole + "'}]"));
+            var target = new BasePlayerData(targetId, "b") { clan = new ClanPlayerInfo { id = 7 } };
+            var pp = new ProfileParams(_users.user, _server.session, null, _clan.profiles, gameData, _server);
+            return ClanRoleProfileController.CreateIfNeeded(pp, target);
+        }
+
+        [Theory]
+        [InlineData("Leader", "Member", new[] { EClanRoleAction.Promote, EClanRoleAction.Kick })]
+        [InlineData("Leader", "Co-leader", new[] { EClanRoleAction.MakeALeader, EClanRoleAction.Demote })]
+        [InlineData("Co-leader", "Elder", new[] { EClanRoleAction.Promote, EClanRoleAction.Demote })]
+        [InlineData("Elder", "Member", new[] { EClanRoleAction.Kick })]
+        [InlineData("Elder", "Elder", new EClanRoleAction[0])]
+        [InlineData("Member", "Leader", new EClanRoleAction[0])]
+        public void MemberActionsFollowRankAndRolePermissions(string myRole, string targetRole, EClanRoleAction[] expected)
+        {
+            Assert.Equal(expected, RoleController(myRole, 2, targetRole).GetAllActions());
+        }
+
+        [Fact]
+        public void RoleActionIsSentOnceUntilTheMembersStatusArrives()
+        {
+            var roles = RoleController("Leader", 2, "Member");
+            roles.SendAction(EClanRoleAction.Kick);
+            roles.SendAction(EClanRoleAction.Kick);
+            Assert.Equal(1, _server.sentCommands.Count(c => c == "clan.user.kick"));
+            Assert.Equal(2, (int)_server.LastData("clan.user.kick")["idUser"]);
+
+            _server.Receive("client.clan.users.status", "{'idClan':7,'listType':'partial','list':[{'id':2,'name':'b','role':'Elder','isOnline':1},{'id':9,'name':'x'}]}");
+            Assert.Equal(ClanRole.Elder, roles.TryGetPlayerData().role);
+            Assert.Equal(2, _clan.profiles.TryGetClan(7).users.Length);
+            roles.SendAction(EClanRoleAction.Demote);
+            Assert.Equal("clan.user.demote", _server.sentCommands.Last());
+        }
+
+        [Fact]
+        public void EventFeedAddsUpdatesDeletesAndTrimsWhenFull()
+        {
+            var log = new List<string>();
+            _clan.AllEventsUpdated += () => log.Add("all");
+            _clan.EventAdded += e => log.Add("add" + e.id);
+            _clan.EventUpdated += e => log.Add("upd" + e.id + e.message);
+            _clan.EventRemoved += id => log.Add("del" + id);
+            _server.Receive("client.user.profile", Profile(1, 7));
+            _server.Receive("client.clan.profile", Clan(7));
+            var first = Enumerable.Range(1, 45).Select(i => Event(i, "user_message", 2));
+            _server.Receive("client.clan.events.getList", "{'listType':'all','list':[" + string.Join(",", first) + "]}");
+
+            _server.Receive("client.clan.events.getList", "{'listType':'add','list':[" + Event(46, "clan_edit", 2) + "]}");
+            Assert.Null(_clan.profiles.TryGetClan(7));
+            _server.Receive("client.clan.events.getList", "{'listType':'update','list':[" + Event(46, "clan_edit", 2, "new") + "]}");
+            _server.Receive("client.clan.events.getList", "{'listType':'delete','list':[{'id':1},{'id':99}]}");
+            Assert.Equal(new[] { "all", "add46", "upd46new", "del1" }, log);
+            Assert.Equal(45, _clan.allEvents.Count);
+
+            var more = Enumerable.Range(47, 10).Select(i => Event(i, "user_message", 2));
+            _server.Receive("client.clan.events.getList", "{'listType':'add','list':[" + string.Join(",", more) + "]}");
+            Assert.Equal(30, _clan.allEvents.Count);
+            Assert.Equal(27, _clan.allEvents[0].id);
+            Assert.Equal("all", log.Last());
+        }
+
+        [Fact]
+        public void ChestIsStartedOnceWhenItsTimerHasRunOut()
+        {
+            _server.Receive("client.user.profile", Profile(1, 7));
+            string ready = Chest("false", 0, 0);
+            _server.Receive("client.clan.profile", Clan(7, ready));
+            _server.Receive("client.clan.profile", Clan(7, ready));
+            Assert.Equal(1, _server.sentCommands.Count(c => c == "clan.startChest"));
+        }
+
+        [Fact]
+        public void ActiveChestIsFinishedWhenItEnds()
+        {
+            _server.Receive("client.user.profile", Profile(1, 7));
+            _server.Receive("client.clan.profile", Clan(7, Chest("true", 0, 1)));
+            Assert.DoesNotContain("clan.finishChest", _server.sentCommands);
+            Assert.True(FramesUntil(() => _server.sentCommands.Contains("clan.finishChest"), 5f, 0.1f, 100));
+            Assert.DoesNotContain("clan.startChest", _server.sentCommands);
+        }
+
+        [Fact]
+        public void TopsAreRequestedBeforeLoginAndCachedPerType()
+        {
+            var tops = new ClanTops();
+            var server = new ClanTestServer(authorized: false);
+            tops.SetDispatcher(server.session);
+            ClanTopsType got = ClanTopsType.undefined;
+            tops.GetTopsEvent += t => got = t;
+
+            tops.RequestTops(ClanTopsType.country);
+            Assert.Equal("country", (string)server.LastData("clan.tops")["type"]);
+            server.Receive("client.clan.tops", "{'type':'country','list':[" + Clan(3) + "," + Clan(4) + "]}");
+            Assert.Equal(ClanTopsType.country, got);
+            Assert.Equal(new[] { 3, 4 }, tops.TryGetTops(ClanTopsType.country).Select(c => c.id).ToArray());
+            Assert.Null(tops.TryGetTops(ClanTopsType.global));
+        }
+
+        [Fact]
+        public void ClanBadgeCountsJoinAndBattleRequestsOfOthersAndTheReadyChest()
+        {
+            var chest = new ClanCapsuleEventController(_server.session);
+            _users.eventController.RegisterBasicListener(chest);
+            var badge = new ClanNotif(_clan, chest);
+            _server.Receive("client.user.profile", Profile(1, 7));
+            _server.Receive("client.clan.profile", Clan(7));
+            _server.Receive("client.clan.events.getList", "{'listType':'all','list':[" + Event(1, "join_request", 5) + "," +
+                Event(2, "battle_request", 2) + "," + Event(3, "battle_request", 1) + "," + Event(4, "user_message", 2) + "]}");
+            Assert.Equal(2, badge.notifCount);
+
+            _server.Receive("client.user.events", "{'listType':'all','events':{'chestclan':[{'id':8,'needConfirm':false,'params':{'capsuleId':2},'timeRemain':0}]}}");
+            Assert.Equal(3, badge.notifCount);
+            chest.OpenCapsule(chest.TryGetEvent());
+            Assert.Equal(8, (int)_server.LastData("user.capsule.open.ready")["id"]);
+            Assert.Equal(2, badge.notifCount);
+
+            _server.Receive("client.clan.events.getList", "{'listType':'delete','list':[{'id':1}]}");
+            Assert.Equal(1, badge.notifCount);
+        }
+
+        [Fact]
+        public void LeavingTheClanDropsItsFeedAndAsksForNothing()
+        {
+            _server.Receive("client.user.profile", Profile(1, 7));
+            _server.Receive("client.clan.events.getList", "{'listType':'all','list':[" + Event(1, "user_message", 2) + "]}");
+            int sent = _server.sent.Count;
+
+            _server.Receive("client.user.profile", Profile(1, 0));
+            Assert.Empty(_clan.allEvents);
+            Assert.Equal(sent, _server.sent.Count);
+
+            _server.Receive("client.user.profile", Profile(1, 9));
+            Assert.Equal(9, (int)_server.LastData("clan.profile")["idClan"]);
+        }
+
+        private sealed class Buttons : ClanProfileActionButtons
+        {
+            public void Make()
+            {
+                _enterButton = new GameObject("enter");
+                _sendRequestButton = new GameObject("request");
+                _leaveButton = new GameObject("leave");
+                _liquidateButton = new GameObject("liquidate");
+                _editButton = new GameObject("edit");
+            }
+
+            public string shown => string.Join(",", new[] { _enterButton, _sendRequestButton, _leaveButton, _liquidateButton, _editButton }
+                .Where(b => b.activeSelf).Select(b => b.name));
+        }
+
+        [Theory]
+        [InlineData(0, "Member", "open", 2, "enter")]
+        [InlineData(0, "Member", "closed", 2, "request")]
+        [InlineData(0, "Member", "open", 30, "")]
+        [InlineData(9, "Member", "open", 2, "")]
+        [InlineData(7, "Member", "open", 2, "leave")]
+        [InlineData(7, "Leader", "open", 2, "edit")]
+        [InlineData(7, "Leader", "open", 1, "liquidate,edit")]
+        public void ClanProfileOffersJoinLeaveOrLiquidateByTheUsersClanAndRole(int userClan, string role, string type, int members, string expected)
+        {
+            var gameData = new GameDataController();
+            gameData.SetDispatcher(_server.session);
+            _server.Receive("client.settings.all", SETTINGS);
+            _server.Receive("client.user.profile", Profile(1, userClan));
+            _server.Receive("client.clan.profile", Clan(7).Replace("'type':'open'", "'type':'" + type + "'")
+                .Replace("'members_total':2", "'members_total':" + members).Replace("'role':'Leader'", "'role':'" + role + "'"));
+            var buttons = new GameObject("buttons").AddComponent<Buttons>();
+            buttons.Make();
+            buttons.UpdateView(_clan.profiles.TryGetClan(7), _users.user, gameData.settings.clanSettings);
+            Assert.Equal(expected, buttons.shown);
+        }
+}
+}

@@ -1,0 +1,457 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using CasualPoker.Dispatcher;
+using CasualPoker.Logic.Controllers;
+using CasualPoker.Logic.Controllers.Errors;
+using CasualPoker.Logic.Controllers.Localization;
+using CasualPoker.Logic.Controllers.Money;
+using CasualPoker.Logic.Controllers.News;
+using CasualPoker.Logic.Controllers.OldUser;
+using CasualPoker.Logic.Controllers.Ping;
+using CasualPoker.Logic.Controllers.States;
+using CasualPoker.Network;
+using CasualPoker.Network.Requests;
+using CasualPoker.Network.Responses;
+using CasualPoker.View;
+using CasualPoker.View.Permanent;
+using CasualPoker.View.SceneViews.Login;
+using NorleTia.ErrorHandling;
+using TinyJSON;
+using UnityEngine;
+using Debug = UnityEngine.Debug;
+using Xunit;
+
+namespace CasualPoker.Tests
+{
+    /// <summary>
+    /// The start (job 1) against the game server stand-in, the restarts after errors (job 1), ping and the
+    /// connection indicator (job 20) and exception reports (job 21).
+    /// </summary>
+    public class StartTests : EngineScope
+    {
+        // ---- the start, end to end, against stubs/GameServer ----
+
+        [Fact]
+        public void StartReachesTheMainMenuAsANewUserThenAgainWithTheSavedToken()
+        {
+            using (var server = GameServerProcess.Start(Path.Combine(dataPath, "users.json")))
+            {
+                Environment.SetEnvironmentVariable(NorleTia.Network.ServerURLInitializer.SERVER_URL_VARIABLE, server.url);
+                ServerUrl.InitServerURL();
+
+                MainController first = RunStartToMainMenu();
+                int userId = first.userController.playerData.id;
+                Assert.Equal(2, first.gameDataController.allHeroes.Count);
+                Assert.Equal(Model.Ability.ERarity.Epic, first.gameDataController.GetAbilityData(2, "shield").rarity);
+                Assert.Equal(500, first.gameDataController.GetAbilityData(2, "shield").buyPrice.value);
+                Assert.Equal("Village", first.gameDataController.GetArenaById(1).title);
+                Assert.Equal(6, first.gameDataController.GetCapsuleById(2).content.count);
+                Assert.Equal(2, first.gameDataController.leagues.Length);
+                Assert.Equal(30, first.gameDataController.settings.clanSettings.clanMembersLimit);
+                Assert.Contains("user.create -> client.user.profile", server.Output());
+
+                // The program quits (its quit handler disposes the main controller) and starts again.
+                first.Dispose();
+                EngineHost.Reset();
+
+                MainController second = RunStartToMainMenu();
+                Assert.Equal(userId, second.userController.playerData.id);
+                Assert.Contains("user.login.byToken -> client.user.profile", server.Output());
+                second.Dispose();
+            }
+        }
+
+        private MainController RunStartToMainMenu()
+        {
+            Launcher.Program.CreateFirstScene();
+            MainController main = MainViewController.instance.mainLogicController;
+            var states = new List<EGameState> { main.gameState };
+            main.OnGameStateChanged += states.Add;
+            bool reached = FramesUntil(() => main.gameState == EGameState.MainMenu, 30f, 0.05f, 10);
+            Assert.True(reached, "states: " + string.Join(", ", states));
+            Assert.Equal(new[] { EGameState.Init, EGameState.SessionStart, EGameState.Login,
+                EGameState.RequestAdditionalData, EGameState.MainMenu }, states);
+            return main;
+        }
+
+        // ---- job 1: restart after a socket error or an urgent error ----
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void SocketErrorRestartsAtOnceRightAfterAResumeOtherwiseAfterTheErrorIsShown(bool justResumed)
+        {
+            TestGame game = NewGame();
+            game.main.Init();
+            Assert.Equal(EGameState.SessionStart, game.main.gameState);
+            game.states.Clear();
+            if (justResumed)
+            {
+                EngineHost.SendApplicationPause(true);
+                EngineHost.SendApplicationPause(false);
+            }
+            else
+            {
+                Thread.Sleep(1100);
+            }
+
+            game.dispatcher.SocketError();
+
+            if (!justResumed)
+            {
+                Assert.Equal(new[] { E_ErrorCode.Socket }, game.errorView.shown);
+                Assert.Empty(game.states);
+                game.errorView.PressRestart();
+            }
+            else
+            {
+                Assert.Empty(game.errorView.shown);
+            }
+            Assert.Equal(new[] { EGameState.Reset, EGameState.Init, EGameState.SessionStart }, game.states);
+            Assert.Equal(1, game.dispatcher.resets);
+            Assert.Equal(2, game.dispatcher.SentCommands("session.start").Count);
+        }
+
+        [Theory]
+        [InlineData("client.error.game", 404, E_ErrorCode.ServerErrorGame)]
+        [InlineData("client.error.exception", 500, E_ErrorCode.ServerErrorException)]
+        [InlineData("client.error.infoUrgent", 100, E_ErrorCode.Maintenance)]
+        [InlineData("client.error.infoUrgent", 101, E_ErrorCode.PlayingOnOtherDevice)]
+        [InlineData("client.error.infoUrgent", 7, E_ErrorCode.Undefined)]
+        public void ServerErrorIsShownAndTheGameRestartsWhenTheErrorIsClosed(string cmd, int code, E_ErrorCode shown)
+        {
+            TestGame game = NewGame();
+            game.tokenSaver.SaveToken("saved-token");
+            game.main.Init();
+            game.dispatcher.Reply("client.session.start", "{\"sid\":\"s1\"}");
+            Assert.Equal(EGameState.Login, game.main.gameState);
+            Assert.Equal("saved-token", (string)game.dispatcher.SentCommands("user.login.byToken")[0]["data"]["token"]);
+            game.states.Clear();
+
+            game.dispatcher.Reply(cmd, "{\"code\":" + code + ",\"message\":\"test\"}");
+
+            if (shown == E_ErrorCode.Undefined)
+            {
+                Assert.Empty(game.errorView.shown);
+                Assert.Equal(EGameState.Login, game.main.gameState);
+                return;
+            }
+            Assert.Equal(new[] { shown }, game.errorView.shown);
+            game.errorView.PressRestart();
+            Assert.Equal(new[] { EGameState.Reset, EGameState.Init, EGameState.SessionStart }, game.states);
+        }
+
+        // ---- job 20: ping and the connection indicator ----
+
+        [Fact]
+        public void PingWithoutPongShowsTheBadConnectionBadgeUntilThePongThenAnErrorAfterTheTimeout()
+        {
+            TestGame game = NewGame();
+            game.main.Init();
+            var go = new GameObject("ConnectionIndicator");
+            go.SetActive(false);
+            var indicator = go.AddComponent<ConnectionIndicator>();
+            Launcher.Placeholders.Fill(indicator);
+            go.SetActive(true);
+            indicator.Init(game.main.pingController);
+
+            Frames(101);
+            Assert.Equal(1, game.dispatcher.pings);
+            Assert.False(indicator.badConnectionView.activeSelf);
+            Frames(51);
+            Assert.Equal(EConnectionState.Warning, game.main.pingController.connectionState);
+            Assert.True(indicator.badConnectionView.activeSelf);
+
+            game.dispatcher.Pong();
+            Assert.Equal(EConnectionState.Connected, game.main.pingController.connectionState);
+            Assert.False(indicator.badConnectionView.activeSelf);
+
+            Frames(101);
+            Assert.Equal(2, game.dispatcher.pings);
+            Frames(151);
+            Assert.Equal(EConnectionState.Error, game.main.pingController.connectionState);
+            Assert.Equal(new[] { E_ErrorCode.PingTimeout }, game.errorView.shown);
+        }
+
+        // ---- job 21: exception reports ----
+
+        [Fact]
+        public void LoggedErrorsAreReportedToTheServerOneAfterAnother()
+        {
+            TestGame game = NewGame();
+            game.tokenSaver.SaveToken("saved-token");
+            game.main.Init();
+            var logger = new CPExceptionLogger(game.main.exceptionSender, "3.4.10", 1, 15);
+            logger.SetLogFilter(new DefLogFilter());
+            try
+            {
+                game.dispatcher.Reply("client.session.start", "{\"sid\":\"s1\"}");
+
+                Debug.Log("not an error");
+                try { throw new InvalidOperationException("first"); }
+                catch (InvalidOperationException e) { Debug.LogException(e); }
+                for (int i = 0; i < 2; i++)
+                    Debug.LogError("second"); // the same error again within the period is not sent
+
+                List<ProxyObject> reports = game.dispatcher.SentCommands("systemCommands.exceptions.add");
+                Assert.Single(reports);
+                Variant data = reports[0]["data"];
+                Assert.Equal("3.4.10", (string)data["version"]);
+                Assert.Equal("Exception", (string)data["type"]);
+                Assert.Equal("InvalidOperationException: first", (string)data["message"]);
+                Assert.Contains(nameof(LoggedErrorsAreReportedToTheServerOneAfterAnother), (string)data["stackTrace"]);
+
+                game.dispatcher.Reply("client.ok", "{}");
+                reports = game.dispatcher.SentCommands("systemCommands.exceptions.add");
+                Assert.Equal(2, reports.Count);
+                Assert.Equal("Error", (string)reports[1]["data"]["type"]);
+                Assert.Equal("second", (string)reports[1]["data"]["message"]);
+
+                game.dispatcher.Reply("client.ok", "{}");
+                Assert.Equal(2, game.dispatcher.SentCommands("systemCommands.exceptions.add").Count);
+            }
+            finally
+            {
+                logger.Dispose();
+            }
+        }
+
+        // ---- the program's MainController over a dispatcher the test owns ----
+
+        private TestGame _game;
+
+        private TestGame NewGame()
+        {
+            return _game = new TestGame();
+        }
+
+        /// <summary>As the program's quit handler does: stops the controller (and its ping timer).</summary>
+        public override void Dispose()
+        {
+            if (_game != null)
+                _game.main.Dispose();
+            base.Dispose();
+        }
+
+        /// <summary>MainController as MainViewController builds it, over a test dispatcher; the player's part is the error view.</summary>
+        private class TestGame : IGameView, IGameEvents
+        {
+            public readonly TestDispatcher dispatcher = new TestDispatcher();
+            public readonly TestErrorView errorView = new TestErrorView();
+            public readonly PrefsGameSaver tokenSaver = new PrefsGameSaver("ws://127.0.0.1:1/ws-game-api");
+            public readonly List<EGameState> states = new List<EGameState>();
+            public readonly MainController main;
+
+            public TestGame()
+            {
+                main = new MainController(this, this, dispatcher, new PingController());
+                main.OnGameStateChanged += states.Add;
+            }
+
+            public INameProvider nameProvider { get { return null; } }
+            ITokenSaver IGameView.tokenSaver { get { return tokenSaver; } }
+            public IFirstBattleLogic firstBattleLogic { get { return null; } }
+            public IDirectStartBattleView directStartBattleView { get { return null; } }
+            public IPvpStartBattleView pvpStartBattleView { get { return null; } }
+            public IMainLoader mainLoader { get { return null; } }
+            IErrorView IGameView.errorView { get { return errorView; } }
+            public IMoneyView moneyView { get { return null; } }
+            public INewsView newsView { get { return null; } }
+            public ILocalizationController localizationController { get { return null; } }
+            public IOldUserView oldUserView { get { return null; } }
+            public string defaultLang { get { return "en"; } }
+
+            public event Action OnClearData { add { } remove { } }
+            public event Action OnRestartRequested { add { } remove { } }
+            public event Action OnFinishBattle { add { } remove { } }
+        }
+
+        private class TestErrorView : IErrorView
+        {
+            public readonly List<E_ErrorCode> shown = new List<E_ErrorCode>();
+
+            public event Action<E_ErrorCode> OnViewComplete;
+
+            public void ShowError(E_ErrorCode info)
+            {
+                shown.Add(info);
+            }
+
+            /// <summary>The player presses "Restart" on the error shown last.</summary>
+            public void PressRestart()
+            {
+                OnViewComplete(shown[shown.Count - 1]);
+            }
+        }
+
+        /// <summary>
+        /// Completes its init at once, keeps what is sent (in the wire format), takes replies through the client's
+        /// parse path and answers pings when told.
+        /// </summary>
+        private class TestDispatcher : BaseCommandDispatcher, IPingSender
+        {
+            private readonly List<ProxyObject> _sent = new List<ProxyObject>();
+            public int resets;
+            public int pings;
+
+            public override IPingSender pingSender { get { return this; } }
+
+            public bool isActive { get { return true; } }
+
+            public event Action OnPongReceived;
+
+            public void SendPing()
+            {
+                pings++;
+            }
+
+            public void Pong()
+            {
+                OnPongReceived();
+            }
+
+            /// <summary>What NetworkCommandDispatcher does when its socket fails.</summary>
+            public void SocketError()
+            {
+                errorHandler.HandleError(E_ErrorCode.Socket);
+            }
+
+            public void Reply(string cmd, string data)
+            {
+                string json = "{\"timeExecTotal\":\"0.001\",\"commands\":{\"1\":[{\"cmd\":\"" + cmd +
+                    "\",\"status\":\"ok\",\"data\":" + data + "}]}}";
+                OnMessageRecieved(new ResponseContainer(parseContext, (ProxyObject)JSON.Load(json)));
+            }
+
+            public List<ProxyObject> SentCommands(string cmd)
+            {
+                var result = new List<ProxyObject>();
+                foreach (ProxyObject batch in _sent)
+                {
+                    foreach (Variant command in (ProxyArray)batch["commands"])
+                    {
+                        if ((string)command["cmd"] == cmd)
+                            result.Add((ProxyObject)command);
+                    }
+                }
+                return result;
+            }
+
+            protected override void InternalInit()
+            {
+                CallInitComplete();
+            }
+
+            protected override void InternalReset()
+            {
+                resets++;
+            }
+
+            protected override void SendRequest(RequestContainer rc)
+            {
+                _sent.Add((ProxyObject)JSON.Load(JSON.Dump(rc, EncodeOptions.NoTypeHints)));
+            }
+        }
+
+        // ---- stubs/GameServer as a process ----
+
+        private sealed class GameServerProcess : IDisposable
+        {
+            private readonly Process _process;
+            private readonly List<string> _output = new List<string>();
+
+            public string url { get; private set; }
+
+            private GameServerProcess(Process process, int port)
+            {
+                _process = process;
+                url = "ws://127.0.0.1:" + port + "/ws-game-api";
+            }
+
+            public string Output()
+            {
+                lock (_output) { return string.Join("\n", _output); }
+            }
+
+            /// <summary>
+            /// Builds stubs/GameServer into a folder of its own (so no other build's output is touched), starts it on
+            /// a free loopback port and waits for its "listening" line.
+            /// </summary>
+            public static GameServerProcess Start(string statePath)
+            {
+                string project = Path.Combine(RepoRoot(), "stubs", "GameServer", "GameServer.csproj");
+                string artifacts = Path.Combine(Path.GetTempPath(), "casualpoker-gameserver-" +
+                    ((uint)AppContext.BaseDirectory.GetHashCode()).ToString("x"));
+                Run("dotnet", "build \"" + project + "\" --artifacts-path \"" + artifacts + "\" -v q -nologo");
+                string dll = Path.Combine(artifacts, "bin", "GameServer", "debug", "GameServer.dll");
+
+                int port = FreePort();
+                var info = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port + " \"" + statePath + "\"")
+                {
+                    RedirectStandardOutput = true,
+                    RedirectStandardError = true,
+                    UseShellExecute = false
+                };
+                var server = new GameServerProcess(Process.Start(info), port);
+                var listening = new ManualResetEventSlim();
+                server._process.OutputDataReceived += (s, e) =>
+                {
+                    if (e.Data == null) return;
+                    lock (server._output) { server._output.Add(e.Data); }
+                    if (e.Data.Contains("listening")) listening.Set();
+                };
+                server._process.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (server._output) { server._output.Add(e.Data); } };
+                server._process.BeginOutputReadLine();
+                server._process.BeginErrorReadLine();
+                if (!listening.Wait(TimeSpan.FromSeconds(30)))
+                {
+                    server.Dispose();
+                    throw new InvalidOperationException("GameServer did not start: " + server.Output());
+                }
+                return server;
+            }
+
+            public void Dispose()
+            {
+                if (!_process.HasExited)
+                {
+                    _process.Kill();
+                    _process.WaitForExit(5000);
+                }
+                _process.Dispose();
+            }
+
+            private static void Run(string file, string args)
+            {
+                var info = new ProcessStartInfo(file, args) { RedirectStandardOutput = true, UseShellExecute = false };
+                using (Process p = Process.Start(info))
+                {
+                    string output = p.StandardOutput.ReadToEnd();
+                    p.WaitForExit();
+                    if (p.ExitCode != 0)
+                        throw new InvalidOperationException(file + " " + args + " failed:\n" + output);
+                }
+            }
+
+            private static int FreePort()
+            {
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                listener.Stop();
+                return port;
+            }
+
+            private static string RepoRoot([CallerFilePath] string thisFile = "")
+            {
+                return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(thisFile), "..", ".."));
+            }
+        }
+    }
+}
