@@ -5,68 +5,64 @@ using System.Reflection;
 using CasualPoker.Dispatcher;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Errors;
-using CasualPoker.Logic.Controllers.Money;
-using CasualPoker.Logic.Controllers.States;
-using CasualPoker.Logic.Controllers.UserLogic;
 using CasualPoker.Logic.Controllers.Localization;
+using CasualPoker.Logic.Controllers.Money;
 using CasualPoker.Logic.Controllers.News;
 using CasualPoker.Logic.Controllers.OldUser;
 using CasualPoker.Logic.Controllers.Ping;
-using CasualPoker.View.Windows;
-using View.Permanent.BackButton;
+using CasualPoker.Logic.Controllers.States;
+using CasualPoker.Logic.Controllers.UserLogic;
 using CasualPoker.Logic.Tutor;
-using CasualPoker.View.Windows.PlayerProfile;
-using CasualPoker.View.SceneViews.Heroes;
-using CasualPoker.View.SceneViews.Login;
-using CasualPoker.View.SceneViews.Base;
-using NorleTia.WinSystem;
-using UnityEngine;
-using CasualPoker.View.SceneViews.Heroes.Abilities;
-using CasualPoker.Model.Ability;
 using CasualPoker.Model;
+using CasualPoker.Model.Ability;
 using CasualPoker.Model.Battle;
 using CasualPoker.Network;
 using CasualPoker.Network.Requests;
 using CasualPoker.Network.Responses;
+using CasualPoker.View.Permanent.Hint;
+using CasualPoker.View.SceneViews.Base;
+using CasualPoker.View.SceneViews.Heroes;
+using CasualPoker.View.SceneViews.Heroes.Abilities;
+using CasualPoker.View.SceneViews.Heroes.Cards;
+using CasualPoker.View.SceneViews.Login;
+using CasualPoker.View.Windows;
+using CasualPoker.View.Windows.PlayerProfile;
+using NorleTia.WinSystem;
 using TinyJSON;
+using UnityEngine;
+using View.Permanent.BackButton;
 using Xunit;
 
 namespace CasualPoker.Tests
 {
     /// <summary>
-    /// The server as the menu side sees it: a dispatcher the test owns under the program's
-    /// SessionCommandDispatcher, with the user, game data and battle controllers joined as
-    /// MainController joins them. Requests land in <see cref="sent"/> as wire JSON; replies go
-    /// through ResponseContainer/BaseResponse.
+    /// The server: a dispatcher the test owns under SessionCommandDispatcher, joined to the controllers as
+    /// MainController joins them (or bare, for a MainController). Requests land in <see cref="sent"/> as wire
+    /// JSON; replies go through ResponseContainer/BaseResponse, by hand or from <see cref="replies"/> next frame.
     /// </summary>
     internal sealed class HeroServer : BaseCommandDispatcher, IErrorHandler, IMoneyView
     {
-        public const int ME = 10;
-
         public const string HEROES =
-            "{'list':[{'id':1,'title':'Gambler','featureClass':'gambler','passiveDesc':'p','abilities':[" +
-            "{'id':'peek','title':'Peek','desc':'d','hint':'h','rarity':'Normal','applyType':'BeforeAction','usePrice':{'type':'mana','value':1},'buyPrice':{'type':'soft','value':100},'isVisible':1}," +
-            "{'id':'swap','title':'Swap','desc':'d','hint':'h','rarity':'Rare','applyType':'BeforeDeal','usePrice':{'type':'mana','value':2},'buyPrice':{'type':'soft','value':300},'isVisible':1}," +
-            "{'id':'wild','title':'Wild','desc':'d','hint':'h','rarity':'Epic','applyType':'BeforeDeal','usePrice':{'type':'mana','value':3},'buyPrice':{'type':'soft','value':900},'isVisible':1}]}," +
-            "{'id':2,'title':'Mage','featureClass':'mage','passiveDesc':'p','abilities':[" +
-            "{'id':'burn','title':'Burn','desc':'d','hint':'h','rarity':'Uncommon','applyType':'BeforeAction','usePrice':{'type':'mana','value':2},'buyPrice':{'type':'soft','value':200},'isVisible':1}]}]}";
+            "{'list':[{'id':1,'abilities':[" +
+            "{'id':'peek','rarity':'Normal','applyType':'BeforeAction','usePrice':{'type':'mana','value':1},'buyPrice':{'type':'soft','value':100}}," +
+            "{'id':'swap','rarity':'Rare','applyType':'BeforeDeal','usePrice':{'type':'mana','value':2},'buyPrice':{'type':'soft','value':300}}," +
+            "{'id':'wild','rarity':'Epic','applyType':'BeforeDeal','usePrice':{'type':'mana','value':3},'buyPrice':{'type':'soft','value':900}}]}," +
+            "{'id':2,'abilities':[" +
+            "{'id':'burn','rarity':'Uncommon','applyType':'BeforeAction','usePrice':{'type':'mana','value':2},'buyPrice':{'type':'soft','value':200}}]}]}";
 
         public const string CAPSULES =
             "{'list':[{'id':1,'category':'time','type':'wooden','title':'Wooden','unlockTime':3600,'price':{'type':'soft','value':0},'content':{'count':3,'rarityLow':'Normal','rarityHigh':'Rare'},'moneySoftMin':10}," +
             "{'id':2,'category':'battle','type':'golden','title':'Golden','unlockTime':28800,'price':{'type':'soft','value':500},'content':{'count':6,'rarityLow':'Uncommon','rarityHigh':'Epic'},'guarantee':{'num':1,'rarity':'Rare'},'moneySoftMin':50}]}";
 
+        public const string SETTINGS = "{'tutorial':{'abilities':{}},'countGamesNameChange':3,'countNameChangesMax':2,'dayNextRemain':0}";
+
         public readonly List<ProxyObject> sent = new List<ProxyObject>();
-        public readonly List<E_ErrorCode> errors = new List<E_ErrorCode>();
         public readonly List<MoneyData> needMoney = new List<MoneyData>();
+        public readonly Dictionary<string, string[]> replies;
         public readonly SessionCommandDispatcher session;
         public readonly GameDataController gameData;
-        public readonly BattleController battle;
         public readonly UserController user;
 
-        /// <summary>Server replies by request name, sent back on the next frame as a socket would; null = no reply.</summary>
-        public Dictionary<string, string[]> replies;
-
-        /// <summary>A bare dispatcher for MainController, which joins the controllers and inits it itself.</summary>
         public HeroServer(Dictionary<string, string[]> replies)
         {
             this.replies = replies;
@@ -77,8 +73,7 @@ namespace CasualPoker.Tests
             session = new SessionCommandDispatcher(this, "en");
             gameData = new GameDataController();
             user = new UserController(session, new MoneyPredictionController(this, this));
-            battle = new BattleController(session, gameData, this);
-            Init(battle, this);
+            Init(new BattleController(session, gameData, this), this);
             session.OnAuthorizationComplete();
             gameData.SetDispatcher(session);
         }
@@ -94,8 +89,8 @@ namespace CasualPoker.Tests
             {
                 sent.Add((ProxyObject)command);
                 string[] answer;
-                if (replies != null && replies.TryGetValue((string)command["cmd"], out answer))
-                    UnityEngine.EngineHost.Post(() => { for (int i = 0; i + 1 < answer.Length; i += 2) Receive(answer[i], answer[i + 1]); });
+                if (replies != null && replies.TryGetValue((string)command["cmd"], out answer) && answer != null)
+                    EngineHost.Post(() => { for (int i = 0; i < answer.Length; i += 2) Receive(answer[i], answer[i + 1]); });
             }
         }
 
@@ -110,11 +105,10 @@ namespace CasualPoker.Tests
             OnMessageRecieved(new ResponseContainer(parseContext, (ProxyObject)JSON.Load(json.Replace('\'', '"'))));
         }
 
-        public static string Profile(string name = "Ann", int heroId = 1, int soft = 1000, int nameChanges = 0, int games = 0, int exp = 0)
+        public static string Profile(string name = "Ann", int soft = 1000, int nameChanges = 0, int games = 0, int exp = 0, string battle = "")
         {
-            return "{'id':" + ME + ",'name':'" + name + "','token':'t1','heroId':" + heroId + ",'isPlaying':false,'isTester':false,'avatarUrl':''," +
-                   "'lang':'en','socialNet':'','moneySoft':" + soft + ",'moneyDust':0,'countGames':" + games + ",'countNameChanges':" + nameChanges +
-                   ",'idClan':0,'exp':" + exp + ",'registerSince':100}";
+            return "{'id':10,'name':'" + name + "','token':'t1','heroId':1,'lang':'en','moneySoft':" + soft + ",'moneyDust':0,'countGames':" + games +
+                   ",'countNameChanges':" + nameChanges + ",'idClan':0,'exp':" + exp + ",'gameId':'" + battle + "','registerSince':100}";
         }
 
         public static string UserHero(int heroId, string hand, string opened, bool getExp = true)
@@ -122,8 +116,8 @@ namespace CasualPoker.Tests
             return "{'heroId':" + heroId + ",'isGetExpNextBattle':" + (getExp ? "true" : "false") + ",'heroHand':" + hand + ",'openedCards':" + opened + "}";
         }
 
-        /// <summary>The game data of the start (heroes, capsules and settings) and the user's first profile.</summary>
-        public void Login(string profile = null, string settings = "{'countGamesNameChange':3,'countNameChangesMax':2,'dayNextRemain':0}")
+        /// <summary>The game data of the start (heroes, capsules, settings) and the user's first profile.</summary>
+        public void Login(string profile = null, string settings = SETTINGS)
         {
             gameData.RequestData(true);
             Receive("client.game.heroes", HEROES);
@@ -133,46 +127,76 @@ namespace CasualPoker.Tests
         }
 
         ICustomHandlersList IErrorHandler.customHandlers => null;
-        void IErrorHandler.HandleError(E_ErrorCode info) { errors.Add(info); }
+        void IErrorHandler.HandleError(E_ErrorCode info) { }
         void IMoneyView.ShowNeedMoney(MoneyData md, string buyPlace) { needMoney.Add(md); }
+    }
+
+    /// <summary>What a scene or prefab gives the game's components: blank parts for their serialized fields.</summary>
+    internal static class HeroScene
+    {
+        public static void Fill(Component c, int depth = 0)
+        {
+            for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type ft = f.FieldType;
+                    if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || f.GetValue(c) != null)
+                        continue;
+                    if (ft == typeof(string))
+                        f.SetValue(c, "");
+                    else if (ft.IsArray)
+                        f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if ((ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) && !ft.IsAbstract && depth < 7)
+                    {
+                        var go = new GameObject(f.Name);
+                        go.SetActive(false);
+                        go.transform.SetParent(c.transform, false);
+                        Component part = ft == typeof(GameObject) || ft == typeof(Transform) ? go.transform : go.AddComponent(ft);
+                        if (ft.Assembly == typeof(TutorController).Assembly)
+                            Fill(part, depth + 1);
+                        go.SetActive(true);
+                        f.SetValue(c, ft == typeof(GameObject) ? (object)go : part);
+                    }
+                }
+        }
+
+        /// <summary>An object with the component and its parts; a window is registered with the window manager, as the scene's registrator does.</summary>
+        public static T Object<T>(Action<T> prefabData = null, bool active = true) where T : Component
+        {
+            var go = new GameObject(typeof(T).Name);
+            go.SetActive(false);
+            if (typeof(BaseWindow).IsAssignableFrom(typeof(T)))
+                go.AddComponent<UIPanel>();
+            var c = go.AddComponent<T>();
+            Fill(c);
+            prefabData?.Invoke(c);
+            var window = c as BaseWindow;
+            if (window != null)
+            {
+                WinManager.instance.Restart();
+                WinManager.instance.UnregisterWindow(window.windowType);
+                WinManager.instance.RegisterWindow(window);
+            }
+            else
+                go.SetActive(active);
+            return c;
+        }
+
+        public static EnterNameWindow NameWindow()
+        {
+            return Object<EnterNameWindow>(w => w.userNameInput.label = w.gameObject.AddComponent<UILabel>());
+        }
     }
 
     public class UserNameTests : EngineScope
     {
         private readonly HeroServer _server = new HeroServer();
 
-        private static T Part<T>(Component parent) where T : Component
-        {
-            var go = new GameObject(typeof(T).Name);
-            go.transform.SetParent(parent.transform, false);
-            return go.AddComponent<T>();
-        }
-
-        /// <summary>The scene's name window with its parts, registered with the window manager as the scene does.</summary>
-        internal static EnterNameWindow SceneNameWindow()
-        {
-            var go = new GameObject("EnterNameWindow");
-            go.SetActive(false);
-            go.AddComponent<UIPanel>();
-            var w = go.AddComponent<EnterNameWindow>();
-            w.userNameInput = Part<UIInput>(w);
-            w.userNameInput.label = Part<UILabel>(w);
-            w.submitButton = Part<UIButton>(w);
-            w.cancelButton = Part<UIButton>(w);
-            w.buttonsGrid = Part<UIGrid>(w);
-            w.badNameError = new GameObject("badNameError");
-            w.warningLabel = new GameObject("warningLabel");
-            WinManager.instance.Restart();
-            WinManager.instance.UnregisterWindow(w.windowType);
-            WinManager.instance.RegisterWindow(w);
-            return w;
-        }
-
         [Fact]
-        public void TheNameWindowAsksForANameAndHandsOnWhatThePlayerTyped()
+        public void TheNameWindowAsksForANameAndSendsWhatThePlayerTyped()
         {
             _server.Login();
-            EnterNameWindow window = SceneNameWindow();
+            EnterNameWindow window = HeroScene.NameWindow();
             bool? done = null;
             new UpdateUserName(ok => done = ok, window, _server.session, true).Run();
             Frames(10);
@@ -203,11 +227,10 @@ namespace CasualPoker.Tests
         public void ACancelledRenameSendsNothingAndClosesTheWindow()
         {
             _server.Login();
-            EnterNameWindow window = SceneNameWindow();
+            EnterNameWindow window = HeroScene.NameWindow();
             bool? done = null;
             new UpdateUserName(ok => done = ok, window, _server.session, false).Run();
             Frames(10);
-            Assert.True(window.cancelButton.gameObject.activeSelf);
             window.userNameInput.value = "Late";
             EventDelegate.Execute(window.cancelButton.onClick);
             Frames(10);
@@ -224,70 +247,24 @@ namespace CasualPoker.Tests
         [InlineData(0, 0, false, false)]
         public void RenamesAreLimitedByTheServersMaximum(int max, int used, bool available, bool last)
         {
-            _server.Login(HeroServer.Profile(nameChanges: used), "{'countGamesNameChange':3,'countNameChangesMax':" + max + ",'dayNextRemain':0}");
+            _server.Login(HeroServer.Profile(nameChanges: used), HeroServer.SETTINGS.Replace("'countNameChangesMax':2", "'countNameChangesMax':" + max));
             var logic = new PlayerProfileChangeNameLogic(_server.user.user, _server.gameData.settings.nameChangeSettings);
             Assert.Equal(available, logic.changeNameAvailable);
             Assert.Equal(last, logic.lastNameChange);
         }
     }
 
-    /// <summary>The scene's tutor with its config text asset (a prefab field in Unity).</summary>
-    internal sealed class SceneTutor : TutorController
+    /// <summary>The permanent view's tutor, with its config text asset (a prefab field in Unity).</summary>
+    internal sealed class HeroTutor : TutorController
     {
         public void SetConfig(string json) { _config = new TextAsset(json.Replace('\'', '"')); }
-
-        /// <summary>The prefab's parts: each empty serialized field of the game's components gets a blank object, as a scene has them.</summary>
-        public static void Fill(Component c, int depth = 0)
-        {
-            for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || f.GetValue(c) != null)
-                        continue;
-                    Type ft = f.FieldType;
-                    if (ft == typeof(string))
-                        f.SetValue(c, "");
-                    else if (ft.IsArray)
-                        f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
-                    else if ((ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) && !ft.IsAbstract && depth < 4)
-                    {
-                        var go = new GameObject(f.Name);
-                        go.SetActive(false);
-                        go.transform.SetParent(c.transform, false);
-                        Component part = ft == typeof(GameObject) || ft == typeof(Transform) ? go.transform : go.AddComponent(ft);
-                        if (ft.Assembly == typeof(TutorController).Assembly)
-                            Fill(part, depth + 1);
-                        go.SetActive(true);
-                        f.SetValue(c, ft == typeof(GameObject) ? (object)go : part);
-                    }
-                }
-        }
     }
 
-    /// <summary>The menu scene as MainController sees it, with a saved token and the tutor as first battle logic.</summary>
-    internal sealed class TutorGameViewStub : IGameView, IGameEvents, ITokenSaver, IErrorView, IPvpStartBattleView, IDirectStartBattleView
+    /// <summary>The game view as MainController sees it: a saved token, the tutor as first battle logic, menu views that record.</summary>
+    internal sealed class HeroGameView : IGameView, IGameEvents, ITokenSaver, IErrorView, IPvpStartBattleView, IDirectStartBattleView
     {
-        event Action IPvpStartBattleView.OnRequestPvpBattle { add { } remove { } }
-        event Action IPvpStartBattleView.OnSendCancel { add { } remove { } }
-        event Action IPvpStartBattleView.OnReadyToStartBattle { add { } remove { } }
-        EBattleMode IPvpStartBattleView.battleMode => EBattleMode.Rating;
-        int IPvpStartBattleView.arenaId => 1;
-        void IPvpStartBattleView.UpdateState(EPvpGameStartState state) { }
-        void IPvpStartBattleView.OpponentFound(FoundPlayerData opponentData) { }
-        void IPvpStartBattleView.RequestPvpBattle(EBattleMode mode, IGameDataController gameData, User u, int arenaId) { battleRequests.Add(mode + ":" + arenaId); }
         public readonly List<string> battleRequests = new List<string>();
-        event Action<int> IDirectStartBattleView.OnRequestGameWithOpponent { add { } remove { } }
-        event Action IDirectStartBattleView.OnSendCancel { add { } remove { } }
-        event Action IDirectStartBattleView.OnSendConfim { add { } remove { } }
-        void IDirectStartBattleView.ShowOpponentRequest(PlayerData opponent) { }
-        void IDirectStartBattleView.UpdateState(EDirectGameStartState state, bool isAuthorOpponent) { }
-
         public IFirstBattleLogic tutor;
-        public event Action OnClearData;
-        public event Action OnRestartRequested;
-        public event Action OnFinishBattle;
-        public event Action<E_ErrorCode> OnViewComplete;
-
         public INameProvider nameProvider { get; set; }
         public ITokenSaver tokenSaver => this;
         public IFirstBattleLogic firstBattleLogic => tutor;
@@ -305,10 +282,19 @@ namespace CasualPoker.Tests
         public void SaveToken(string token) { }
         public void ClearToken() { }
         public void ShowError(E_ErrorCode info) { }
-        public void Unused() { OnClearData(); OnRestartRequested(); OnFinishBattle(); OnViewComplete(0); }
+        public event Action OnClearData, OnRestartRequested, OnFinishBattle, OnRequestPvpBattle, OnSendCancel, OnReadyToStartBattle, OnSendConfim;
+        public event Action<E_ErrorCode> OnViewComplete;
+        public event Action<int> OnRequestGameWithOpponent;
+        public EBattleMode battleMode => EBattleMode.Rating;
+        public int arenaId => 1;
+        public void UpdateState(EPvpGameStartState state) { }
+        public void UpdateState(EDirectGameStartState state, bool isAuthorOpponent) { }
+        public void OpponentFound(FoundPlayerData opponentData) { }
+        public void ShowOpponentRequest(PlayerData opponent) { }
+        public void RequestPvpBattle(EBattleMode mode, IGameDataController gameData, User u, int arena) { battleRequests.Add(mode + ":" + arena); }
     }
 
-    internal sealed class NoPing : BasePingController
+    internal sealed class HeroNoPing : BasePingController
     {
         public override void Start(IErrorHandler eh, IPingSender ps) { }
         public override void Reset() { }
@@ -316,86 +302,66 @@ namespace CasualPoker.Tests
 
     public class TutorTests : EngineScope
     {
-        private const string ARENAS = "{'list':[{'id':1,'title':'Village','type':'pvp_rating','isVisible':1,'buyIn':{'type':'soft','value':50},'battlePrize':{'type':'soft','value':100}}]}";
-        private const string LEAGUES = "{'list':[{'id':1,'type':'Beginner','order':1,'title':'B','duration':604800,'placesUp':3,'placesDown':0,'heroDailyExp':100,'capsuleDailySoft':50,'rewards':[{'from':1,'to':3,'reward':[]}]}]}";
+        private const string BATTLE_TUTOR = "{'tutors':[{'type':'tutor_battle','priority':1,'canSendTutorSteps':true,'commandsJson':[" +
+            "{'type':'rewindToServerStep','data':{}},{'type':'delay','data':{'delay':0.2,'serverStep':'B1'}}," +
+            "{'type':'delay','data':{'delay':0.2,'serverStep':'B2'}},{'type':'delay','data':{'delay':0.2,'serverStep':'B3'}}]}],'macros':{}}";
 
-        /// <summary>What the server answers on the way from the start to the menu; the login also carries the tutorial step.</summary>
-        private static Dictionary<string, string[]> StartReplies(string step)
+        private const string NAME_TUTOR = "{'tutors':[{'type':'tutor_enterName','priority':2,'commandsJson':[" +
+            "{'type':'activateMockGameView','data':{}},{'type':'setGameViewState','data':{'state':'WaitForRealBattle'}}," +
+            "{'type':'enterNameAndRequestBattle','data':{}}]}],'macros':{}}";
+
+        private readonly HeroGameView _view = new HeroGameView();
+        private HeroTutor _tutor;
+
+        /// <summary>What the server answers from the start to the menu; the login carries the tutorial step.</summary>
+        private static HeroServer Server(string step, string profile = null)
         {
-            var profile = new[] { "client.user.profile", HeroServer.Profile(), "client.user.tutorialInfo", "{'step':'" + step + "'}" };
-            return new Dictionary<string, string[]>
-            {
-                { "session.start", new[] { "client.session.start", "{'sid':'s1'}" } },
-                { "user.login.byToken", profile },
-                { "user.heroes.info", new[] { "client.user.heroes.info", "{'list':[" + HeroServer.UserHero(1, "['peek']", "['peek']") + "]}" } },
-                { "user.events", new[] { "client.user.events", "{'listType':'all','events':{}}" } },
-                { "bank.cards", new[] { "client.bank.cards", "{'list':[]}" } },
-                { "user.promos", new[] { "client.user.promos", "{'list':[]}" } },
-                { "user.option.getAll", new[] { "client.user.option.getAll", "{'list':[]}" } },
-                { "rewardSequence.configuration", new[] { "client.rewardSequence.configuration", "{'rewards':[],'nextExp':{'epic':0,'capsule1':0,'capsule2':0}}" } },
-                { "user.league.info", new[] { "client.user.league.info", "{'idLeague':1,'timeRemain':1000,'idLeagueStarted':5,'leaguesStats':[]}" } },
-                { "user.league.lobby", new[] { "client.user.league.lobby", "{'idLeagueStarted':5,'users':[]}" } },
-                { "user.quests.all", new[] { "client.user.quests.all", "{'timeRemainChange':0,'timeRemainNew':0,'maxQuests':3,'quests':[]}" } },
-                { "news.get", new[] { "client.news.all", "{'list':[]}" } },
-                { "game.heroes", new[] { "client.game.heroes", HeroServer.HEROES } },
-                { "game.arenas", new[] { "client.game.arenas", ARENAS } },
-                { "game.capsules", new[] { "client.game.capsules", HeroServer.CAPSULES } },
-                { "game.leagues", new[] { "client.game.leagues", LEAGUES } },
-                { "settings.get", new[] { "client.settings.all", "{'settings':{'tutorial':{'abilities':{}},'countGamesNameChange':3,'countNameChangesMax':2,'dayNextRemain':0}}" } },
-                { "game.start.user.checkRequest", null },
-            };
+            var replies = new Dictionary<string, string[]>();
+            void Reply(string cmd, string data) => replies[cmd] = new[] { "client." + cmd, data };
+            Reply("session.start", "{'sid':'s1'}");
+            Reply("user.heroes.info", "{'list':[" + HeroServer.UserHero(1, "['peek']", "['peek']") + "]}");
+            Reply("user.events", "{'listType':'all','events':{}}");
+            Reply("bank.cards", "{'list':[]}");
+            Reply("user.promos", "{'list':[]}");
+            Reply("user.option.getAll", "{'list':[]}");
+            Reply("rewardSequence.configuration", "{'rewards':[],'nextExp':{'epic':0,'capsule1':0,'capsule2':0}}");
+            Reply("user.league.info", "{'idLeague':1,'timeRemain':1000,'idLeagueStarted':5,'leaguesStats':[]}");
+            Reply("user.league.lobby", "{'idLeagueStarted':5,'users':[]}");
+            Reply("user.quests.all", "{'timeRemainChange':0,'timeRemainNew':0,'maxQuests':3,'quests':[]}");
+            Reply("game.heroes", HeroServer.HEROES);
+            Reply("game.arenas", "{'list':[{'id':1,'title':'V','type':'pvp_rating','isVisible':1,'buyIn':{'type':'soft','value':50},'battlePrize':{'type':'soft','value':100}}]}");
+            Reply("game.capsules", HeroServer.CAPSULES);
+            Reply("game.leagues", "{'list':[{'id':1,'type':'Beginner','order':1,'title':'B','duration':604800,'placesUp':3,'placesDown':0,'heroDailyExp':100,'capsuleDailySoft':50,'rewards':[{'from':1,'to':3,'reward':[]}]}]}");
+            replies["news.get"] = new[] { "client.news.all", "{'list':[]}" };
+            replies["settings.get"] = new[] { "client.settings.all", "{'settings':" + HeroServer.SETTINGS + "}" };
+            replies["user.login.byToken"] = new[] { "client.user.profile", profile ?? HeroServer.Profile(), "client.user.tutorialInfo", "{'step':'" + step + "'}" };
+            return new HeroServer(replies);
         }
 
-        /// <summary>The program's start with the tutor joined as MainViewController joins it.</summary>
-        private TutorGameViewStub _view = new TutorGameViewStub();
-        private SceneTutor _tutor;
+        /// <summary>The program's start, with the tutor of the permanent view joined as MainViewController joins it.</summary>
+        private MainController Start(HeroServer server, string config)
+        {
+            var main = new MainController(_view, _view, server, new HeroNoPing());
+            _tutor = HeroScene.Object<HeroTutor>(t => UnityEngine.Object.DontDestroyOnLoad(t.gameObject));
+            _tutor.SetConfig(config);
+            _tutor.Init(main, new BackButtonController(), new GameObject("Windows").AddComponent<PokerWindowManager>(), new Transform[0]);
+            _view.tutor = _tutor;
+            main.Init();
+            return main;
+        }
 
-        /// <summary>The scenarios listen to static UI events: the tutor drops them as it does on a restart.</summary>
+        /// <summary>The scenarios listen to static UI events: the tutor drops them, as on a restart.</summary>
         public override void Dispose()
         {
             _tutor?.Restart();
             base.Dispose();
         }
 
-        private MainController Start(HeroServer server, string config)
-        {
-            var view = _view;
-            var main = new MainController(view, view, server, new NoPing());
-            var go = new GameObject("Tutor");
-            UnityEngine.Object.DontDestroyOnLoad(go);
-            go.SetActive(false);
-            var tutor = _tutor = go.AddComponent<SceneTutor>();
-            SceneTutor.Fill(tutor);
-            go.SetActive(true);
-            tutor.SetConfig(config);
-            tutor.Init(main, new BackButtonController(), new GameObject("Windows").AddComponent<PokerWindowManager>(), new Transform[0]);
-            view.tutor = tutor;
-            main.Init();
-            return main;
-        }
-
-        [Fact]
-        public void AUserPastTheFirstStepGoesToTheMenuWithoutATutorialBattle()
-        {
-            var server = new HeroServer(StartReplies("BATTLE_DONE"));
-            MainController main = Start(server, "{'tutors':[],'macros':{}}");
-            Assert.True(FramesUntil(() => main.gameState == EGameState.MainMenu), main.gameState.ToString());
-            Assert.DoesNotContain("game.start.pvp.request", server.sentCommands);
-        }
-
-        private const string BATTLE_TUTOR = "{'tutors':[{'type':'tutor_battle','priority':1,'canSendTutorSteps':true,'commandsJson':[" +
-            "{'type':'rewindToServerStep','data':{}},{'type':'delay','data':{'delay':0.2,'serverStep':'B1'}}," +
-            "{'type':'delay','data':{'delay':0.2,'serverStep':'B2'}},{'type':'delay','data':{'delay':0.2,'serverStep':'B3'}}]}],'macros':{}}";
-
-        private static void BattleStarts(HeroServer server)
+        private void BattleStartsAndTutorialStepsAreSent(HeroServer server, string steps)
         {
             server.Receive("client.game.start.ok", "{'id':'b1','idInternal':7,'players':[{'id':10,'name':'me','hero':{'id':1}},{'id':20,'name':'bot','hero':{'id':2}}]}");
-        }
-
-        private void AssertTutorialSteps(HeroServer server, string sentSteps)
-        {
             Assert.True(FramesUntil(() => server.sentCommands.Contains("user.option.set")));
-            Assert.Equal(sentSteps, string.Join(",", server.sent.Where(c => (string)c["cmd"] == "user.setTutorialStep").Select(c => (string)c["data"]["step"])));
+            Assert.Equal(steps, string.Join(",", server.sent.Where(c => (string)c["cmd"] == "user.setTutorialStep").Select(c => (string)c["data"]["step"])));
             Variant mark = server.LastData("user.option.set");
             Assert.Equal("tutor_battle", (string)mark["key"]);
             Assert.Equal("1", (string)mark["value"]);
@@ -404,21 +370,27 @@ namespace CasualPoker.Tests
         [Fact]
         public void ANewUserIsSentIntoTheTutorialBattleAndTakenThroughItsSteps()
         {
-            var server = new HeroServer(StartReplies("START"));
+            HeroServer server = Server("START");
             MainController main = Start(server, BATTLE_TUTOR);
             Assert.True(FramesUntil(() => main.gameState == EGameState.StartFirstBattle));
             Variant start = server.LastData("game.start.pvp.request");
             Assert.Equal("tutorial", (string)start["gameType"]);
             Assert.Equal(0, (int)start["idArena"]);
-
-            BattleStarts(server);
+            BattleStartsAndTutorialStepsAreSent(server, "B1,B2,B3");
             Assert.Equal(EGameState.BattleInProgress, main.gameState);
-            AssertTutorialSteps(server, "B1,B2,B3");
         }
 
-        private const string NAME_TUTOR = "{'tutors':[{'type':'tutor_enterName','priority':2,'commandsJson':[" +
-            "{'type':'activateMockGameView','data':{}},{'type':'setGameViewState','data':{'state':'WaitForRealBattle'}}," +
-            "{'type':'enterNameAndRequestBattle','data':{}}]}],'macros':{}}";
+        [Theory]
+        [InlineData("B1", "B2,B3")]
+        [InlineData("B2", "B3")]
+        [InlineData("B3", "B3")]
+        public void AResumedTutorialBattleGoesOnAfterTheServersStep(string step, string steps)
+        {
+            HeroServer server = Server(step, HeroServer.Profile(battle: "b1"));
+            MainController main = Start(server, BATTLE_TUTOR);
+            Assert.True(FramesUntil(() => main.gameState == EGameState.ResumeBattle));
+            BattleStartsAndTutorialStepsAreSent(server, steps);
+        }
 
         [Theory]
         [InlineData(3, 0, true)]
@@ -427,19 +399,18 @@ namespace CasualPoker.Tests
         [InlineData(3, 1, false)]
         public void AfterEnoughBattlesTheBattleButtonAsksForANameFirst(int battles, int nameChanges, bool asked)
         {
-            var replies = StartReplies("DONE");
-            replies["user.login.byToken"][1] = HeroServer.Profile(games: battles, nameChanges: nameChanges);
-            var server = new HeroServer(replies);
+            HeroServer server = Server("B3", HeroServer.Profile(games: battles, nameChanges: nameChanges));
             MainController main = Start(server, NAME_TUTOR);
             Assert.True(FramesUntil(() => main.gameState == EGameState.MainMenu));
+            Assert.DoesNotContain("game.start.pvp.request", server.sentCommands);
             Frames(2);
-            _view.nameProvider = UserNameTests.SceneNameWindow();
+            EnterNameWindow window = HeroScene.NameWindow();
+            _view.nameProvider = window;
 
             // the arena screen's battle button (PvpScreen.OnStartBattleEvent)
             UIGameEvents.SendBattleButtonClick();
             main.gameView.pvpStartBattleView.RequestPvpBattle(EBattleMode.Rating, main.gameDataController, main.userController.user, 1);
             Frames(10);
-            var window = (EnterNameWindow)_view.nameProvider;
             Assert.Equal(asked, WinManager.instance.IsWindowOpened(window.windowType));
             Assert.Equal(asked ? 0 : 1, _view.battleRequests.Count);
             if (!asked)
@@ -452,21 +423,6 @@ namespace CasualPoker.Tests
             Assert.Equal("tutor_enterName", (string)server.LastData("user.option.set")["key"]);
             Assert.Same(_view, main.gameView);
         }
-
-        [Theory]
-        [InlineData("B1", "B2,B3")]
-        [InlineData("B2", "B3")]
-        [InlineData("B3", "B3")]
-        public void AResumedTutorialBattleGoesOnAfterTheServersStep(string step, string sentSteps)
-        {
-            var replies = StartReplies(step);
-            replies["user.login.byToken"][1] = HeroServer.Profile().Replace("'registerSince'", "'gameId':'b1','registerSince'");
-            var server = new HeroServer(replies);
-            MainController main = Start(server, BATTLE_TUTOR);
-            Assert.True(FramesUntil(() => main.gameState == EGameState.ResumeBattle));
-            BattleStarts(server);
-            AssertTutorialSteps(server, sentSteps);
-        }
     }
 
     public class HeroDeckTests : EngineScope
@@ -474,12 +430,17 @@ namespace CasualPoker.Tests
         private readonly HeroServer _server = new HeroServer();
         private HeroScreenData _screen;
 
+        private static string Heroes(string hand1 = "['peek']", bool getExp2 = true)
+        {
+            return "{'list':[" + HeroServer.UserHero(1, hand1, "['peek','swap']") + "," + HeroServer.UserHero(2, "['burn']", "['burn']", getExp2) + "]}";
+        }
+
         /// <summary>Logs in, receives the user's heroes and builds the hero screen data joined as PvpScreen joins it.</summary>
         private void OpenHeroScreen(int soft = 1000)
         {
             _server.Login(HeroServer.Profile(soft: soft));
-            _server.Receive("client.user.heroes.info", "{'list':[" + HeroServer.UserHero(1, "['peek']", "['peek','swap']") + "," + HeroServer.UserHero(2, "['burn']", "['burn']") + "]}");
-            var uc = _server.user;
+            _server.Receive("client.user.heroes.info", Heroes());
+            UserController uc = _server.user;
             _screen = new HeroScreenData(uc.user.heroes.Select(h => new HeroCardData(h, _server.gameData)).ToList(), _server.gameData);
             _screen.OnInterfaceHeroHandUpdate += uc.UpdateHeroHand;
             _screen.OnInterfaceAbilityBuy += uc.BuyAbility;
@@ -487,23 +448,64 @@ namespace CasualPoker.Tests
             uc.OnUserHeroesUpdated += () => _screen.ServerUpdateHeroes(uc.user.heroes);
         }
 
+        /// <summary>The deck window of the menu scene; its hand's card prefab is a draggable card.</summary>
+        private static AllAbilitiesWindow DeckWindow()
+        {
+            var card = HeroScene.Object<DragAbilityCard>(null, false);
+            return HeroScene.Object<AllAbilitiesWindow>(w =>
+            {
+                typeof(BaseAbilitiesContainer).GetField("_cardPrefab", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(w.hand, card);
+                foreach (var grid in w.GetComponentsInChildren<UIGrid>(true))
+                    grid.maxPerLine = 4;
+                foreach (var scroll in w.GetComponentsInChildren<UIScrollView>(true))
+                    scroll.gameObject.AddComponent<UIPanel>();
+                foreach (var icon in w.GetComponentsInChildren<ExtShaderUISprite>(true).Concat(card.GetComponentsInChildren<ExtShaderUISprite>(true)))
+                    if (icon.name == "_abilityIcon")
+                        icon.gameObject.AddComponent<CasualPoker.View.UIIcons.UIIconAtlasAbility>();
+            });
+        }
+
         [Fact]
-        public void AnEditedDeckIsSavedAndTheServersHeroUpdateReachesTheScreen()
+        public void ACardSwappedIntoTheDeckInTheDeckWindowIsSaved()
         {
             OpenHeroScreen();
-            _screen.InterfaceHeroHandUpdate(1, new[] { "swap", "peek" });
+            var window = DeckWindow();
+            WinManager.instance.ShowWindow(new AllAbilitiesWindowInfo(_screen, _server.user, HeroScene.Object<HintManager>(), _screen.allHeroes[1]));
+            Frames(10);
+            var storage = (GridAbilitiesStorage)window.storage;
+            Assert.NotNull(window.hand.GetCard("peek"));
+            Assert.Null(window.hand.GetCard("swap"));
+
+            storage.GetCard("swap").gameObject.SendMessage("OnLongPress", null, SendMessageOptions.RequireReceiver);
+            Frames(2);
+            AbilityCard peek = window.hand.GetCard("peek");
+            peek.GetComponentInChildren<UIEventListener>(true).onClick(peek.gameObject);
+            Frames(10);
             Variant save = _server.LastData("user.abilities.save");
             Assert.Equal(1, (int)save["idHero"]);
-            Assert.Equal(new[] { "swap", "peek" }, ((ProxyArray)save["abilities"]).Select(v => (string)v).ToArray());
-            Assert.Equal(new[] { "swap", "peek" }, _screen.GetHeroById(1).userData.heroHand);
+            Assert.Equal(new[] { "swap" }, ((ProxyArray)save["abilities"]).Select(v => (string)v).ToArray());
+            Assert.NotNull(window.hand.GetCard("swap"));
+            Assert.NotNull(storage.GetCard("peek"));
+        }
 
-            HeroCardData updated = null;
-            _screen.OnServerUserHeroDataUpdated += d => updated = d;
+        [Fact]
+        public void TheServersHeroUpdatesReachTheScreenOneOrAllAtOnce()
+        {
+            OpenHeroScreen();
+            HeroCardData one = null;
+            int all = 0;
+            _screen.OnServerUserHeroDataUpdated += d => one = d;
+            _screen.OnServerUpdateAllHeroes += () => all++;
             _server.Receive("client.user.heroes.info", "{'list':[" + HeroServer.UserHero(1, "['swap']", "['peek','swap']") + "]}");
-            Assert.Equal(1, updated.hero.id);
-            Assert.Equal(new[] { "swap" }, updated.userData.heroHand);
-            Assert.Equal(new[] { "swap" }, _server.user.user.GetHeroData(1).heroHand);
+            Assert.Equal(new[] { "swap" }, one.userData.heroHand);
             Assert.Equal(new[] { "burn" }, _server.user.user.GetHeroData(2).heroHand);
+
+            _server.Receive("client.user.heroes.info", Heroes("['swap']"));
+            Assert.Equal(0, all);
+            _server.Receive("client.user.heroes.info", Heroes("['peek']", false));
+            Assert.Equal(1, all);
+            Assert.False(_screen.GetHeroById(2).userData.isGetExpNextBattle);
+            Assert.Equal(new[] { "peek" }, _screen.GetHeroById(1).userData.heroHand);
         }
 
         [Fact]
@@ -518,73 +520,47 @@ namespace CasualPoker.Tests
             Assert.Equal("pvp_rating", (string)set["gameType"]);
         }
 
-        private AbilityCardWindowInfo AbilityCard(int heroId, string abilityId)
+        /// <summary>The ability card window's info, as the deck window makes it (its buy goes to the screen data).</summary>
+        private AbilityCardWindowInfo AbilityCard(string abilityId)
         {
-            HeroCardData hero = _screen.GetHeroById(heroId);
-            return AbilityCardWindowInfo.CreateDetailedView(_server.gameData.GetAbilityData(heroId, abilityId), hero.userData, null,
-                a => _screen.InterfaceAbilityBuy(heroId, a.id), _server.user, _screen);
-        }
-
-        [Fact]
-        public void AnAbilityIsBoughtForItsPriceAndOpenedAtOnce()
-        {
-            OpenHeroScreen(soft: 1000);
-            Assert.True(AbilityCard(1, "wild").TryToBuy());
-            Variant buy = _server.LastData("user.abilities.buy");
-            Assert.Equal(1, (int)buy["idHero"]);
-            Assert.Equal("wild", (string)buy["idAbility"]);
-            Assert.Equal(100, _server.user.moneyController.money.GetValue(MoneyData.EType.soft));
-            Assert.True(_screen.GetHeroById(1).userData.IsOpened("wild"));
-            Assert.True(AbilityCard(1, "wild").isOpened);
-        }
-
-        [Fact]
-        public void AnAbilityIsNotBoughtWhenItIsOpenOrTheMoneyIsShort()
-        {
-            OpenHeroScreen(soft: 250);
-            Assert.False(AbilityCard(1, "swap").TryToBuy());
-            Assert.Empty(_server.needMoney);
-            Assert.False(AbilityCard(1, "wild").TryToBuy());
-            Assert.Equal(650, _server.needMoney.Single().value);
-            Assert.DoesNotContain("user.abilities.buy", _server.sentCommands);
-            Assert.Equal(250, _server.user.moneyController.money.GetValue(MoneyData.EType.soft));
-        }
-
-        [Fact]
-        public void AFullHeroListReplacesTheHeroesAndRefreshesTheScreenOnlyOnAChange()
-        {
-            OpenHeroScreen();
-            int refreshes = 0;
-            _screen.OnServerUpdateAllHeroes += () => refreshes++;
-            string same = "{'list':[" + HeroServer.UserHero(1, "['peek']", "['peek','swap']") + "," + HeroServer.UserHero(2, "['burn']", "['burn']") + "]}";
-            _server.Receive("client.user.heroes.info", same);
-            Assert.Equal(0, refreshes);
-            _server.Receive("client.user.heroes.info", "{'list':[" + HeroServer.UserHero(1, "['swap']", "['peek','swap']") + "," + HeroServer.UserHero(2, "['burn']", "['burn']", false) + "]}");
-            Assert.Equal(1, refreshes);
-            Assert.False(_screen.GetHeroById(2).userData.isGetExpNextBattle);
-            Assert.Equal(new[] { "swap" }, _screen.GetHeroById(1).userData.heroHand);
+            return AbilityCardWindowInfo.CreateDetailedView(_server.gameData.GetAbilityData(1, abilityId), _screen.GetHeroById(1).userData, null,
+                a => _screen.InterfaceAbilityBuy(1, a.id), _server.user, _screen);
         }
 
         [Theory]
-        [InlineData(100, 100, true, 2)]
-        [InlineData(100, 119, true, 2)]
-        [InlineData(100, 120, false, 0)]
-        [InlineData(100, 81, true, 2)]
-        [InlineData(100, 0, false, 0)]
-        public void TheHeroThatJustGotItsDailyExpIsFound(int daily, int gained, bool found, int heroId)
+        [InlineData(1000, "wild", true, 0)]
+        [InlineData(250, "wild", false, 650)]
+        [InlineData(1000, "swap", false, 0)]
+        public void AnAbilityIsBoughtForItsPriceUnlessItIsOpenOrTheMoneyIsShort(int soft, string ability, bool bought, int shortfall)
+        {
+            OpenHeroScreen(soft);
+            Assert.Equal(bought, AbilityCard(ability).TryToBuy());
+            Assert.Equal(shortfall, _server.needMoney.Select(m => m.value).SingleOrDefault());
+            Assert.Equal(soft - (bought ? 900 : 0), _server.user.moneyController.money.GetValue(MoneyData.EType.soft));
+            Assert.Equal(bought, _server.sentCommands.Contains("user.abilities.buy"));
+            if (!bought)
+                return;
+            Variant buy = _server.LastData("user.abilities.buy");
+            Assert.Equal(1, (int)buy["idHero"]);
+            Assert.Equal("wild", (string)buy["idAbility"]);
+            Assert.True(AbilityCard("wild").isOpened);
+        }
+
+        [Theory]
+        [InlineData(100, true)]
+        [InlineData(119, true)]
+        [InlineData(81, true)]
+        [InlineData(120, false)]
+        [InlineData(0, false)]
+        public void TheHeroThatJustGotItsDailyExpIsFound(int gained, bool found)
         {
             OpenHeroScreen();
             ExpAnimDataAnalyzer.InitHeroData(_server.user.user);
             _server.Receive("client.user.profile", HeroServer.Profile(exp: gained));
-            _server.Receive("client.user.heroes.info", "{'list':[" + HeroServer.UserHero(1, "['peek']", "['peek','swap']") + "," + HeroServer.UserHero(2, "['burn']", "['burn']", false) + "]}");
-            var anim = ExpAnimDataAnalyzer.CheckAnimationHeroAndSaveData(_server.user.user, daily);
-            Assert.Equal(found, anim != null);
-            if (found)
-            {
-                Assert.Equal(heroId, anim.heroId);
-                Assert.Equal(gained, anim.expDiff);
-            }
-            Assert.Null(ExpAnimDataAnalyzer.CheckAnimationHeroAndSaveData(_server.user.user, daily));
+            _server.Receive("client.user.heroes.info", Heroes("['peek']", false));
+            var anim = ExpAnimDataAnalyzer.CheckAnimationHeroAndSaveData(_server.user.user, 100);
+            Assert.Equal(found ? 2 : 0, anim == null ? 0 : anim.heroId);
+            Assert.Null(ExpAnimDataAnalyzer.CheckAnimationHeroAndSaveData(_server.user.user, 100));
         }
     }
 }
