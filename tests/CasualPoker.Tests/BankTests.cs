@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using CasualPoker.Dispatcher;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Bank;
 using CasualPoker.Logic.Controllers.Errors;
@@ -23,58 +22,11 @@ using CasualPoker.View.Windows.PlayerProfile;
 using NorleTia.WinSystem;
 using UnityEngine;
 using NorleTia.Bank;
-using CasualPoker.Network;
-using CasualPoker.Network.Requests;
-using CasualPoker.Network.Responses;
 using TinyJSON;
 using Xunit;
 
 namespace CasualPoker.Tests
 {
-    /// <summary>
-    /// The dispatcher a test owns: requests go into <see cref="sent"/> as their wire JSON, and
-    /// server replies in the wire format go through the client's own parse path. Wrapped in the
-    /// program's SessionCommandDispatcher, with authorization done.
-    /// </summary>
-    internal sealed class BankTestDispatcher : BaseCommandDispatcher, IErrorHandler
-    {
-        public readonly List<ProxyObject> sent = new List<ProxyObject>();
-        public readonly List<E_ErrorCode> errors = new List<E_ErrorCode>();
-        public readonly SessionCommandDispatcher session;
-
-        public BankTestDispatcher()
-        {
-            session = new SessionCommandDispatcher(this, "en");
-            Init(null, this);
-            session.OnAuthorizationComplete();
-        }
-
-        public override IPingSender pingSender => null;
-        protected override void InternalInit() { CallInitComplete(); }
-        protected override void InternalReset() { }
-
-        protected override void SendRequest(RequestContainer rc)
-        {
-            var batch = (ProxyObject)JSON.Load(JSON.Dump(rc, EncodeOptions.NoTypeHints));
-            foreach (Variant command in (ProxyArray)batch["commands"])
-                sent.Add((ProxyObject)command);
-        }
-
-        public string[] sentCommands => sent.Select(c => (string)c["cmd"]).ToArray();
-
-        public ProxyObject LastSent(string cmd) => sent.Last(c => (string)c["cmd"] == cmd);
-
-        /// <summary>One server message with one command; quotes may be written as '.</summary>
-        public void Receive(string cmd, string data)
-        {
-            string json = "{'timeExecTotal':'0','commands':{'1':[{'cmd':'" + cmd + "','status':'ok','data':" + data + "}]}}";
-            OnMessageRecieved(new ResponseContainer(parseContext, (ProxyObject)JSON.Load(json.Replace('\'', '"'))));
-        }
-
-        ICustomHandlersList IErrorHandler.customHandlers => null;
-        void IErrorHandler.HandleError(E_ErrorCode info) { errors.Add(info); }
-    }
-
     public class BankTests : EngineScope
     {
         private const string CARDS =
@@ -84,7 +36,7 @@ namespace CasualPoker.Tests
         private const string PROMOS =
             "{'list':[{'id':4,'type':'bankOffer','title':'p','countTotal':3,'countAvailable':2,'bankcard':'promo1','price':{'type':'real','value':99},'timeRemain':2,'discount':50,'content':[]}]}";
 
-        private readonly BankTestDispatcher _server = new BankTestDispatcher();
+        private readonly TestServer _server = new TestServer();
 
         [Fact]
         public void CardsAndPromosAreRequestedAndIndexedByName()
@@ -305,7 +257,7 @@ namespace CasualPoker.Tests
 
     public class EventTests : EngineScope
     {
-        private readonly BankTestDispatcher _server = new BankTestDispatcher();
+        private readonly TestServer _server = new TestServer();
         private readonly EventController _events;
 
         public EventTests()
@@ -326,7 +278,7 @@ namespace CasualPoker.Tests
         [Fact]
         public void BonusRewardsAreReceivedOnceThroughTheUsersSilentListener()
         {
-            var server = new BankTestDispatcher();
+            var server = new TestServer();
             var user = new UserController(server.session, new MoneyPredictionController(server, null));
             user.eventController.RequestEvents();
             Assert.Equal(new[] { "user.events" }, server.sentCommands);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CasualPoker.Dispatcher;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Errors;
 using CasualPoker.Logic.Controllers.States;
@@ -10,19 +9,16 @@ using CasualPoker.Logic.Controllers.Timing;
 using CasualPoker.Model;
 using CasualPoker.Model.Battle;
 using CasualPoker.Model.Battle.Actions;
-using CasualPoker.Network;
-using CasualPoker.Network.Requests;
-using CasualPoker.Network.Responses;
 using TinyJSON;
 using Xunit;
 
 namespace CasualPoker.Tests
 {
     /// <summary>
-    /// A dispatcher the test owns, in the program's SessionCommandDispatcher, with the BattleController as
-    /// parse context (as MainController and InitState join them); requests land in sent as wire JSON.
+    /// The battle tests' server: joined to the BattleController as MainController and InitState join them, with the
+    /// user as ME, the program's RequestSender on it, and the heroes and battle states in the wire format.
     /// </summary>
-    internal sealed class BattleServer : BaseCommandDispatcher, IErrorHandler
+    internal sealed class BattleServer : TestServer
     {
         public const int ME = 10, RIVAL = 20;
 
@@ -30,45 +26,13 @@ namespace CasualPoker.Tests
             "{'id':'peek','usePrice':{'type':'mana','value':1},'buyPrice':{'type':'soft','value':100}},{'id':'swap','usePrice':{'type':'mana','value':2},'buyPrice':{'type':'soft','value':300}}]}," +
             "{'id':2,'abilities':[{'id':'burn','usePrice':{'type':'mana','value':2},'buyPrice':{'type':'soft','value':200}}]}]}";
 
-        public readonly List<ProxyObject> sent = new List<ProxyObject>();
-        public readonly List<E_ErrorCode> errors = new List<E_ErrorCode>();
-        public readonly SessionCommandDispatcher session;
-        public readonly GameDataController gameData;
-        public readonly BattleController battle;
         public readonly RequestSender requests;
 
-        public BattleServer()
+        public BattleServer() : base(join: false)
         {
-            session = new SessionCommandDispatcher(this, "en");
-            gameData = new GameDataController();
-            battle = new BattleController(session, gameData, this);
+            JoinBattle();
             battle.SetCurrentUserId(ME);
-            Init(battle, this);
-            session.OnAuthorizationComplete();
-            gameData.SetDispatcher(session);
             requests = new RequestSender(session, battle);
-        }
-
-        public override IPingSender pingSender => null;
-        protected override void InternalInit() { CallInitComplete(); }
-        protected override void InternalReset() { }
-
-        protected override void SendRequest(RequestContainer rc)
-        {
-            var batch = (ProxyObject)JSON.Load(JSON.Dump(rc, EncodeOptions.NoTypeHints));
-            foreach (Variant command in (ProxyArray)batch["commands"])
-                sent.Add((ProxyObject)command);
-        }
-
-        public string[] sentCommands => sent.Select(c => (string)c["cmd"]).ToArray();
-
-        public Variant LastData(string cmd) => sent.Last(c => (string)c["cmd"] == cmd)["data"];
-
-        /// <summary>One server message with one command; quotes may be written as '.</summary>
-        public void Receive(string cmd, string data)
-        {
-            string json = "{'timeExecTotal':'0','commands':{'1':[{'cmd':'" + cmd + "','status':'ok','data':" + data + "}]}}";
-            OnMessageRecieved(new ResponseContainer(parseContext, (ProxyObject)JSON.Load(json.Replace('\'', '"'))));
         }
 
         /// <summary>Receives a battle message and lets the controller handle all queued ones, as BattleSceneResponseHandler does.</summary>
@@ -99,9 +63,6 @@ namespace CasualPoker.Tests
         }
 
         public static string Card(string name, int position) => "{'card':'" + name + "','position':" + position + "}";
-
-        ICustomHandlersList IErrorHandler.customHandlers => null;
-        void IErrorHandler.HandleError(E_ErrorCode info) { errors.Add(info); }
     }
 
     public class BattleTests : EngineScope

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using CasualPoker.Dispatcher;
-using CasualPoker.Dto;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Clans;
-using CasualPoker.Logic.Controllers.Errors;
 using CasualPoker.Logic.Controllers.Money;
 using CasualPoker.Logic.Controllers.UserLogic;
 using CasualPoker.Model;
@@ -15,68 +12,14 @@ using CasualPoker.View.Clans.Roles;
 using CasualPoker.View.SceneViews.MainMenu;
 using CasualPoker.View.Windows.PlayerProfile;
 using CasualPoker.Model.Clans.Events;
-using CasualPoker.Network;
-using CasualPoker.Network.Requests;
-using CasualPoker.Network.Responses;
-using TinyJSON;
 using UnityEngine;
 using Xunit;
 
 namespace CasualPoker.Tests
 {
-    /// <summary>Test-owned dispatcher: sent commands kept as wire JSON; server messages parsed by the client.</summary>
-    internal sealed class ClanTestServer : BaseCommandDispatcher, IErrorHandler, IParseContext
-    {
-        public readonly List<ProxyObject> sent = new List<ProxyObject>();
-        public readonly SessionCommandDispatcher session;
-        public int userId = 1;
-
-        /// <summary>With bare, the program's MainController makes the session and runs Init itself.</summary>
-        public ClanTestServer(bool authorized = true, bool bare = false)
-        {
-            if (bare)
-                return;
-            session = new SessionCommandDispatcher(this, "en");
-            Init(this, this);
-            if (authorized)
-                session.OnAuthorizationComplete();
-        }
-
-        public override IPingSender pingSender => null;
-        protected override void InternalInit() { CallInitComplete(); }
-        protected override void InternalReset() { }
-
-        protected override void SendRequest(RequestContainer rc)
-        {
-            var batch = (ProxyObject)JSON.Load(JSON.Dump(rc, EncodeOptions.NoTypeHints));
-            foreach (Variant command in (ProxyArray)batch["commands"])
-                sent.Add((ProxyObject)command);
-        }
-
-        public string[] sentCommands => sent.Select(c => (string)c["cmd"]).ToArray();
-
-        public ProxyObject LastData(string cmd) => (ProxyObject)sent.Last(c => (string)c["cmd"] == cmd)["data"];
-
-        /// <summary>One server message with one command; ' stands for ".</summary>
-        public void Receive(string cmd, string data)
-        {
-            string json = "{'timeExecTotal':'0','commands':{'1':[{'cmd':'" + cmd + "','status':'ok','data':" + data + "}]}}";
-            OnMessageRecieved(new ResponseContainer(parseContext, (ProxyObject)JSON.Load(json.Replace('\'', '"'))));
-        }
-
-        ICustomHandlersList IErrorHandler.customHandlers => null;
-        void IErrorHandler.HandleError(E_ErrorCode info) { }
-
-        int IParseContext.userID => userId;
-        int IParseContext.rivalID => 0;
-        string IParseContext.battleID => null;
-        IGameDataController IParseContext.gameData => null;
-        int IParseContext.GetHeroId(int playerId) { return 0; }
-    }
-
     public class ClanTests : EngineScope
     {
-        private readonly ClanTestServer _server = new ClanTestServer();
+        private readonly TestServer _server = new TestServer();
         private readonly UserController _users;
         private readonly ClanEvents _clan;
 
@@ -226,7 +169,7 @@ namespace CasualPoker.Tests
         public void TopsAreRequestedBeforeLoginAndCachedPerType()
         {
             var tops = new ClanTops();
-            var server = new ClanTestServer(authorized: false);
+            var server = new TestServer(authorized: false);
             tops.SetDispatcher(server.session);
             ClanTopsType got = ClanTopsType.undefined;
             tops.GetTopsEvent += t => got = t;

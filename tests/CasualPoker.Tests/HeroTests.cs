@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using CasualPoker.Dispatcher;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Errors;
 using CasualPoker.Logic.Controllers.Localization;
@@ -17,8 +16,6 @@ using CasualPoker.Model;
 using CasualPoker.Model.Ability;
 using CasualPoker.Model.Battle;
 using CasualPoker.Network;
-using CasualPoker.Network.Requests;
-using CasualPoker.Network.Responses;
 using CasualPoker.View.Permanent.Hint;
 using CasualPoker.View.SceneViews.Base;
 using CasualPoker.View.SceneViews.Heroes;
@@ -36,11 +33,10 @@ using Xunit;
 namespace CasualPoker.Tests
 {
     /// <summary>
-    /// The server: a dispatcher the test owns under SessionCommandDispatcher, joined to the controllers as
-    /// MainController joins them (or bare, for a MainController). Requests land in <see cref="sent"/> as wire
-    /// JSON; replies go through ResponseContainer/BaseResponse, by hand or from <see cref="replies"/> next frame.
+    /// The hero tests' server: joined to the BattleController as MainController joins it, with the user's controller
+    /// on a money prediction whose money view keeps what was missing; the start data and profiles in the wire format.
     /// </summary>
-    internal sealed class HeroServer : BaseCommandDispatcher, IErrorHandler, IMoneyView
+    internal sealed class HeroServer : TestServer, IMoneyView
     {
         public const string HEROES =
             "{'list':[{'id':1,'abilities':[" +
@@ -56,53 +52,13 @@ namespace CasualPoker.Tests
 
         public const string SETTINGS = "{'tutorial':{'abilities':{}},'countGamesNameChange':3,'countNameChangesMax':2,'dayNextRemain':0}";
 
-        public readonly List<ProxyObject> sent = new List<ProxyObject>();
         public readonly List<MoneyData> needMoney = new List<MoneyData>();
-        public readonly Dictionary<string, string[]> replies;
-        public readonly SessionCommandDispatcher session;
-        public readonly GameDataController gameData;
         public readonly UserController user;
 
-        public HeroServer(Dictionary<string, string[]> replies)
+        public HeroServer() : base(join: false)
         {
-            this.replies = replies;
-        }
-
-        public HeroServer()
-        {
-            session = new SessionCommandDispatcher(this, "en");
-            gameData = new GameDataController();
             user = new UserController(session, new MoneyPredictionController(this, this));
-            Init(new BattleController(session, gameData, this), this);
-            session.OnAuthorizationComplete();
-            gameData.SetDispatcher(session);
-        }
-
-        public override IPingSender pingSender => null;
-        protected override void InternalInit() { CallInitComplete(); }
-        protected override void InternalReset() { }
-
-        protected override void SendRequest(RequestContainer rc)
-        {
-            var batch = (ProxyObject)JSON.Load(JSON.Dump(rc, EncodeOptions.NoTypeHints));
-            foreach (Variant command in (ProxyArray)batch["commands"])
-            {
-                sent.Add((ProxyObject)command);
-                string[] answer;
-                if (replies != null && replies.TryGetValue((string)command["cmd"], out answer) && answer != null)
-                    EngineHost.Post(() => { for (int i = 0; i < answer.Length; i += 2) Receive(answer[i], answer[i + 1]); });
-            }
-        }
-
-        public string[] sentCommands => sent.Select(c => (string)c["cmd"]).ToArray();
-
-        public Variant LastData(string cmd) => sent.Last(c => (string)c["cmd"] == cmd)["data"];
-
-        /// <summary>One server message with one command; quotes may be written as '.</summary>
-        public void Receive(string cmd, string data)
-        {
-            string json = "{'timeExecTotal':'0','commands':{'1':[{'cmd':'" + cmd + "','status':'ok','data':" + data + "}]}}";
-            OnMessageRecieved(new ResponseContainer(parseContext, (ProxyObject)JSON.Load(json.Replace('\'', '"'))));
+            JoinBattle();
         }
 
         public static string Profile(string name = "Ann", int soft = 1000, int nameChanges = 0, int games = 0, int exp = 0, string battle = "")
@@ -126,8 +82,6 @@ namespace CasualPoker.Tests
             Receive("client.user.profile", profile ?? Profile());
         }
 
-        ICustomHandlersList IErrorHandler.customHandlers => null;
-        void IErrorHandler.HandleError(E_ErrorCode info) { }
         void IMoneyView.ShowNeedMoney(MoneyData md, string buyPlace) { needMoney.Add(md); }
     }
 
@@ -314,7 +268,7 @@ namespace CasualPoker.Tests
         private HeroTutor _tutor;
 
         /// <summary>What the server answers from the start to the menu; the login carries the tutorial step.</summary>
-        private static HeroServer Server(string step, string profile = null)
+        private static TestServer Server(string step, string profile = null)
         {
             var replies = new Dictionary<string, string[]>();
             void Reply(string cmd, string data) => replies[cmd] = new[] { "client." + cmd, data };
@@ -335,11 +289,11 @@ namespace CasualPoker.Tests
             replies["news.get"] = new[] { "client.news.all", "{'list':[]}" };
             replies["settings.get"] = new[] { "client.settings.all", "{'settings':" + HeroServer.SETTINGS + "}" };
             replies["user.login.byToken"] = new[] { "client.user.profile", profile ?? HeroServer.Profile(), "client.user.tutorialInfo", "{'step':'" + step + "'}" };
-            return new HeroServer(replies);
+            return new TestServer(bare: true) { replies = replies };
         }
 
         /// <summary>The program's start, with the tutor of the permanent view joined as MainViewController joins it.</summary>
-        private MainController Start(HeroServer server, string config)
+        private MainController Start(TestServer server, string config)
         {
             var main = new MainController(_view, _view, server, new HeroNoPing());
             _tutor = HeroScene.Object<HeroTutor>(t => UnityEngine.Object.DontDestroyOnLoad(t.gameObject));
@@ -357,7 +311,7 @@ namespace CasualPoker.Tests
             base.Dispose();
         }
 
-        private void BattleStartsAndTutorialStepsAreSent(HeroServer server, string steps)
+        private void BattleStartsAndTutorialStepsAreSent(TestServer server, string steps)
         {
             server.Receive("client.game.start.ok", "{'id':'b1','idInternal':7,'players':[{'id':10,'name':'me','hero':{'id':1}},{'id':20,'name':'bot','hero':{'id':2}}]}");
             Assert.True(FramesUntil(() => server.sentCommands.Contains("user.option.set")));
@@ -370,7 +324,7 @@ namespace CasualPoker.Tests
         [Fact]
         public void ANewUserIsSentIntoTheTutorialBattleAndTakenThroughItsSteps()
         {
-            HeroServer server = Server("START");
+            TestServer server = Server("START");
             MainController main = Start(server, BATTLE_TUTOR);
             Assert.True(FramesUntil(() => main.gameState == EGameState.StartFirstBattle));
             Variant start = server.LastData("game.start.pvp.request");
@@ -386,7 +340,7 @@ namespace CasualPoker.Tests
         [InlineData("B3", "B3")]
         public void AResumedTutorialBattleGoesOnAfterTheServersStep(string step, string steps)
         {
-            HeroServer server = Server(step, HeroServer.Profile(battle: "b1"));
+            TestServer server = Server(step, HeroServer.Profile(battle: "b1"));
             MainController main = Start(server, BATTLE_TUTOR);
             Assert.True(FramesUntil(() => main.gameState == EGameState.ResumeBattle));
             BattleStartsAndTutorialStepsAreSent(server, steps);
@@ -399,7 +353,7 @@ namespace CasualPoker.Tests
         [InlineData(3, 1, false)]
         public void AfterEnoughBattlesTheBattleButtonAsksForANameFirst(int battles, int nameChanges, bool asked)
         {
-            HeroServer server = Server("B3", HeroServer.Profile(games: battles, nameChanges: nameChanges));
+            TestServer server = Server("B3", HeroServer.Profile(games: battles, nameChanges: nameChanges));
             MainController main = Start(server, NAME_TUTOR);
             Assert.True(FramesUntil(() => main.gameState == EGameState.MainMenu));
             Assert.DoesNotContain("game.start.pvp.request", server.sentCommands);

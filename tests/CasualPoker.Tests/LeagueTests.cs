@@ -22,7 +22,7 @@ namespace CasualPoker.Tests
             "{'id':2,'type':'Pro','order':2,'title':'P','duration':600,'placesUp':10,'placesDown':10,'heroDailyExp':7,'capsuleDailySoft':20," +
             "'rewards':[{'from':1,'to':100,'reward':[]}]}]}";
 
-        private readonly BankTestDispatcher _server = new BankTestDispatcher();
+        private readonly TestServer _server = new TestServer();
         private readonly LeaguesController _leagues;
 
         public LeagueTests()
@@ -130,7 +130,7 @@ namespace CasualPoker.Tests
 
     public class RatingTests : EngineScope
     {
-        private readonly BankTestDispatcher _server = new BankTestDispatcher();
+        private readonly TestServer _server = new TestServer();
         private readonly RatingsController _ratings;
         private readonly List<string> _ready = new List<string>();
 
@@ -213,7 +213,7 @@ namespace CasualPoker.Tests
             "{'id':5,'class':'win','required':3,'progress':1,'description':'d','bonuses':[{'res':'money','type':'soft','value':20}]}," +
             "{'id':6,'class':'play','required':2,'progress':2,'description':'d','bonuses':[]}]}";
 
-        private readonly BankTestDispatcher _server = new BankTestDispatcher();
+        private readonly TestServer _server = new TestServer();
         private readonly QuestController _quests;
 
         public QuestTests()

@@ -21,7 +21,7 @@ namespace CasualPoker.Tests
         [Fact]
         public void NewsAreAskedForAfterLoginOnlyAndDeliveredToListeners()
         {
-            var server = new ClanTestServer(authorized: false);
+            var server = new TestServer(authorized: false);
             var news = new NewsController();
             news.SetDispatcher(server.session);
             List<NewsInfo> got = null;
@@ -76,7 +76,7 @@ namespace CasualPoker.Tests
         [InlineData("recommend", 2)]
         public void MustUpdateNewsStopsTheGameFromStartingAgain(string type, int sessionStarts)
         {
-            var server = new ClanTestServer(bare: true);
+            var server = new TestServer(bare: true);
             var view = new View();
             var main = new MainController(view, view, server, new Ping());
             main.Init();

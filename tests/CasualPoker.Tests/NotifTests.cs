@@ -14,7 +14,7 @@ namespace CasualPoker.Tests
 {
     public class NotifTests : EngineScope
     {
-        private readonly ClanTestServer _server = new ClanTestServer();
+        private readonly TestServer _server = new TestServer();
         private readonly NotifProjectParams _params = new NotifProjectParams();
         private readonly NotifController _notifs;
 

@@ -13,7 +13,7 @@ namespace CasualPoker.Tests
 {
     public class ProfileTests : EngineScope
     {
-        private readonly ClanTestServer _server = new ClanTestServer();
+        private readonly TestServer _server = new TestServer();
         private readonly UserController _users;
         private readonly UserProfiles _profiles;
         private readonly ClanEvents _clan;

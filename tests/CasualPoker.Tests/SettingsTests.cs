@@ -15,7 +15,7 @@ namespace CasualPoker.Tests
 {
     public class SettingsTests : EngineScope
     {
-        private readonly ClanTestServer _server = new ClanTestServer();
+        private readonly TestServer _server = new TestServer();
         private readonly UserController _users;
         private readonly string _oldResources = Environment.GetEnvironmentVariable(Resources.PATH_ENV);
 

@@ -12,7 +12,7 @@ namespace CasualPoker.Tests
 {
     public class SocialTests : EngineScope, ITokenSaver, ISocialConflictResolver
     {
-        private readonly ClanTestServer _server = new ClanTestServer();
+        private readonly TestServer _server = new TestServer();
         private readonly UserController _users;
         private readonly SNDispatcherEvents _events;
         private readonly SNManager _manager;

@@ -6,7 +6,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using CasualPoker.Dispatcher;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Errors;
 using CasualPoker.Logic.Controllers.Localization;
@@ -16,8 +15,6 @@ using CasualPoker.Logic.Controllers.OldUser;
 using CasualPoker.Logic.Controllers.Ping;
 using CasualPoker.Logic.Controllers.States;
 using CasualPoker.Network;
-using CasualPoker.Network.Requests;
-using CasualPoker.Network.Responses;
 using CasualPoker.View;
 using CasualPoker.View.Permanent;
 using CasualPoker.View.SceneViews.Login;
@@ -115,7 +112,7 @@ namespace CasualPoker.Tests
             }
             Assert.Equal(new[] { EGameState.Reset, EGameState.Init, EGameState.SessionStart }, game.states);
             Assert.Equal(1, game.dispatcher.resets);
-            Assert.Equal(2, game.dispatcher.SentCommands("session.start").Count);
+            Assert.Equal(2, game.dispatcher.AllSent("session.start").Count);
         }
 
         [Theory]
@@ -129,12 +126,12 @@ namespace CasualPoker.Tests
             TestGame game = NewGame();
             game.tokenSaver.SaveToken("saved-token");
             game.main.Init();
-            game.dispatcher.Reply("client.session.start", "{\"sid\":\"s1\"}");
+            game.dispatcher.Receive("client.session.start", "{\"sid\":\"s1\"}");
             Assert.Equal(EGameState.Login, game.main.gameState);
-            Assert.Equal("saved-token", (string)game.dispatcher.SentCommands("user.login.byToken")[0]["data"]["token"]);
+            Assert.Equal("saved-token", (string)game.dispatcher.AllSent("user.login.byToken")[0]["data"]["token"]);
             game.states.Clear();
 
-            game.dispatcher.Reply(cmd, "{\"code\":" + code + ",\"message\":\"test\"}");
+            game.dispatcher.Receive(cmd, "{\"code\":" + code + ",\"message\":\"test\"}");
 
             if (shown == E_ErrorCode.Undefined)
             {
@@ -191,7 +188,7 @@ namespace CasualPoker.Tests
             logger.SetLogFilter(new DefLogFilter());
             try
             {
-                game.dispatcher.Reply("client.session.start", "{\"sid\":\"s1\"}");
+                game.dispatcher.Receive("client.session.start", "{\"sid\":\"s1\"}");
 
                 Debug.Log("not an error");
                 try { throw new InvalidOperationException("first"); }
@@ -199,7 +196,7 @@ namespace CasualPoker.Tests
                 for (int i = 0; i < 2; i++)
                     Debug.LogError("second"); // the same error again within the period is not sent
 
-                List<ProxyObject> reports = game.dispatcher.SentCommands("systemCommands.exceptions.add");
+                List<ProxyObject> reports = game.dispatcher.AllSent("systemCommands.exceptions.add");
                 Assert.Single(reports);
                 Variant data = reports[0]["data"];
                 Assert.Equal("3.4.10", (string)data["version"]);
@@ -207,14 +204,14 @@ namespace CasualPoker.Tests
                 Assert.Equal("InvalidOperationException: first", (string)data["message"]);
                 Assert.Contains(nameof(LoggedErrorsAreReportedToTheServerOneAfterAnother), (string)data["stackTrace"]);
 
-                game.dispatcher.Reply("client.ok", "{}");
-                reports = game.dispatcher.SentCommands("systemCommands.exceptions.add");
+                game.dispatcher.Receive("client.ok", "{}");
+                reports = game.dispatcher.AllSent("systemCommands.exceptions.add");
                 Assert.Equal(2, reports.Count);
                 Assert.Equal("Error", (string)reports[1]["data"]["type"]);
                 Assert.Equal("second", (string)reports[1]["data"]["message"]);
 
-                game.dispatcher.Reply("client.ok", "{}");
-                Assert.Equal(2, game.dispatcher.SentCommands("systemCommands.exceptions.add").Count);
+                game.dispatcher.Receive("client.ok", "{}");
+                Assert.Equal(2, game.dispatcher.AllSent("systemCommands.exceptions.add").Count);
             }
             finally
             {
@@ -242,7 +239,7 @@ namespace CasualPoker.Tests
         /// <summary>MainController as MainViewController builds it, over a test dispatcher; the player's part is the error view.</summary>
         private class TestGame : IGameView, IGameEvents
         {
-            public readonly TestDispatcher dispatcher = new TestDispatcher();
+            public readonly PingServer dispatcher = new PingServer();
             public readonly TestErrorView errorView = new TestErrorView();
             public readonly PrefsGameSaver tokenSaver = new PrefsGameSaver("ws://127.0.0.1:1/ws-game-api");
             public readonly List<EGameState> states = new List<EGameState>();
@@ -291,14 +288,14 @@ namespace CasualPoker.Tests
         }
 
         /// <summary>
-        /// Completes its init at once, keeps what is sent (in the wire format), takes replies through the client's
-        /// parse path and answers pings when told.
+        /// The start tests' server (bare, for the MainController): it answers pings when told and fails its socket
+        /// as NetworkCommandDispatcher does.
         /// </summary>
-        private class TestDispatcher : BaseCommandDispatcher, IPingSender
+        private sealed class PingServer : TestServer, IPingSender
         {
-            private readonly List<ProxyObject> _sent = new List<ProxyObject>();
-            public int resets;
             public int pings;
+
+            public PingServer() : base(bare: true) { }
 
             public override IPingSender pingSender { get { return this; } }
 
@@ -320,42 +317,6 @@ namespace CasualPoker.Tests
             public void SocketError()
             {
                 errorHandler.HandleError(E_ErrorCode.Socket);
-            }
-
-            public void Reply(string cmd, string data)
-            {
-                string json = "{\"timeExecTotal\":\"0.001\",\"commands\":{\"1\":[{\"cmd\":\"" + cmd +
-                    "\",\"status\":\"ok\",\"data\":" + data + "}]}}";
-                OnMessageRecieved(new ResponseContainer(parseContext, (ProxyObject)JSON.Load(json)));
-            }
-
-            public List<ProxyObject> SentCommands(string cmd)
-            {
-                var result = new List<ProxyObject>();
-                foreach (ProxyObject batch in _sent)
-                {
-                    foreach (Variant command in (ProxyArray)batch["commands"])
-                    {
-                        if ((string)command["cmd"] == cmd)
-                            result.Add((ProxyObject)command);
-                    }
-                }
-                return result;
-            }
-
-            protected override void InternalInit()
-            {
-                CallInitComplete();
-            }
-
-            protected override void InternalReset()
-            {
-                resets++;
-            }
-
-            protected override void SendRequest(RequestContainer rc)
-            {
-                _sent.Add((ProxyObject)JSON.Load(JSON.Dump(rc, EncodeOptions.NoTypeHints)));
             }
         }
 
