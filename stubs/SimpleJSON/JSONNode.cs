@@ -1,6 +1,10 @@
 // Stand-in for the SimpleJSON library: JSONNode, the base of a JSON tree whose scalars are kept as text.
+using System;
 using System.Globalization;
+using System.IO;
 using System.Text;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace SimpleJSON
 {
@@ -72,135 +76,60 @@ namespace SimpleJSON
 
 		internal static void WriteString(StringBuilder sb, string s)
 		{
-			sb.Append('"');
-			foreach (char c in s)
-			{
-				switch (c)
-				{
-					case '"': sb.Append("\\\""); break;
-					case '\\': sb.Append("\\\\"); break;
-					case '\b': sb.Append("\\b"); break;
-					case '\f': sb.Append("\\f"); break;
-					case '\n': sb.Append("\\n"); break;
-					case '\r': sb.Append("\\r"); break;
-					case '\t': sb.Append("\\t"); break;
-					default:
-						if (c < ' ') sb.Append("\\u").Append(((int)c).ToString("x4"));
-						else sb.Append(c);
-						break;
-				}
-			}
-			sb.Append('"');
+			sb.Append(JsonConvert.ToString(s));
 		}
 
 		/// <summary>
-		/// Parses JSON text. Objects become JSONClass, arrays JSONArray, and every scalar a JSONData
-		/// holding its text (strings unescaped; numbers, true, false and null as written).
+		/// Parses JSON text (read by Newtonsoft.Json). Objects become JSONClass, arrays JSONArray,
+		/// and every scalar a JSONData holding its text (strings unescaped; true, false and null
+		/// as written; integers as written, other numbers as decimals keep their digits, e.g.
+		/// "1.50", while an exponent is spelled out: 1e3 gives "1000").
 		/// Malformed text throws JSONParseException.
 		/// </summary>
 		public static JSONNode Parse(string json)
 		{
-			int pos = 0;
-			JSONNode result = ParseValue(json, ref pos);
-			SkipWhitespace(json, ref pos);
-			if (pos < json.Length)
+			try
 			{
-				throw new JSONParseException("Unexpected text after the JSON value at position " + pos);
+				var reader = new JsonTextReader(new StringReader(json)) { DateParseHandling = DateParseHandling.None, FloatParseHandling = FloatParseHandling.Decimal, MaxDepth = null };
+				JToken token = JToken.ReadFrom(reader, new JsonLoadSettings());
+				while (reader.Read())
+				{
+					// Only comments may follow the value; other text throws.
+				}
+				return Map(token);
 			}
-			return result;
+			catch (JsonException e)
+			{
+				throw new JSONParseException(e.Message);
+			}
 		}
 
-		private static void SkipWhitespace(string json, ref int pos)
+		private static JSONNode Map(JToken token)
 		{
-			while (pos < json.Length && char.IsWhiteSpace(json[pos])) pos++;
-		}
-
-		private static char Next(string json, ref int pos)
-		{
-			SkipWhitespace(json, ref pos);
-			if (pos >= json.Length) throw new JSONParseException("Unexpected end of JSON");
-			return json[pos];
-		}
-
-		private static JSONNode ParseValue(string json, ref int pos)
-		{
-			char c = Next(json, ref pos);
-			if (c == '{')
+			if (token is JObject)
 			{
 				var obj = new JSONClass();
-				pos++;
-				if (Next(json, ref pos) == '}') { pos++; return obj; }
-				while (true)
+				foreach (JProperty property in ((JObject)token).Properties())
 				{
-					if (Next(json, ref pos) != '"') throw new JSONParseException("Expected a string key at position " + pos);
-					string key = ParseString(json, ref pos);
-					if (Next(json, ref pos) != ':') throw new JSONParseException("Expected ':' at position " + pos);
-					pos++;
-					obj[key] = ParseValue(json, ref pos);
-					char end = Next(json, ref pos);
-					pos++;
-					if (end == '}') return obj;
-					if (end != ',') throw new JSONParseException("Expected ',' or '}' at position " + (pos - 1));
+					obj[property.Name] = Map(property.Value);
 				}
+				return obj;
 			}
-			if (c == '[')
+			if (token is JArray)
 			{
 				var arr = new JSONArray();
-				pos++;
-				if (Next(json, ref pos) == ']') { pos++; return arr; }
-				while (true)
+				foreach (JToken item in (JArray)token)
 				{
-					arr.Add(ParseValue(json, ref pos));
-					char end = Next(json, ref pos);
-					pos++;
-					if (end == ']') return arr;
-					if (end != ',') throw new JSONParseException("Expected ',' or ']' at position " + (pos - 1));
+					arr.Add(Map(item));
 				}
+				return arr;
 			}
-			if (c == '"')
+			object value = ((JValue)token).Value;
+			if (value is bool)
 			{
-				return new JSONData(ParseString(json, ref pos));
+				return new JSONData((bool)value ? "true" : "false");
 			}
-			int start = pos;
-			while (pos < json.Length && (char.IsLetterOrDigit(json[pos]) || json[pos] == '-' || json[pos] == '+' || json[pos] == '.'))
-			{
-				pos++;
-			}
-			if (pos == start) throw new JSONParseException("Unexpected character '" + c + "' at position " + pos);
-			return new JSONData(json.Substring(start, pos - start));
-		}
-
-		private static string ParseString(string json, ref int pos)
-		{
-			pos++; // opening quote
-			var sb = new StringBuilder();
-			while (true)
-			{
-				if (pos >= json.Length) throw new JSONParseException("Unterminated string");
-				char c = json[pos++];
-				if (c == '"') return sb.ToString();
-				if (c != '\\') { sb.Append(c); continue; }
-				if (pos >= json.Length) throw new JSONParseException("Unterminated string");
-				char e = json[pos++];
-				switch (e)
-				{
-					case 'b': sb.Append('\b'); break;
-					case 'f': sb.Append('\f'); break;
-					case 'n': sb.Append('\n'); break;
-					case 'r': sb.Append('\r'); break;
-					case 't': sb.Append('\t'); break;
-					case 'u':
-						int code;
-						if (pos + 4 > json.Length || !int.TryParse(json.Substring(pos, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out code))
-						{
-							throw new JSONParseException("Bad \\u escape at position " + pos);
-						}
-						sb.Append((char)code);
-						pos += 4;
-						break;
-					default: sb.Append(e); break; // \" \\ \/
-				}
-			}
+			return new JSONData(value == null ? "null" : Convert.ToString(value, CultureInfo.InvariantCulture));
 		}
 	}
 

@@ -1,10 +1,11 @@
-// Stand-in for the TinyJSON library: the writer behind JSON.Dump.
+// Stand-in for the TinyJSON library: the writer behind JSON.Dump (Newtonsoft.Json writes the text).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Reflection;
-using System.Text;
+using Newtonsoft.Json;
 
 namespace TinyJSON
 {
@@ -24,123 +25,80 @@ namespace TinyJSON
 
 		public static string Encode(object value)
 		{
-			var sb = new StringBuilder();
-			Write(sb, value);
-			return sb.ToString();
+			var text = new StringWriter(CultureInfo.InvariantCulture);
+			Write(new JsonTextWriter(text), value);
+			return text.ToString();
 		}
 
-		private static void Write(StringBuilder sb, object value)
+		private static void Write(JsonWriter writer, object value)
 		{
 			if (value == null)
 			{
-				sb.Append("null");
+				writer.WriteNull();
 			}
-			else if (value is Variant)
+			else if (value is ProxyObject)
 			{
-				WriteVariant(sb, (Variant)value);
+				writer.WriteStartObject();
+				foreach (var pair in (ProxyObject)value)
+				{
+					writer.WritePropertyName(pair.Key);
+					Write(writer, pair.Value);
+				}
+				writer.WriteEndObject();
 			}
-			else if (value is string || value is char)
+			else if (value is Variant && !(value is ProxyArray))
 			{
-				WriteString(sb, value.ToString());
+				// ProxyString, ProxyNumber, ProxyBoolean: written as the value they hold.
+				Write(writer, ((Variant)value).Scalar);
+			}
+			else if (value is string || value is char || value is Enum)
+			{
+				writer.WriteValue(value.ToString());
 			}
 			else if (value is bool)
 			{
-				sb.Append((bool)value ? "true" : "false");
-			}
-			else if (value is Enum)
-			{
-				WriteString(sb, value.ToString());
+				writer.WriteValue((bool)value);
 			}
 			else if (value is float)
 			{
-				sb.Append(((float)value).ToString("R", CultureInfo.InvariantCulture));
+				writer.WriteRawValue(((float)value).ToString("R", CultureInfo.InvariantCulture));
 			}
 			else if (value is double)
 			{
-				sb.Append(((double)value).ToString("R", CultureInfo.InvariantCulture));
+				writer.WriteRawValue(((double)value).ToString("R", CultureInfo.InvariantCulture));
 			}
 			else if (value is IConvertible && value.GetType().IsPrimitive || value is decimal)
 			{
-				sb.Append(((IConvertible)value).ToString(CultureInfo.InvariantCulture));
+				writer.WriteRawValue(((IConvertible)value).ToString(CultureInfo.InvariantCulture));
 			}
 			else if (value is IDictionary)
 			{
-				sb.Append('{');
-				bool first = true;
+				writer.WriteStartObject();
 				foreach (DictionaryEntry entry in (IDictionary)value)
 				{
-					if (!first) sb.Append(',');
-					first = false;
-					WriteString(sb, Convert.ToString(entry.Key, CultureInfo.InvariantCulture));
-					sb.Append(':');
-					Write(sb, entry.Value);
+					writer.WritePropertyName(Convert.ToString(entry.Key, CultureInfo.InvariantCulture));
+					Write(writer, entry.Value);
 				}
-				sb.Append('}');
+				writer.WriteEndObject();
 			}
 			else if (value is IEnumerable)
 			{
-				sb.Append('[');
-				bool first = true;
+				writer.WriteStartArray();
 				foreach (object item in (IEnumerable)value)
 				{
-					if (!first) sb.Append(',');
-					first = false;
-					Write(sb, item);
+					Write(writer, item);
 				}
-				sb.Append(']');
+				writer.WriteEndArray();
 			}
 			else
 			{
-				WriteObject(sb, value);
+				WriteObject(writer, value);
 			}
 		}
 
-		private static void WriteVariant(StringBuilder sb, Variant v)
+		private static void WriteObject(JsonWriter writer, object value)
 		{
-			if (v is ProxyObject)
-			{
-				sb.Append('{');
-				bool first = true;
-				foreach (var pair in (ProxyObject)v)
-				{
-					if (!first) sb.Append(',');
-					first = false;
-					WriteString(sb, pair.Key);
-					sb.Append(':');
-					Write(sb, pair.Value);
-				}
-				sb.Append('}');
-			}
-			else if (v is ProxyArray)
-			{
-				sb.Append('[');
-				bool first = true;
-				foreach (var item in (ProxyArray)v)
-				{
-					if (!first) sb.Append(',');
-					first = false;
-					Write(sb, item);
-				}
-				sb.Append(']');
-			}
-			else if (v is ProxyString)
-			{
-				WriteString(sb, v.ToString());
-			}
-			else if (v is ProxyNumber)
-			{
-				Write(sb, v.Scalar);
-			}
-			else
-			{
-				sb.Append(v.ToString());
-			}
-		}
-
-		private static void WriteObject(StringBuilder sb, object value)
-		{
-			sb.Append('{');
-			bool first = true;
+			writer.WriteStartObject();
 			foreach (Type type in Hierarchy(value.GetType()))
 			{
 				foreach (FieldInfo field in type.GetFields(DeclaredInstance))
@@ -149,7 +107,8 @@ namespace TinyJSON
 					{
 						continue;
 					}
-					WriteMember(sb, ref first, field.Name, field.GetValue(value));
+					writer.WritePropertyName(field.Name);
+					Write(writer, field.GetValue(value));
 				}
 				foreach (PropertyInfo property in type.GetProperties(DeclaredInstance))
 				{
@@ -157,19 +116,11 @@ namespace TinyJSON
 					{
 						continue;
 					}
-					WriteMember(sb, ref first, property.Name, property.GetValue(value, null));
+					writer.WritePropertyName(property.Name);
+					Write(writer, property.GetValue(value, null));
 				}
 			}
-			sb.Append('}');
-		}
-
-		private static void WriteMember(StringBuilder sb, ref bool first, string name, object memberValue)
-		{
-			if (!first) sb.Append(',');
-			first = false;
-			WriteString(sb, name);
-			sb.Append(':');
-			Write(sb, memberValue);
+			writer.WriteEndObject();
 		}
 
 		/// <summary>[Exclude] always wins; [Include] adds what is not written by default.</summary>
@@ -191,35 +142,6 @@ namespace TinyJSON
 				result.Insert(0, t);
 			}
 			return result;
-		}
-
-		private static void WriteString(StringBuilder sb, string s)
-		{
-			sb.Append('"');
-			foreach (char c in s)
-			{
-				switch (c)
-				{
-					case '"': sb.Append("\\\""); break;
-					case '\\': sb.Append("\\\\"); break;
-					case '\b': sb.Append("\\b"); break;
-					case '\f': sb.Append("\\f"); break;
-					case '\n': sb.Append("\\n"); break;
-					case '\r': sb.Append("\\r"); break;
-					case '\t': sb.Append("\\t"); break;
-					default:
-						if (c < ' ')
-						{
-							sb.Append("\\u").Append(((int)c).ToString("x4"));
-						}
-						else
-						{
-							sb.Append(c);
-						}
-						break;
-				}
-			}
-			sb.Append('"');
 		}
 	}
 }
