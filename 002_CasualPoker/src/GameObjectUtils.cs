@@ -71,10 +71,6 @@ public static class GameObjectUtils {
         }
     }
 
-    public static void SetLayerRecursively(this GameObject go, int layer) {
-        SetLayerRecursively(go.transform, layer);
-    }
-
     /// <summary>
     /// Keeps the object when a new scene loads.
     /// </summary>

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UICamera: the global UI event hooks and message sending; there is no touch input, so Click and Drag stand in for a tap and a swipe.
+// Stand-in for NGUI's UICamera: the global UI event hooks and message sending; there is no touch input.
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -12,8 +12,6 @@ public class UICamera : MonoBehaviour
 	{
 		public Vector2 delta;
 		public Vector2 totalDelta;
-		public GameObject current;
-		public GameObject pressed;
 	}
 
 	public static VoidDelegate onClick;
@@ -50,53 +48,5 @@ public class UICamera : MonoBehaviour
 		{
 			go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 		}
-	}
-
-	/// <summary>
-	/// Stand-in only: what UICamera does for a touch pressed and released over go — press, select,
-	/// release, then the global onClick hook and the OnClick message.
-	/// </summary>
-	public static void Click(GameObject go)
-	{
-		if (go == null) return;
-		Press(go);
-		Release(go);
-		if (onClick != null) onClick(go);
-		Notify(go, "OnClick", null);
-		currentTouch = null;
-	}
-
-	/// <summary>
-	/// Stand-in only: what UICamera does for a touch pressed on go, moved by delta and released
-	/// (no click follows a drag).
-	/// </summary>
-	public static void Drag(GameObject go, Vector2 delta)
-	{
-		if (go == null) return;
-		Press(go);
-		Notify(go, "OnDragStart", null);
-		currentTouch.delta = delta;
-		currentTouch.totalDelta = delta;
-		if (onDrag != null) onDrag(go, delta);
-		Notify(go, "OnDrag", delta);
-		if (onDragEnd != null) onDragEnd(go);
-		Notify(go, "OnDragEnd", null);
-		Release(go);
-		currentTouch = null;
-	}
-
-	private static void Press(GameObject go)
-	{
-		lastWorldPosition = go.transform.position;
-		currentTouch = new MouseOrTouch { current = go, pressed = go };
-		if (onPress != null) onPress(go, true);
-		Notify(go, "OnPress", true);
-		selectedObject = go;
-	}
-
-	private static void Release(GameObject go)
-	{
-		if (onPress != null) onPress(go, false);
-		Notify(go, "OnPress", false);
 	}
 }

@@ -10,8 +10,6 @@ public class UICenterOnChild : MonoBehaviour
 
 	private GameObject _centeredObject;
 
-	public GameObject centeredObject { get { return _centeredObject; } }
-
 	private void Start()
 	{
 		Recenter();

@@ -39,12 +39,6 @@ public class UIInput : MonoBehaviour
 		}
 	}
 
-	/// <summary>Runs onSubmit, as the return key does.</summary>
-	public void Submit()
-	{
-		Run(onSubmit);
-	}
-
 	private void Run(List<EventDelegate> list)
 	{
 		if (current != null) return;

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIPanel: keeps alpha, depth, sorting order and its clip region and offset; nothing is drawn or clipped.
+// Stand-in for NGUI's UIPanel: keeps alpha, sorting order and its clip region and offset; nothing is drawn or clipped.
 using UnityEngine;
 
 public class UIPanel : UIRect
@@ -17,7 +17,6 @@ public class UIPanel : UIRect
 		set { _alpha = Mathf.Clamp01(value); }
 	}
 
-	public int depth { get; set; }
 	public bool useSortingOrder { get; set; }
 	public int sortingOrder { get; set; }
 

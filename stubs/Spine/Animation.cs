@@ -3,12 +3,6 @@ namespace Spine
 {
 	public class Animation
 	{
-		public Animation(string name, float duration)
-		{
-			Name = name;
-			Duration = duration;
-		}
-
 		public string Name { get; private set; }
 
 		/// <summary>Length in seconds.</summary>

@@ -1,15 +1,13 @@
-// Stand-in for Unity's Animator (UnityEngine): keeps its parameters, speed, layer weights and the last state played; no animation plays.
+// Stand-in for Unity's Animator (UnityEngine): keeps its parameters, speed and layer weights; no animation plays.
 using System.Collections.Generic;
 
 namespace UnityEngine {
     public class Animator : Behaviour {
         private readonly Dictionary<int, bool> _bools = new Dictionary<int, bool>();
-        private readonly Dictionary<int, float> _floats = new Dictionary<int, float>();
         private readonly Dictionary<int, int> _ints = new Dictionary<int, int>();
         private readonly HashSet<int> _triggers = new HashSet<int>();
         private readonly Dictionary<int, float> _layerWeights = new Dictionary<int, float>();
         private bool _initialized;
-        private int _stateHash;
 
         public float speed { get; set; } = 1f;
 
@@ -37,40 +35,14 @@ namespace UnityEngine {
 
         public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
         public void SetBool(int id, bool value) { _bools[id] = value; }
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
-
-        public bool GetBool(int id) {
-            bool v;
-            return _bools.TryGetValue(id, out v) && v;
-        }
-
-        public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
-        public void SetFloat(int id, float value) { _floats[id] = value; }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-
-        public float GetFloat(int id) {
-            float v;
-            return _floats.TryGetValue(id, out v) ? v : 0f;
-        }
 
         public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
         public void SetInteger(int id, int value) { _ints[id] = value; }
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
-
-        public int GetInteger(int id) {
-            int v;
-            return _ints.TryGetValue(id, out v) ? v : 0;
-        }
 
         public void SetLayerWeight(int layerIndex, float weight) { _layerWeights[layerIndex] = weight; }
 
-        public void Play(string stateName) { Play(StringToHash(stateName), -1, float.NegativeInfinity); }
-        public void Play(string stateName, int layer) { Play(StringToHash(stateName), layer, float.NegativeInfinity); }
-        public void Play(string stateName, int layer, float normalizedTime) { Play(StringToHash(stateName), layer, normalizedTime); }
-        public void Play(int stateNameHash, int layer, float normalizedTime) { _stateHash = stateNameHash; }
-
-        /// <summary>The state last given to Play.</summary>
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(_stateHash); }
+        /// <summary>No state is played here: always the initial state.</summary>
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(0); }
 
         /// <summary>No state machine runs here: nothing to evaluate.</summary>
         public void Update(float deltaTime) { }
@@ -78,10 +50,8 @@ namespace UnityEngine {
         /// <summary>Back to the initial state: parameters cleared, no state played.</summary>
         public void Rebind() {
             _bools.Clear();
-            _floats.Clear();
             _ints.Clear();
             _triggers.Clear();
-            _stateHash = 0;
             _initialized = true;
         }
     }
@@ -91,7 +61,6 @@ namespace UnityEngine {
 
         internal AnimatorStateInfo(int hash) { _hash = hash; }
 
-        public int shortNameHash { get { return _hash; } }
         public bool IsName(string name) { return _hash != 0 && Animator.StringToHash(name) == _hash; }
     }
 }

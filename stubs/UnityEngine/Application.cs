@@ -47,9 +47,6 @@ namespace UnityEngine {
             }
         }
 
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-
         /// <summary>The version of the program's assembly (Unity's bundle version).</summary>
         public static string version {
             get {
@@ -70,14 +67,10 @@ namespace UnityEngine {
         }
 
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
 
         /// <summary>Stops EngineHost.Run after the current frame.</summary>
         public static void Quit() { EngineHost.Quit(); }
-
-        /// <summary>No browser here: the address is logged.</summary>
-        public static void OpenURL(string url) { Debug.Log("[Application] OpenURL: " + url); }
     }
 
     public enum RuntimePlatform {

@@ -16,8 +16,6 @@ namespace UnityEngine {
             }
         }
 
-        public byte[] bytes { get { return _bytes; } }
-
         public override string ToString() { return text; }
     }
 
@@ -53,12 +51,9 @@ namespace UnityEngine {
     }
 
     public sealed class Shader : Object {
-        /// <summary>A named placeholder: no shader is compiled here.</summary>
-        public static Shader Find(string name) { return new Shader { name = name }; }
     }
 
     public class Material : Object {
-        public Material(Shader shader) { this.shader = shader; }
         public Material(Material source) {
             shader = source.shader;
             color = source.color;

@@ -23,11 +23,6 @@ namespace UnityEngine {
 
         public void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
 
-        public void Encapsulate(Bounds b) {
-            Encapsulate(b.min);
-            Encapsulate(b.max);
-        }
-
         /// <summary>Grows the size by amount around the same center.</summary>
         public void Expand(Vector3 amount) { m_Extents += amount * 0.5f; }
 

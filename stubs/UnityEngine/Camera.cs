@@ -7,17 +7,6 @@ namespace UnityEngine {
 
         public Camera() { s_cameras.Add(this); }
 
-        /// <summary>The first enabled camera tagged MainCamera.</summary>
-        public static Camera main {
-            get {
-                foreach (var c in s_cameras.ToArray()) {
-                    if (!c) { s_cameras.Remove(c); continue; }
-                    if (c.isActiveAndEnabled && c.gameObject.CompareTag("MainCamera")) { return c; }
-                }
-                return null;
-            }
-        }
-
         public int cullingMask { get; set; } = -1;
 
         public Vector3 WorldToScreenPoint(Vector3 position) { return position; }

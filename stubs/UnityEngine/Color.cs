@@ -19,11 +19,6 @@ namespace UnityEngine {
         public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
         public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 
-        public float this[int index] {
-            get { return index == 0 ? r : index == 1 ? g : index == 2 ? b : a; }
-            set { if (index == 0) { r = value; } else if (index == 1) { g = value; } else if (index == 2) { b = value; } else { a = value; } }
-        }
-
         public static Color HSVToRGB(float h, float s, float v) { return HSVToRGB(h, s, v, true); }
 
         public static Color HSVToRGB(float h, float s, float v, bool hdr) {

@@ -1,6 +1,4 @@
 // Stand-in for Unity's Component (UnityEngine): a part of a GameObject; lookups go to its object.
-using System;
-
 namespace UnityEngine {
     public class Component : Object {
         private GameObject _gameObject;
@@ -13,11 +11,6 @@ namespace UnityEngine {
         public override string name {
             get { return _gameObject == null ? base.name : _gameObject.name; }
             set { if (_gameObject == null) { base.name = value; } else { _gameObject.name = value; } }
-        }
-
-        public string tag {
-            get { return _gameObject.tag; }
-            set { _gameObject.tag = value; }
         }
 
         /// <summary>Called when the component becomes part of an active hierarchy.</summary>
@@ -44,18 +37,11 @@ namespace UnityEngine {
         }
 
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return _gameObject.GetComponents(type); }
         public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
-        public Component GetComponentInChildren(Type type) { return _gameObject.GetComponentInChildren(type); }
-        public Component GetComponentInChildren(Type type, bool includeInactive) { return _gameObject.GetComponentInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type) { return _gameObject.GetComponentsInChildren(type); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return _gameObject.GetComponentsInChildren(type, includeInactive); }
         public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
-        public Component GetComponentInParent(Type type) { return _gameObject.GetComponentInParent(type); }
     }
 }

@@ -8,17 +8,11 @@ namespace UnityEngine {
         public static bool isDebugBuild { get { return false; } }
 
         public static void Log(object message) { Write(LogType.Log, message, null); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message, null); }
         public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args), null); }
-        public static void LogFormat(Object context, string format, params object[] args) { LogFormat(format, args); }
         public static void LogWarning(object message) { Write(LogType.Warning, message, null); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message, null); }
         public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args), null); }
-        public static void LogWarningFormat(Object context, string format, params object[] args) { LogWarningFormat(format, args); }
         public static void LogError(object message) { Write(LogType.Error, message, null); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message, null); }
         public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args), null); }
-        public static void LogErrorFormat(Object context, string format, params object[] args) { LogErrorFormat(format, args); }
 
         public static void LogException(Exception exception) { LogException(exception, null); }
 

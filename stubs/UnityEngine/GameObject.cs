@@ -50,8 +50,6 @@ namespace UnityEngine {
             if (was != now) { Lifecycle.PropagateActive(this, now); }
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
         public Component AddComponent(Type componentType) {
@@ -98,8 +96,6 @@ namespace UnityEngine {
             return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         }
 
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-
         public Component GetComponentInChildren(Type type, bool includeInactive) {
             var list = new List<Component>();
             CollectChildren(type, includeInactive, list, true);
@@ -111,8 +107,6 @@ namespace UnityEngine {
         public T[] GetComponentsInChildren<T>(bool includeInactive) {
             return Cast<T>(GetComponentsInChildren(typeof(T), includeInactive));
         }
-
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 
         public Component[] GetComponentsInChildren(Type type, bool includeInactive) {
             var list = new List<Component>();

@@ -10,47 +10,18 @@ namespace UnityEngine {
 
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
-        public static float Tan(float f) { return (float)Math.Tan(f); }
         public static float Asin(float f) { return (float)Math.Asin(f); }
         public static float Acos(float f) { return (float)Math.Acos(f); }
-        public static float Atan(float f) { return (float)Math.Atan(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int value) { return Math.Abs(value); }
         public static float Min(float a, float b) { return a < b ? a : b; }
-        public static float Min(params float[] values) {
-            if (values.Length == 0) { return 0f; }
-            var m = values[0];
-            foreach (var v in values) { if (v < m) { m = v; } }
-            return m;
-        }
         public static int Min(int a, int b) { return a < b ? a : b; }
-        public static int Min(params int[] values) {
-            if (values.Length == 0) { return 0; }
-            var m = values[0];
-            foreach (var v in values) { if (v < m) { m = v; } }
-            return m;
-        }
         public static float Max(float a, float b) { return a > b ? a : b; }
-        public static float Max(params float[] values) {
-            if (values.Length == 0) { return 0f; }
-            var m = values[0];
-            foreach (var v in values) { if (v > m) { m = v; } }
-            return m;
-        }
         public static int Max(int a, int b) { return a > b ? a : b; }
-        public static int Max(params int[] values) {
-            if (values.Length == 0) { return 0; }
-            var m = values[0];
-            foreach (var v in values) { if (v > m) { m = v; } }
-            return m;
-        }
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-        public static float Log(float f, float p) { return (float)Math.Log(f, p); }
-        public static float Log(float f) { return (float)Math.Log(f); }
         public static float Log10(float f) { return (float)Math.Log10(f); }
-        public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
@@ -63,14 +34,8 @@ namespace UnityEngine {
             return value;
         }
 
-        public static int Clamp(int value, int min, int max) {
-            if (value < min) { value = min; } else if (value > max) { value = max; }
-            return value;
-        }
-
         public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-        public static float LerpUnclamped(float a, float b, float t) { return a + (b - a) * t; }
 
         public static bool Approximately(float a, float b) {
             return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f);

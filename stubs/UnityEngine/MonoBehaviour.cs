@@ -59,12 +59,6 @@ namespace UnityEngine {
             if (routine != null && routine.owner == this) { routine.Stop(); }
         }
 
-        public void StopCoroutine(IEnumerator routine) {
-            foreach (var co in _coroutines.ToArray()) {
-                if (co.root == routine) { co.Stop(); }
-            }
-        }
-
         public void StopAllCoroutines() {
             foreach (var co in _coroutines.ToArray()) { co.Stop(); }
         }

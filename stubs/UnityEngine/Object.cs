@@ -21,8 +21,6 @@ namespace UnityEngine {
 
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() { return _instanceId; }
-
         public override int GetHashCode() { return _instanceId; }
 
         public override bool Equals(object other) {
@@ -56,13 +54,6 @@ namespace UnityEngine {
             EngineHost.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) {
-            if (!IsAlive(obj)) { return; }
-            obj.DestroyNow();
-        }
-
         /// <summary>Does the destruction; GameObject and Component add their messages.</summary>
         internal virtual void DestroyNow() { _destroyed = true; }
 
@@ -77,36 +68,17 @@ namespace UnityEngine {
         public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) {
             return Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
         }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-            return Cloner.Clone(original, null, false, position, rotation);
-        }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) {
-            return Cloner.Clone(original, parent, false, position, rotation);
-        }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object {
             return (T)Instantiate((Object)original, parent, worldPositionStays);
         }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
-            return (T)Instantiate((Object)original, position, rotation);
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object {
-            return (T)Instantiate((Object)original, position, rotation, parent);
-        }
-
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
         public static T[] FindObjectsOfType<T>() where T : Object {
             var found = FindObjectsOfType(typeof(T));
             var result = new T[found.Length];
             for (int i = 0; i < found.Length; i++) { result[i] = (T)found[i]; }
             return result;
-        }
-
-        public static Object FindObjectOfType(Type type) {
-            var all = FindObjectsOfType(type);
-            return all.Length > 0 ? all[0] : null;
         }
 
         /// <summary>Active objects and their enabled-or-not components of the given type.</summary>

@@ -41,10 +41,6 @@ namespace UnityEngine {
             lock (s_lock) { Remove(key); Data.ints[key] = value; }
         }
 
-        public static void SetFloat(string key, float value) {
-            lock (s_lock) { Remove(key); Data.floats[key] = value; }
-        }
-
         public static void SetString(string key, string value) {
             lock (s_lock) { Remove(key); Data.strings[key] = value ?? string.Empty; }
         }
@@ -55,15 +51,6 @@ namespace UnityEngine {
             lock (s_lock) {
                 int v;
                 return Data.ints.TryGetValue(key, out v) ? v : defaultValue;
-            }
-        }
-
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
-        public static float GetFloat(string key, float defaultValue) {
-            lock (s_lock) {
-                float v;
-                return Data.floats.TryGetValue(key, out v) ? v : defaultValue;
             }
         }
 
@@ -85,10 +72,6 @@ namespace UnityEngine {
 
         public static void DeleteKey(string key) {
             lock (s_lock) { Remove(key); }
-        }
-
-        public static void DeleteAll() {
-            lock (s_lock) { s_store = new Store(); }
         }
 
         /// <summary>Writes every value to the file.</summary>

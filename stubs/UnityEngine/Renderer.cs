@@ -1,11 +1,9 @@
-// Stand-in for Unity's Renderer (UnityEngine): keeps its material and sorting values; nothing is drawn.
+// Stand-in for Unity's Renderer (UnityEngine): keeps its material; nothing is drawn.
 namespace UnityEngine {
     public class Renderer : Component {
         private Material _material;
 
-        public bool enabled { get; set; } = true;
         public Material sharedMaterial { get; set; }
-        public int sortingOrder { get; set; }
 
         /// <summary>Like Unity, the first read makes the renderer its own copy of the shared material.</summary>
         public Material material {

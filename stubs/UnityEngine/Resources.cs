@@ -64,8 +64,6 @@ namespace UnityEngine {
         /// <summary>Forgets every loaded asset (EngineHost.Reset).</summary>
         internal static void ClearCache() { s_loaded.Clear(); }
 
-        public static AsyncOperation UnloadUnusedAssets() { return AsyncOperation.Done(); }
-
         /// <summary>A type by full name (or short name) in the loaded assemblies.</summary>
         internal static Type FindType(string name) {
             foreach (var asm in AppDomain.CurrentDomain.GetAssemblies()) {

@@ -12,11 +12,6 @@ namespace UnityEngine {
             return so;
         }
 
-        public static ScriptableObject CreateInstance(string className) {
-            var type = Resources.FindType(className);
-            return type == null ? null : CreateInstance(type);
-        }
-
         /// <summary>Awake and OnEnable, as Unity sends when an instance is made or loaded.</summary>
         internal void Awaken() {
             Lifecycle.Call(this, "Awake");

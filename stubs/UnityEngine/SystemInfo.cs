@@ -1,30 +1,8 @@
 // Stand-in for Unity's SystemInfo (UnityEngine): facts of this machine; no graphics device.
 using System;
-using System.IO;
 
 namespace UnityEngine {
     public static class SystemInfo {
-        private static string s_deviceId;
-        private static string s_deviceIdFolder;
-
-        /// <summary>A random id kept in the data folder, so it stays the same for that folder.</summary>
-        public static string deviceUniqueIdentifier {
-            get {
-                var folder = Application.persistentDataPath;
-                if (s_deviceId == null || s_deviceIdFolder != folder) {
-                    var file = Path.Combine(folder, "device_id.txt");
-                    var id = File.Exists(file) ? File.ReadAllText(file).Trim() : string.Empty;
-                    if (id.Length == 0) {
-                        id = Guid.NewGuid().ToString("N");
-                        File.WriteAllText(file, id);
-                    }
-                    s_deviceId = id;
-                    s_deviceIdFolder = folder;
-                }
-                return s_deviceId;
-            }
-        }
-
         public static string deviceModel { get { return "PC"; } }
         public static string deviceName { get { return Environment.MachineName; } }
         public static DeviceType deviceType { get { return DeviceType.Desktop; } }

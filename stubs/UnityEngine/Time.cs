@@ -4,7 +4,6 @@ using System.Diagnostics;
 namespace UnityEngine {
     public static class Time {
         private static Stopwatch s_clock = Stopwatch.StartNew();
-        private static float s_timeScale = 1f;
 
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
@@ -13,17 +12,12 @@ namespace UnityEngine {
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup { get { return (float)s_clock.Elapsed.TotalSeconds; } }
 
-        public static float timeScale {
-            get { return s_timeScale; }
-            set { s_timeScale = value < 0f ? 0f : value; }
-        }
-
         internal static void Advance(float unscaledDelta) {
             if (unscaledDelta < 0f) { unscaledDelta = 0f; }
             frameCount++;
             unscaledDeltaTime = unscaledDelta;
             unscaledTime += unscaledDelta;
-            deltaTime = unscaledDelta * s_timeScale;
+            deltaTime = unscaledDelta;
             time += deltaTime;
         }
 
@@ -31,7 +25,6 @@ namespace UnityEngine {
             s_clock = Stopwatch.StartNew();
             time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
             frameCount = 0;
-            s_timeScale = 1f;
         }
     }
 }

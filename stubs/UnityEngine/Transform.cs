@@ -131,17 +131,6 @@ namespace UnityEngine {
         }
 
 
-        public int GetSiblingIndex() { return _parent == null ? 0 : _parent._children.IndexOf(this); }
-
-        public void SetSiblingIndex(int index) {
-            if (_parent == null) { return; }
-            var list = _parent._children;
-            list.Remove(this);
-            if (index < 0) { index = 0; }
-            if (index > list.Count) { index = list.Count; }
-            list.Insert(index, this);
-        }
-
 
         public bool IsChildOf(Transform p) {
             for (var t = this; t != null; t = t._parent) {

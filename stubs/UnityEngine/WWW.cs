@@ -1,7 +1,6 @@
 // Stand-in for Unity's WWW (UnityEngine): a real HTTP GET; coroutines wait on it until it is done.
 using System;
 using System.Net.Http;
-using System.Text;
 using System.Threading;
 
 namespace UnityEngine {
@@ -29,9 +28,7 @@ namespace UnityEngine {
         public string url { get; private set; }
         public bool isDone { get; private set; }
         public string error { get; private set; }
-        public float progress { get { return isDone ? 1f : 0f; } }
         public byte[] bytes { get { return _bytes ?? new byte[0]; } }
-        public string text { get { return _bytes == null ? string.Empty : Encoding.UTF8.GetString(_bytes); } }
 
         /// <summary>The downloaded picture (its size read from the data); null while not done.</summary>
         public Texture2D texture {

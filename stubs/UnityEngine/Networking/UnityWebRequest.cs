@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using System.Text;
 using System.Threading;
 
 namespace UnityEngine.Networking {
@@ -79,7 +78,6 @@ namespace UnityEngine.Networking {
 
         public bool isDone { get; private set; }
         public byte[] data { get { return _data; } }
-        public string text { get { return _data == null ? null : Encoding.UTF8.GetString(_data); } }
 
         internal void Receive(byte[] bytes) {
             _data = bytes ?? new byte[0];

@@ -14,8 +14,6 @@ namespace UnityEngine.SceneManagement {
 
         internal int handle { get { return _handle; } }
         public string name { get { return SceneManager.NameOf(_handle); } }
-        public int buildIndex { get { return -1; } }
-        public bool isLoaded { get { return SceneManager.IsLoaded(_handle); } }
         public bool IsValid() { return _handle != 0; }
 
         public static bool operator ==(Scene a, Scene b) { return a._handle == b._handle; }
@@ -37,8 +35,6 @@ namespace UnityEngine.SceneManagement {
             return s_loaded.TryGetValue(handle, out n) ? n : null;
         }
 
-        internal static bool IsLoaded(int handle) { return s_loaded.ContainsKey(handle); }
-
         /// <summary>The active scene; before any load, an untitled first scene.</summary>
         public static Scene GetActiveScene() {
             if (!s_active.IsValid()) { s_active = NewScene(string.Empty); }
@@ -49,25 +45,6 @@ namespace UnityEngine.SceneManagement {
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 
         public static void LoadScene(string sceneName, LoadSceneMode mode) { EngineHost.Post(() => Load(sceneName, mode)); }
-
-        /// <summary>Completes on the next frame (or when allowSceneActivation turns true).</summary>
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) {
-            var op = new AsyncOperation();
-            Action tryFinish = null;
-            tryFinish = () => {
-                if (!op.allowSceneActivation) {
-                    op.progress = 0.9f;
-                    EngineHost.Post(tryFinish);
-                    return;
-                }
-                Load(sceneName, mode);
-                op.Complete();
-            };
-            EngineHost.Post(tryFinish);
-            return op;
-        }
 
         private static void Load(string sceneName, LoadSceneMode mode) {
             if (mode == LoadSceneMode.Single) {

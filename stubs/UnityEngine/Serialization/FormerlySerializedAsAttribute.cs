@@ -6,6 +6,5 @@ namespace UnityEngine.Serialization {
     public class FormerlySerializedAsAttribute : Attribute {
         private readonly string _oldName;
         public FormerlySerializedAsAttribute(string oldName) { _oldName = oldName; }
-        public string oldName { get { return _oldName; } }
     }
 }

@@ -12,11 +12,6 @@ namespace CasualPoker.Logic.Containers
     {
         private CapsuleType[] _capsules = new CapsuleType[0];
 
-        public CapsuleType[] capsules
-        {
-            get { return _capsules; }
-        }
-
         protected override EClientCommand command
         {
             get { return EClientCommand.AllCapsules; }

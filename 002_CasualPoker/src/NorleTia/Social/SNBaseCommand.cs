@@ -4,7 +4,7 @@ namespace NorleTia.Social
 {
     /// <summary>
     /// One request to a social network. Execute starts it through Run; the subclass ends it once
-    /// with CallComplete or CallFail, now or later. Cancel ends it without either; a completion
+    /// with CallComplete, now or later. Cancel ends it without a completion; a completion
     /// that arrives after the end (e.g. from a delayed call) is ignored. OnClear runs once at the
     /// end in every case.
     /// </summary>
@@ -53,26 +53,10 @@ namespace NorleTia.Social
             Finish();
         }
 
-        protected void CallFail()
-        {
-            if (_state != EState.Running)
-            {
-                return;
-            }
-
-            _state = EState.Failed;
-            OnFail();
-            Finish();
-        }
-
         /// <summary>
         /// The place to hand the result to whoever asked for it.
         /// </summary>
         protected virtual void OnComplete()
-        {
-        }
-
-        protected virtual void OnFail()
         {
         }
 
