@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIGrid : MonoBehaviour
+public class UIGrid : UIWidgetContainer
 {
 	public enum Arrangement { Horizontal, Vertical }
 
@@ -13,42 +13,12 @@ public class UIGrid : MonoBehaviour
 	public float cellHeight = 200f;
 	/// <summary>Kept; children are placed at once either way.</summary>
 	public bool animateSmoothly;
-	public bool hideInactive = true;
 
-	private bool _reposition;
-
-	/// <summary>Set to lay the children out on the next Update.</summary>
-	public bool repositionNow { set { if (value) _reposition = true; } }
-
-	private void Start()
+	protected override void LayOut(List<Transform> children)
 	{
-		Reposition();
-	}
-
-	private void Update()
-	{
-		if (_reposition) Reposition();
-	}
-
-	/// <summary>The children that take part in the layout, in sibling order.</summary>
-	public List<Transform> GetChildList()
-	{
-		var list = new List<Transform>();
-		Transform myTrans = transform;
-		for (int i = 0; i < myTrans.childCount; ++i)
-		{
-			Transform t = myTrans.GetChild(i);
-			if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-		}
-		return list;
-	}
-
-	public void Reposition()
-	{
-		_reposition = false;
 		int x = 0;
 		int y = 0;
-		foreach (Transform t in GetChildList())
+		foreach (Transform t in children)
 		{
 			float z = t.localPosition.z;
 			t.localPosition = arrangement == Arrangement.Horizontal

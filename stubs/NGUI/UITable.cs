@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UITable : MonoBehaviour
+public class UITable : UIWidgetContainer
 {
 	public enum Direction { Down, Up }
 
@@ -10,43 +10,13 @@ public class UITable : MonoBehaviour
 	public int columns;
 	public Direction direction = Direction.Down;
 	public Vector2 padding = Vector2.zero;
-	public bool hideInactive = true;
-
-	private bool _reposition;
-
-	/// <summary>Set to lay the children out on the next Update.</summary>
-	public bool repositionNow { set { if (value) _reposition = true; } }
-
-	private void Start()
-	{
-		Reposition();
-	}
-
-	private void Update()
-	{
-		if (_reposition) Reposition();
-	}
-
-	private List<Transform> GetChildList()
-	{
-		var list = new List<Transform>();
-		Transform myTrans = transform;
-		for (int i = 0; i < myTrans.childCount; ++i)
-		{
-			Transform t = myTrans.GetChild(i);
-			if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-		}
-		return list;
-	}
 
 	/// <summary>
 	/// Each child's widget bounds are placed in a cell as wide as the widest child of its column and as
 	/// tall as the tallest child of its row, with padding on every side.
 	/// </summary>
-	public void Reposition()
+	protected override void LayOut(List<Transform> children)
 	{
-		_reposition = false;
-		List<Transform> children = GetChildList();
 		int count = children.Count;
 		if (count == 0) return;
 		int cols = columns > 0 ? columns : count;
