@@ -38,15 +38,10 @@ namespace TinyJSON
 		}
 
 		public static implicit operator bool(Variant v) { return v.Scalar.ToBoolean(Invariant); }
-		public static implicit operator byte(Variant v) { return v.Scalar.ToByte(Invariant); }
-		public static implicit operator short(Variant v) { return v.Scalar.ToInt16(Invariant); }
 		public static implicit operator int(Variant v) { return v.Scalar.ToInt32(Invariant); }
-		public static implicit operator uint(Variant v) { return v.Scalar.ToUInt32(Invariant); }
 		public static implicit operator long(Variant v) { return v.Scalar.ToInt64(Invariant); }
-		public static implicit operator ulong(Variant v) { return v.Scalar.ToUInt64(Invariant); }
 		public static implicit operator float(Variant v) { return v.Scalar.ToSingle(Invariant); }
 		public static implicit operator double(Variant v) { return v.Scalar.ToDouble(Invariant); }
-		public static implicit operator decimal(Variant v) { return v.Scalar.ToDecimal(Invariant); }
 
 		/// <summary>A null Variant (missing key or JSON null) gives a null string.</summary>
 		public static implicit operator string(Variant v) { return v == null ? null : v.ToString(); }

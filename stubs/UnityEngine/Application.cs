@@ -14,15 +14,33 @@ namespace UnityEngine {
 
         internal static bool HasLogListeners { get { return logMessageReceived != null; } }
 
-        /// <summary>As in Unity, listeners hear logs on the main thread: a log from another thread reaches them on the next frame.</summary>
+        /// <summary>
+        /// As in Unity, listeners hear logs on the main thread: a log from another thread reaches them on the next frame.
+        /// A listener's exception stays with it (written to the console) and never reaches the code that logged.
+        /// </summary>
         internal static void RaiseLog(string condition, string stackTrace, LogType type) {
             var handler = logMessageReceived;
             if (handler == null) { return; }
             if (EngineHost.OnLoopThread) {
-                handler(condition, stackTrace, type);
+                Hear(handler, condition, stackTrace, type);
             } else {
-                EngineHost.Post(() => handler(condition, stackTrace, type));
+                EngineHost.Post(() => Hear(handler, condition, stackTrace, type));
             }
+        }
+
+        private static void Hear(LogCallback handler, string condition, string stackTrace, LogType type) {
+            foreach (LogCallback listener in handler.GetInvocationList()) {
+                try {
+                    listener(condition, stackTrace, type);
+                } catch (Exception e) {
+                    Console.Error.WriteLine("[Application] log listener failed: " + e);
+                }
+            }
+        }
+
+        /// <summary>There is no browser here: the address is written to the log.</summary>
+        public static void OpenURL(string url) {
+            Debug.Log("[Application] OpenURL " + url + " (no browser here)");
         }
 
         /// <summary>From CASUALPOKER_DATA, else a CasualPoker folder under the user's local application data.</summary>

@@ -1,13 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using CasualPoker.Logic.Controllers;
-using CasualPoker.Logic.Controllers.Events;
 using CasualPoker.Logic.Controllers.Money;
 using CasualPoker.Logic.Controllers.UserLogic;
-using CasualPoker.Logic.NotificationEvent;
 using CasualPoker.View.Capsules;
+using CasualPoker.View.Notifications;
 using CasualPoker.View.Notifications.Emitters;
 using NorleTia.BetterNotifications;
+using UnityEngine;
 using Xunit;
 
 namespace CasualPoker.Tests
@@ -47,22 +48,36 @@ namespace CasualPoker.Tests
         [Fact]
         public void FreeCapsuleReminderFollowsTheNearestCapsuleTimerWhenTheAppIsPaused()
         {
-            var events = new EventController(_server.session);
-            var capsules = new CapsuleTimeController(null, _server.session);
-            events.RegisterBasicListener(capsules);
-            var emitter = new FreeCapsuleNotificationEmitter();
-            _server.Receive("client.user.events", "{'listType':'all','events':{'capsuletime':[" +
-                "{'id':1,'needConfirm':false,'params':{'capsuleId':1},'timeRemain':600}," +
-                "{'id':2,'needConfirm':false,'params':{'capsuleId':1},'timeRemain':300}]}}");
-            emitter.SetData(capsules.allEvents.ToList());
-            _notifs.RegisterEmitter(emitter);
-            Assert.InRange((_notifs.scheduled.Single().fireTime - DateTime.Now).TotalSeconds, 295, 301);
+            var game = new StartTests.TestGame();
+            game.tokenSaver.SaveToken("t1");
+            var holder = new NotifEmittersHolder(game.main);
+            game.main.Init();
+            game.dispatcher.Receive("client.session.start", "{'sid':'s1'}");
+            game.dispatcher.Receive("client.user.profile", HeroServer.Profile());
+            // the menu's capsule timers (NotifsController), whose reminder the emitters holder registers
+            var capsules = new CapsuleTimeController(holder, game.main.commandDispatcher);
+            game.main.userController.eventController.RegisterBasicListener(capsules);
+            var scheduled = new List<DateTime>();
+            Application.LogCallback listen = (text, stack, type) => { if (text.StartsWith("[NotifController] scheduled 1 at ")) scheduled.Add(DateTime.Parse(text.Substring(33))); };
+            Application.logMessageReceived += listen;
+            try
+            {
+                game.dispatcher.Receive("client.user.events", "{'listType':'all','events':{'capsuletime':[" +
+                    "{'id':1,'needConfirm':false,'params':{'capsuleId':1},'timeRemain':600}," +
+                    "{'id':2,'needConfirm':false,'params':{'capsuleId':1},'timeRemain':300}]}}");
+                Pause();
+                Assert.InRange((scheduled.Single() - DateTime.Now).TotalSeconds, 295, 301);
 
-            _server.Receive("client.user.events", "{'listType':'all','events':{'capsuletime':[" +
-                "{'id':3,'needConfirm':false,'params':{'capsuleId':1},'timeRemain':0}]}}");
-            emitter.SetData(capsules.allEvents.ToList());
-            Pause();
-            Assert.InRange((_notifs.scheduled.Single().fireTime - DateTime.Now).TotalSeconds, 115, 121);
+                game.dispatcher.Receive("client.user.events", "{'listType':'all','events':{'capsuletime':[" +
+                    "{'id':3,'needConfirm':false,'params':{'capsuleId':1},'timeRemain':0}]}}");
+                Pause();
+                Assert.InRange((scheduled.Last() - DateTime.Now).TotalSeconds, 115, 121);
+            }
+            finally
+            {
+                Application.logMessageReceived -= listen;
+                game.main.Dispose();
+            }
         }
     
         [Fact]

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -14,13 +16,20 @@ using CasualPoker.Logic.Controllers.News;
 using CasualPoker.Logic.Controllers.OldUser;
 using CasualPoker.Logic.Controllers.Ping;
 using CasualPoker.Logic.Controllers.States;
+using CasualPoker.Dto.Request.Main;
 using CasualPoker.Network;
 using CasualPoker.View;
+using CasualPoker.View.GameLoading;
+using CasualPoker.View.GameScroll;
+using CasualPoker.View.SceneViews.MainMenu;
+using CasualPoker.View.Windows.Modal;
 using CasualPoker.View.Permanent;
 using CasualPoker.View.SceneViews.Login;
 using NorleTia.ErrorHandling;
+using NorleTia.WinSystem;
 using TinyJSON;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Debug = UnityEngine.Debug;
 using Xunit;
 
@@ -66,6 +75,8 @@ namespace CasualPoker.Tests
 
         private MainController RunStartToMainMenu()
         {
+            // as in a new process: no MainViewController (nor its loader) is left from an earlier start
+            typeof(Singleton<MainViewController>).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Launcher.Program.CreateFirstScene();
             MainController main = MainViewController.instance.mainLogicController;
             var states = new List<EGameState> { main.gameState };
@@ -74,10 +85,98 @@ namespace CasualPoker.Tests
             Assert.True(reached, "states: " + string.Join(", ", states));
             Assert.Equal(new[] { EGameState.Init, EGameState.SessionStart, EGameState.Login,
                 EGameState.RequestAdditionalData, EGameState.MainMenu }, states);
+            Assert.True(FramesUntil(() => SceneManager.GetActiveScene().name == MainMenuLoader.MAIN_MENU_SCENE_NAME, 30f, 0.05f, 10), "the menu scene loads");
             return main;
         }
 
+        /// <summary>A component of the main menu scene, its serialized fields filled by the launcher's placeholders.</summary>
+        private static T MenuObject<T>(Action<GameObject> prefab = null) where T : Component
+        {
+            var go = new GameObject(typeof(T).Name);
+            go.SetActive(false);
+            prefab?.Invoke(go);
+            var c = go.AddComponent<T>();
+            Launcher.Placeholders.Fill(c);
+            go.SetActive(true);
+            return c;
+        }
+
+        // ---- job 19: the main menu's badges and reminders; each pause closes the game on the server ----
+
+        [Fact]
+        public void TheMenuAttachesItsBadgesAndEachPauseSchedulesTheRemindersWithDataAndClosesTheGame()
+        {
+            using (var server = GameServerProcess.Start(Path.Combine(dataPath, "users.json")))
+            {
+                Environment.SetEnvironmentVariable(NorleTia.Network.ServerURLInitializer.SERVER_URL_VARIABLE, server.url);
+                ServerUrl.InitServerURL();
+                MainController main = RunStartToMainMenu();
+                var names = new[] { "Bank", "Quests", "Clans", "RewardSequence" };
+                // the bottom panel, as ScrollScreenController initializes it, and the menu's NotifsController
+                var buttons = MenuObject<BottomPanelButtonController>();
+                buttons.gameObject.tag = "BottomPanelButtonController";
+                buttons.Init(names.ToDictionary(n => n, n => new BottomPanelButtonParams()));
+                var notifs = MenuObject<NotifsController>();
+                Frames(2);
+                Assert.False(notifs.enabled);
+                Assert.All(names, n => Assert.Equal(1, buttons.GetButton(n).transform.Find("_notifParent").childCount));
+
+                var scheduled = new List<string>();
+                Application.LogCallback listen = (text, stack, type) => { if (text.StartsWith("[NotifController] scheduled")) scheduled.Add(text.Split(' ')[2]); };
+                Application.logMessageReceived += listen;
+                try
+                {
+                    for (int pause = 1; pause <= 2; pause++)
+                    {
+                        scheduled.Clear();
+                        EngineHost.SendApplicationPause(true);
+                        EngineHost.SendApplicationPause(false);
+                        // the league-finishing reminder keeps its first time; the free-capsule one has no capsule timers
+                        Assert.Equal(new[] { "2", "3", "6" }, scheduled.OrderBy(id => id).ToArray());
+                        Assert.True(FramesUntil(() => server.Output().Split('\n').Count(l => l.StartsWith("game.close")) == pause, 5f, 0.05f, 10));
+                    }
+                }
+                finally
+                {
+                    Application.logMessageReceived -= listen;
+                }
+                main.Dispose();
+            }
+        }
+
         // ---- job 1: restart after a socket error or an urgent error ----
+
+        [Fact]
+        public void ADroppedConnectionShowsTheSocketErrorAndWhatTheGameSendsOrLogsAfterItThrowsNothingBack()
+        {
+            var server = GameServerProcess.Start(Path.Combine(dataPath, "users.json"));
+            try
+            {
+                Environment.SetEnvironmentVariable(NorleTia.Network.ServerURLInitializer.SERVER_URL_VARIABLE, server.url);
+                ServerUrl.InitServerURL();
+                MainController main = RunStartToMainMenu();
+                var errorWindow = MenuObject<ErrorModalWindow>(go => go.AddComponent<UIPanel>());
+                WinManager.instance.RegisterWindow(errorWindow);
+                var states = new List<EGameState>();
+                main.OnGameStateChanged += states.Add;
+
+                server.Kill();
+                Assert.True(FramesUntil(() => WinManager.instance.IsWindowOpened(errorWindow.windowType), 10f, 0.05f, 10));
+                Transform view = errorWindow.GetComponentsInChildren<ModalWindowView>().Last().transform;
+                Assert.Equal("Connection to the server lost.", view.Find("_messageLabel").GetComponent<UILabel>().text);
+                // a request and an error report (CPExceptionSender) go to the closed socket
+                main.commandDispatcher.SendCommand(new GameCloseRequestDto());
+                Debug.LogError("after the drop");
+
+                view.Find("_buttonsGrid").GetComponentsInChildren<ModalButton>()[1].OnButtonClick();
+                Assert.Equal(new[] { EGameState.Reset, EGameState.Init }, states.Take(2));
+                main.Dispose();
+            }
+            finally
+            {
+                server.Dispose();
+            }
+        }
 
         [Theory]
         [InlineData(true)]
@@ -237,7 +336,7 @@ namespace CasualPoker.Tests
         }
 
         /// <summary>MainController as MainViewController builds it, over a test dispatcher; the player's part is the error view.</summary>
-        private class TestGame : IGameView, IGameEvents
+        internal class TestGame : IGameView, IGameEvents
         {
             public readonly PingServer dispatcher = new PingServer();
             public readonly TestErrorView errorView = new TestErrorView();
@@ -269,7 +368,7 @@ namespace CasualPoker.Tests
             public event Action OnFinishBattle { add { } remove { } }
         }
 
-        private class TestErrorView : IErrorView
+        internal class TestErrorView : IErrorView
         {
             public readonly List<E_ErrorCode> shown = new List<E_ErrorCode>();
 
@@ -291,7 +390,7 @@ namespace CasualPoker.Tests
         /// The start tests' server (bare, for the MainController): it answers pings when told and fails its socket
         /// as NetworkCommandDispatcher does.
         /// </summary>
-        private sealed class PingServer : TestServer, IPingSender
+        internal sealed class PingServer : TestServer, IPingSender
         {
             public int pings;
 
@@ -322,7 +421,7 @@ namespace CasualPoker.Tests
 
         // ---- stubs/GameServer as a process ----
 
-        private sealed class GameServerProcess : IDisposable
+        internal sealed class GameServerProcess : IDisposable
         {
             private readonly Process _process;
             private readonly List<string> _output = new List<string>();
@@ -378,13 +477,18 @@ namespace CasualPoker.Tests
                 return server;
             }
 
-            public void Dispose()
+            public void Kill()
             {
                 if (!_process.HasExited)
                 {
                     _process.Kill();
                     _process.WaitForExit(5000);
                 }
+            }
+
+            public void Dispose()
+            {
+                Kill();
                 _process.Dispose();
             }
 

@@ -9,7 +9,13 @@ namespace CasualPoker.Social
     {
         private string _name;
 
-        public MockNetwork(string name) : base(new MockFactory(), new SNCommandPermissions())
+        /// <summary>
+        /// The commands of the networks made from now on; null is MockFactory's. A test that needs a granted
+        /// sign-in sets its own.
+        /// </summary>
+        public static ISNBaseFactory factory;
+
+        public MockNetwork(string name, SNCommandPermissions permissions = null) : base(factory ?? new MockFactory(), permissions ?? new SNCommandPermissions())
         {
             _name = name;
         }

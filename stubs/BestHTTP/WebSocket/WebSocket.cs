@@ -57,12 +57,12 @@ namespace BestHTTP.WebSocket
             Task.Run(Run);
         }
 
-        /// <summary>Queues a text message; throws when the socket is not open.</summary>
+        /// <summary>Queues a text message; on a socket that is not open it is dropped.</summary>
         public void Send(string message)
         {
             if (!_isOpen)
             {
-                throw new InvalidOperationException("WebSocket is not open");
+                return;
             }
 
             var bytes = new ArraySegment<byte>(Encoding.UTF8.GetBytes(message));

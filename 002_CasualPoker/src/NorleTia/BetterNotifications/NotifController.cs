@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace NorleTia.BetterNotifications
 {
     /// <summary>
     /// Keeps the registered emitters and schedules their notifications. There is no device, so the
-    /// scheduled notifications are kept in a list (one per id; scheduling an id again replaces the
-    /// earlier one). An emitter is asked when it is registered and again each time the app goes
-    /// to the background; unregistering cancels its notification.
+    /// scheduled notifications are kept in a list and logged (one per id; scheduling an id again
+    /// replaces the earlier one). An emitter is asked when it is registered and again each time the
+    /// app goes to the background; unregistering cancels its notification.
     /// </summary>
     public class NotifController
     {
@@ -65,13 +66,33 @@ namespace NorleTia.BetterNotifications
 
             NotifData notif;
             DateTime when;
-            if (emitter.TryGetNotif(out notif, out when))
+            if (TryGetNotif(emitter, out notif, out when))
             {
                 _scheduled[emitter.notifId] = notif.CreateNotif(when, _params.sessionId);
+                Debug.Log("[NotifController] scheduled " + notif.id + " at " + when.ToString("u"));
             }
             else
             {
                 _scheduled.Remove(emitter.notifId);
+            }
+        }
+
+        /// <summary>
+        /// An emitter that can't answer yet (it has no data) has no notification now; it is asked
+        /// again on the next pause.
+        /// </summary>
+        private static bool TryGetNotif(IBaseNotificationEmitter emitter, out NotifData notif, out DateTime when)
+        {
+            try
+            {
+                return emitter.TryGetNotif(out notif, out when);
+            }
+            catch (Exception e)
+            {
+                Debug.LogWarning("[NotifController] no notification from " + emitter.notifId + ": " + e.Message);
+                notif = null;
+                when = default(DateTime);
+                return false;
             }
         }
     }

@@ -95,7 +95,11 @@ namespace NorleTia.WinSystem
             gameObject.SetActive(true);
             OnBeforeOnShow();
             onShow(windowInfo);
-            GetAnimation().Show(OnShowAnimFinished);
+            // A window that closed itself in onShow plays its close, not its show.
+            if (!isClosing)
+            {
+                GetAnimation().Show(OnShowAnimFinished);
+            }
         }
 
         internal void UpdateSortingOrder(int order)

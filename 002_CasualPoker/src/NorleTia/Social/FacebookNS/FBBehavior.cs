@@ -1,17 +1,14 @@
+using CasualPoker.Social;
+
 namespace NorleTia.Social.FacebookNS
 {
     /// <summary>
-    /// The Facebook network, over the sign-in stand-in (no Facebook SDK exists here).
+    /// The Facebook network, over the game's mock network (no Facebook SDK exists here).
     /// </summary>
-    public class FBBehavior : SNStandInNetwork
+    public class FBBehavior : MockNetwork
     {
-        public FBBehavior(FBCommandPermissions permissions) : base(new SNStandInFactory(), permissions)
+        public FBBehavior(FBCommandPermissions permissions) : base("fb", permissions)
         {
-        }
-
-        public override string name
-        {
-            get { return "fb"; }
         }
     }
 }

@@ -1,25 +1,21 @@
 using System;
+using CasualPoker.Social;
 
 namespace NorleTia.Social.VK
 {
     /// <summary>
-    /// The VK network, over the sign-in stand-in (no VK SDK exists here).
+    /// The VK network, over the game's mock network (no VK SDK exists here).
     /// </summary>
-    public class VKNetwork : SNStandInNetwork
+    public class VKNetwork : MockNetwork
     {
         /// <summary>
-        /// The VK access token expired and a new sign-in is needed. The stand-in's tokens never
+        /// The VK access token expired and a new sign-in is needed. The mock's tokens never
         /// expire, so it is not raised here.
         /// </summary>
         public static event Action OnTokenHasExpired;
 
-        public VKNetwork() : base(new SNStandInFactory(), new SNCommandPermissions())
+        public VKNetwork() : base("vk")
         {
-        }
-
-        public override string name
-        {
-            get { return "vk"; }
         }
     }
 }

@@ -49,9 +49,8 @@ namespace CasualPoker.View.Capsules.Wnd {
 
 			// The plural template picks the word form for the card count, so a count of 1 and a
 			// count of 5 read correctly.
-			StringTemplate plural = (StringTemplate) Locale.GetText(CONTENT_KEY_PLURAL);
 			_contentLabel.text = string.Format(
-				Locale.GetText(CONTENT_KEY), plural.ToString(capsule.content.count),
+				Locale.GetText(CONTENT_KEY), LocaleExtension.GetText(Locale.currentLocale, CONTENT_KEY_PLURAL, capsule.content.count, "value"),
 				ViewConstants.GetColoredTextForCapsuleReward(capsule.content.rarityLow),
 				ViewConstants.GetColoredTextForCapsuleReward(capsule.content.rarityHigh)
 			);
