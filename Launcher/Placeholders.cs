@@ -1,6 +1,8 @@
 // The host's stand-in for scene and prefab data: the serialized fields that Unity would fill from a scene or prefab are set to blank objects.
 using System;
+using System.Collections.Generic;
 using System.Reflection;
+using CasualPoker.Audio;
 using CasualPoker.View.Permanent;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -25,11 +27,35 @@ namespace Launcher
             Fill(view);
             // The tutor's config, a text asset of the prefab in Unity.
             SetField(view.tutorController, "_config", Resources.Load<TextAsset>("TutorConfig"));
-            // No sounds ship here: the game starts its audio controller only when the prefab has a container.
-            SetField(view, "_audioContainer", null);
+            // The prefab's sounds, blank as any missing art: each channel has a blank clip, named after its tag, for each
+            // event tag, so that MainViewController starts the audio controller and every sound the game plays is found.
+            var clips = new List<AudioClipTag>();
+            foreach (EEventTag tag in Enum.GetValues(typeof(EEventTag)))
+            {
+                if (tag != EEventTag.Unknown)
+                    clips.Add(new AudioClipTag { tag = tag, clip = new AudioClip { name = tag.ToString() } });
+            }
+            foreach (EChannel channel in Enum.GetValues(typeof(EChannel)))
+                view.audioContainer.content.Add(new AudioChannelTag { channel = channel, audioSourceTags = clips });
+            go.AddComponent<QuitWithView>().asset = view.audioContainer;
             Object.DontDestroyOnLoad(go);
             go.SetActive(true);
             return view;
+        }
+
+        /// <summary>
+        /// The player's quit ends the process and its assets with it; here the program can quit and start again in one
+        /// process (the tests do), so the blank audio container goes with the view: CPAudioController counts as inited
+        /// while its container is there, and inits again at the next start.
+        /// </summary>
+        private sealed class QuitWithView : MonoBehaviour
+        {
+            public Object asset;
+
+            private void OnDestroy()
+            {
+                Destroy(asset);
+            }
         }
 
         /// <summary>How deep blank components get blank parts of their own.</summary>

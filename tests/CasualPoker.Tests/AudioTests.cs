@@ -1,51 +1,39 @@
-using System.Collections.Generic;
+using System;
+using System.IO;
 using CasualPoker.Audio;
+using CasualPoker.Logic.Controllers;
+using CasualPoker.Logic.Controllers.States;
+using CasualPoker.Network;
+using CasualPoker.View;
 using NorleTia.Audio;
-using UnityEngine;
+using NorleTia.Network;
 using Xunit;
 
 namespace CasualPoker.Tests
 {
+    /// <summary>Sound per game event (job 22): CPAudioController on the MainController, joined by MainViewController at the start.</summary>
     public class AudioTests : EngineScope
     {
-        private static readonly AudioClip s_tap = new AudioClip();
-        private static readonly AudioClip s_win = new AudioClip();
-
-        /// <summary>The controller is static and inits once per process, as the game does at start.</summary>
-        static AudioTests()
-        {
-            var container = ScriptableObject.CreateInstance<AudioContainer>();
-            container.content = new List<AudioChannelTag>
-            {
-                new AudioChannelTag
-                {
-                    channel = EChannel.Event, suppressException = true,
-                    audioSourceTags = new List<AudioClipTag>
-                    {
-                        new AudioClipTag { tag = EEventTag.MenuTap, clip = s_tap },
-                        new AudioClipTag { tag = EEventTag.BattleFcrTap, clip = s_win },
-                    }
-                },
-            };
-            CPAudioController.Init(null, container);
-        }
-
         [Fact]
-        public void EventSoundPlaysItsClipUnlessSoundIsSwitchedOff()
+        public void TheMainMenuStartsItsMusicAndTheMusicSwitchStopsItAndStartsItAgain()
         {
-            CPAudioController.eventChannel.Stop();
-            CPAudioController.PlayEvent(EEventTag.MenuTap);
-            Assert.Same(s_tap, CPAudioController.eventChannel.currentClip);
+            using (var server = StartTests.GameServerProcess.Start(Path.Combine(dataPath, "users.json")))
+            {
+                Environment.SetEnvironmentVariable(ServerURLInitializer.SERVER_URL_VARIABLE, server.url);
+                ServerUrl.InitServerURL();
+                Launcher.Program.CreateFirstScene();
+                MainController main = MainViewController.instance.mainLogicController;
+                Assert.Null(CPAudioController.musicChannel.currentClip);
 
-            CPAudioController.PlayEventParallel(EEventTag.BattleFcrTap);
-            Assert.Same(s_tap, CPAudioController.eventChannel.currentClip);
-            CPAudioController.PlayEvent(EEventTag.BattleFcrTap);
-            Assert.Same(s_win, CPAudioController.eventChannel.currentClip);
+                Assert.True(FramesUntil(() => main.gameState == EGameState.MainMenu, 30f, 0.05f, 10));
+                Assert.Equal("MainMenu", CPAudioController.musicChannel.currentClip?.name);
 
-            CPAudioController.eventChannel.Stop();
-            AudioSystem<EChannel>.userAudioSettings.soundOn = false;
-            CPAudioController.PlayEvent(EEventTag.MenuTap);
-            Assert.Null(CPAudioController.eventChannel.currentClip);
+                AudioSystem<EChannel>.userAudioSettings.musicOn = false;
+                Assert.Null(CPAudioController.musicChannel.currentClip);
+                AudioSystem<EChannel>.userAudioSettings.musicOn = true;
+                Assert.Equal("MainMenu", CPAudioController.musicChannel.currentClip?.name);
+                main.Dispose();
+            }
         }
     }
 }

@@ -322,7 +322,7 @@ namespace CasualPoker.Tests
 
         // ---- stubs/GameServer as a process ----
 
-        private sealed class GameServerProcess : IDisposable
+        internal sealed class GameServerProcess : IDisposable
         {
             private readonly Process _process;
             private readonly List<string> _output = new List<string>();

@@ -8,7 +8,7 @@ namespace NorleTia.Audio
     public static class AudioSystem<T>
     {
         private static readonly ChannelsCollection<T> s_channelsCollection = new ChannelsCollection<T>();
-        private static readonly IUserAudioSettings s_userAudioSettings = new UserAudioSettings();
+        private static readonly IUserAudioSettings s_userAudioSettings = new UserAudioSettings(s_channelsCollection.ApplySwitches);
         private static AudioSystemImplementation<T> s_implementation;
 
         public static ChannelsCollection<T> channelsCollection

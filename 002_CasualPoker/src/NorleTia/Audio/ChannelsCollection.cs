@@ -14,11 +14,22 @@ namespace NorleTia.Audio
             AudioChannel channel;
             if (!_channels.TryGetValue(tag, out channel))
             {
-                channel = new AudioChannel(() => AudioSystem<T>.IsChannelOn(tag));
+                channel = new AudioChannel(tag.ToString(), () => AudioSystem<T>.IsChannelOn(tag));
                 _channels.Add(tag, channel);
             }
 
             return channel;
+        }
+
+        /// <summary>
+        /// Each channel follows the player's switches after one of them has changed.
+        /// </summary>
+        public void ApplySwitches()
+        {
+            foreach (var channel in _channels.Values)
+            {
+                channel.ApplySwitch();
+            }
         }
     }
 }

@@ -1,14 +1,23 @@
+using System;
 using UnityEngine;
 
 namespace NorleTia.Audio
 {
     /// <summary>
     /// Sound and music switches kept in PlayerPrefs; both are on until the player turns them off.
+    /// Each change is handed on, so that the channels follow it.
     /// </summary>
     public class UserAudioSettings : IUserAudioSettings
     {
         private const string SOUND_ON_KEY = "NorleTia.Audio.soundOn";
         private const string MUSIC_ON_KEY = "NorleTia.Audio.musicOn";
+
+        private readonly Action _onChanged;
+
+        public UserAudioSettings(Action onChanged)
+        {
+            _onChanged = onChanged;
+        }
 
         public bool soundOn
         {
@@ -22,10 +31,11 @@ namespace NorleTia.Audio
             set { Set(MUSIC_ON_KEY, value); }
         }
 
-        private static void Set(string key, bool value)
+        private void Set(string key, bool value)
         {
             PlayerPrefs.SetInt(key, value ? 1 : 0);
             PlayerPrefs.Save();
+            _onChanged();
         }
     }
 }
