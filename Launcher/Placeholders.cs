@@ -37,25 +37,9 @@ namespace Launcher
             }
             foreach (EChannel channel in Enum.GetValues(typeof(EChannel)))
                 view.audioContainer.content.Add(new AudioChannelTag { channel = channel, audioSourceTags = clips });
-            go.AddComponent<QuitWithView>().asset = view.audioContainer;
             Object.DontDestroyOnLoad(go);
             go.SetActive(true);
             return view;
-        }
-
-        /// <summary>
-        /// The player's quit ends the process and its assets with it; here the program can quit and start again in one
-        /// process (the tests do), so the blank audio container goes with the view: CPAudioController counts as inited
-        /// while its container is there, and inits again at the next start.
-        /// </summary>
-        private sealed class QuitWithView : MonoBehaviour
-        {
-            public Object asset;
-
-            private void OnDestroy()
-            {
-                Destroy(asset);
-            }
         }
 
         /// <summary>How deep blank components get blank parts of their own.</summary>

@@ -97,7 +97,9 @@ namespace GameServerStandIn
                 case "user.events":
                     return Ok("client.user.events", new JsonObject { ["listType"] = "all", ["events"] = new JsonObject() });
                 case "bank.cards":
-                    return Ok("client.bank.cards", new JsonObject { ["list"] = new JsonArray() });
+                    return Ok("client.bank.cards", _data["bank"].DeepClone());
+                case "bank.buy.capsule":
+                    return WithUser(sid, u => BuyCapsule(u, Str(data["name"])));
                 case "user.promos":
                     return Ok("client.user.promos", new JsonObject { ["list"] = new JsonArray() });
                 case "user.option.getAll":
@@ -191,6 +193,45 @@ namespace GameServerStandIn
             _state["users"][Str(user["token"])] = user;
             Save();
             return user;
+        }
+
+        /// <summary>
+        /// A capsule card of data.json's bank, paid in soft money: the capsule comes as a bonus event
+        /// (client.user.events, shaped for CapsuleBonusEvent), which the client confirms.
+        /// </summary>
+        private JsonObject BuyCapsule(JsonObject user, string name)
+        {
+            foreach (JsonNode category in _data["bank"]["list"].AsArray())
+            {
+                foreach (JsonNode card in category["cards"].AsArray())
+                {
+                    if (Str(card["name"]) != name)
+                    {
+                        continue;
+                    }
+                    long price = Num(card["price"]["value"]);
+                    if (Num(user["moneySoft"]) < price)
+                    {
+                        return Error("not enough money for " + name);
+                    }
+                    user["moneySoft"] = Num(user["moneySoft"]) - price;
+                    int id = (int)Num(_state["nextId"]);
+                    _state["nextId"] = id + 1;
+                    Save();
+                    var bonus = new JsonObject
+                    {
+                        ["id"] = id,
+                        ["needConfirm"] = true,
+                        ["params"] = new JsonObject { ["capsuleId"] = Num(card["bonus"]["capsuleId"]), ["bonuses"] = new JsonArray() }
+                    };
+                    return Ok("client.user.events", new JsonObject
+                    {
+                        ["listType"] = "partial",
+                        ["events"] = new JsonObject { ["bonusCapsule"] = new JsonArray(bonus) }
+                    });
+                }
+            }
+            return Error("no bank card " + name);
         }
 
         private JsonObject FindUser(string token)

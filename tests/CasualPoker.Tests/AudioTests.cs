@@ -1,12 +1,7 @@
-using System;
 using System.IO;
 using CasualPoker.Audio;
 using CasualPoker.Logic.Controllers;
-using CasualPoker.Logic.Controllers.States;
-using CasualPoker.Network;
-using CasualPoker.View;
 using NorleTia.Audio;
-using NorleTia.Network;
 using Xunit;
 
 namespace CasualPoker.Tests
@@ -19,13 +14,7 @@ namespace CasualPoker.Tests
         {
             using (var server = StartTests.GameServerProcess.Start(Path.Combine(dataPath, "users.json")))
             {
-                Environment.SetEnvironmentVariable(ServerURLInitializer.SERVER_URL_VARIABLE, server.url);
-                ServerUrl.InitServerURL();
-                Launcher.Program.CreateFirstScene();
-                MainController main = MainViewController.instance.mainLogicController;
-                Assert.Null(CPAudioController.musicChannel.currentClip);
-
-                Assert.True(FramesUntil(() => main.gameState == EGameState.MainMenu, 30f, 0.05f, 10));
+                MainController main = StartTests.RunStartToMainMenu(this);
                 Assert.Equal("MainMenu", CPAudioController.musicChannel.currentClip?.name);
 
                 AudioSystem<EChannel>.userAudioSettings.musicOn = false;

@@ -1,5 +1,10 @@
+using System.IO;
 using System.Linq;
+using CasualPoker.Logic.Controllers;
 using CasualPoker.Model;
+using CasualPoker.View;
+using CasualPoker.View.Bank;
+using CasualPoker.View.Bonus;
 using CasualPoker.View.Bonus.Capsules;
 using CasualPoker.View.Capsules;
 using CasualPoker.View.Capsules.Wnd;
@@ -11,13 +16,13 @@ using Xunit;
 
 namespace CasualPoker.Tests
 {
-    /// <summary>A window of the given type that only records the info it is shown with.</summary>
-    internal sealed class HeroRecordingWindow : BaseWindow
+    /// <summary>A window of the given type (one that needs scene data) that only records the info it is shown with.</summary>
+    internal sealed class HeroRecordingWindow : PokerBaseWindow
     {
-        public WindowType type;
+        public EWindowType type;
         public BaseWindowInfo info;
 
-        public override WindowType windowType => type;
+        protected override EWindowType pokerWindowType => type;
 
         protected override void onShow(BaseWindowInfo i) { info = i; }
 
@@ -25,8 +30,12 @@ namespace CasualPoker.Tests
         {
             WinManager.instance.Restart();
             WinManager.instance.UnregisterWindow(PokerWindowType.Get(type));
-            var window = new GameObject(type.ToString()).AddComponent<HeroRecordingWindow>();
-            window.type = PokerWindowType.Get(type);
+            var go = new GameObject(type.ToString());
+            go.SetActive(false);
+            go.AddComponent<UIPanel>();
+            var window = go.AddComponent<HeroRecordingWindow>();
+            window.type = type;
+            Launcher.Placeholders.Fill(window);
             WinManager.instance.RegisterWindow(window);
             return window;
         }
@@ -108,42 +117,60 @@ namespace CasualPoker.Tests
             Assert.True(shown.isServerResponseReceived);
 
             window.Close();
+            Frames(3);
             shown.CallWindowShowComplete();
             Assert.Equal(12, ((CapsuleBonusInfo)window.info).eventData.eventId);
             view.Dispose();
         }
 
-        [Theory]
-        [InlineData(1000, true, 0)]
-        [InlineData(300, false, 200)]
-        public void ACapsuleBoughtInItsWindowIsOpenedAsABonusWhenItsEventComes(int soft, bool bought, int shortfall)
+        [Fact]
+        public void ACapsuleBoughtWithTheBanksCardIsPaidAndOpenedAsABonusWhenTheServersEventComes()
         {
-            _server.Login(HeroServer.Profile(soft: soft));
-            _server.Receive("client.bank.cards", "{'list':[{'category':'capsulesUsual','cards':[{'name':'gold1','title':'Gold','description':'d','price':{'type':'soft','value':500},'bonus':{'res':'capsule','capsuleId':2}}]}]}");
-            var view = BonusView();
-            var bonusWindow = HeroRecordingWindow.Register(EWindowType.CapsuleBonus);
-            var window = HeroScene.Object<CapsuleWindow>();
-            var capsule = _server.gameData.GetCapsuleById(2);
+            using (StartTests.GameServerProcess.Start(Path.Combine(dataPath, "users.json")))
+            {
+                MainController main = StartTests.RunStartToMainMenu(this);
+                // the menu scene's reward events and windows, and the bank's capsule card as BankRealScreen joins it
+                StartTests.MenuObject<AllEventsManager>();
+                var bonusWindow = HeroRecordingWindow.Register(EWindowType.CapsuleBonus);
+                var window = StartTests.MenuObject<CapsuleWindow>(go => go.AddComponent<UIPanel>());
+                WinManager.instance.RegisterWindow(window);
+                var card = StartTests.MenuObject<BankCapsuleCard>();
+                Frames(2);
+                card.Init(main.gameDataController, main.userController.moneyController,
+                    new RealCardEventListener(main.commandDispatcher, MainViewController.instance.allEventsManager));
+                card.SetCard(main.userController.bankController.GetCardById("golden"));
 
-            // the bank's capsule card (BankCapsuleCard.HandleCardClick, then AllEventsManager.StartOpenCapsule on success)
-            WinManager.instance.ShowWindow(new CapsuleWindowBuyInfo(capsule, _server.user.bankController.GetCardById("gold1"), _server.user.moneyController, i => view.RunPrediction(i.capsuleType)));
+                card.transform.Find("_button").gameObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+                Frames(10);
+                Assert.True(WinManager.instance.IsWindowOpened(window.windowType));
+                Assert.StartsWith("6 cards from ", window.GetComponentInChildren<NewCapsuleRewardView>().transform.Find("_contentLabel").GetComponent<UILabel>().text);
+                window.GetComponentInChildren<CapsuleWindowButton>().OnButtonClick();
+                Frames(10);
+                Assert.False(WinManager.instance.IsWindowOpened(window.windowType));
+                Assert.Equal(500, main.userController.moneyController.money.GetValue(MoneyData.EType.soft));
+                var shown = (CapsuleBonusInfo)bonusWindow.info;
+                Assert.Same(main.gameDataController.GetCapsuleById(2), shown.capsuleType);
+                Assert.True(FramesUntil(() => shown.eventData != null, 10f, 0.05f, 10));
+                main.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ACapsuleTheMoneyDoesNotCoverStaysInItsWindowAndTheShortfallIsAskedFor()
+        {
+            _server.Login(HeroServer.Profile(soft: 300));
+            _server.Receive("client.bank.cards", "{'list':[{'category':'capsulesUsual','cards':[{'name':'gold1','title':'Gold','description':'d','price':{'type':'soft','value':500},'bonus':{'res':'capsule','capsuleId':2}}]}]}");
+            var window = HeroScene.Object<CapsuleWindow>();
+
+            // as BankCapsuleCard.HandleCardClick opens it; its success callback is not reached
+            WinManager.instance.ShowWindow(new CapsuleWindowBuyInfo(_server.gameData.GetCapsuleById(2), _server.user.bankController.GetCardById("gold1"), _server.user.moneyController, null));
             Frames(10);
-            Assert.True(WinManager.instance.IsWindowOpened(window.windowType));
             window.GetComponentInChildren<CapsuleWindowButton>().OnButtonClick();
             Frames(10);
-            Assert.Equal(!bought, WinManager.instance.IsWindowOpened(window.windowType));
-            Assert.Equal(soft - (bought ? 500 : 0), _server.user.moneyController.money.GetValue(MoneyData.EType.soft));
-            Assert.Equal(shortfall, _server.needMoney.Select(m => m.value).SingleOrDefault());
-            var shown = (CapsuleBonusInfo)bonusWindow.info;
-            Assert.Equal(bought, shown != null);
-            if (!bought)
-                return;
-
-            Assert.Same(capsule, shown.capsuleType);
-            Assert.Null(shown.eventData);
-            Events("all", "bonusCapsule", BonusEvent(21, 2));
-            Assert.Equal(21, shown.eventData.eventId);
-            view.Dispose();
+            Assert.True(WinManager.instance.IsWindowOpened(window.windowType));
+            Assert.Equal(300, _server.user.moneyController.money.GetValue(MoneyData.EType.soft));
+            Assert.Equal(200, _server.needMoney.Single().value);
+            Assert.DoesNotContain("bank.buy.capsule", _server.sentCommands);
         }
     }
 }

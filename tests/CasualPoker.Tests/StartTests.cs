@@ -8,6 +8,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using CasualPoker.Audio;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Errors;
 using CasualPoker.Logic.Controllers.Localization;
@@ -48,8 +49,6 @@ namespace CasualPoker.Tests
         {
             using (var server = GameServerProcess.Start(Path.Combine(dataPath, "users.json")))
             {
-                Environment.SetEnvironmentVariable(NorleTia.Network.ServerURLInitializer.SERVER_URL_VARIABLE, server.url);
-                ServerUrl.InitServerURL();
 
                 MainController first = RunStartToMainMenu();
                 int userId = first.userController.playerData.id;
@@ -75,22 +74,31 @@ namespace CasualPoker.Tests
 
         private MainController RunStartToMainMenu()
         {
-            // as in a new process: no MainViewController (nor its loader) is left from an earlier start
+            return RunStartToMainMenu(this);
+        }
+
+        /// <summary>
+        /// The program's start until the main menu's scene has loaded, as in a new process: no MainViewController (nor
+        /// its loader) and no audio controller are left from an earlier start in this one.
+        /// </summary>
+        internal static MainController RunStartToMainMenu(EngineScope engine)
+        {
             typeof(Singleton<MainViewController>).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(CPAudioController).GetField("s_container", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Launcher.Program.CreateFirstScene();
             MainController main = MainViewController.instance.mainLogicController;
             var states = new List<EGameState> { main.gameState };
             main.OnGameStateChanged += states.Add;
-            bool reached = FramesUntil(() => main.gameState == EGameState.MainMenu, 30f, 0.05f, 10);
+            bool reached = engine.FramesUntil(() => main.gameState == EGameState.MainMenu, 30f, 0.05f, 10);
             Assert.True(reached, "states: " + string.Join(", ", states));
             Assert.Equal(new[] { EGameState.Init, EGameState.SessionStart, EGameState.Login,
                 EGameState.RequestAdditionalData, EGameState.MainMenu }, states);
-            Assert.True(FramesUntil(() => SceneManager.GetActiveScene().name == MainMenuLoader.MAIN_MENU_SCENE_NAME, 30f, 0.05f, 10), "the menu scene loads");
+            Assert.True(engine.FramesUntil(() => SceneManager.GetActiveScene().name == MainMenuLoader.MAIN_MENU_SCENE_NAME, 30f, 0.05f, 10), "the menu scene loads");
             return main;
         }
 
         /// <summary>A component of the main menu scene, its serialized fields filled by the launcher's placeholders.</summary>
-        private static T MenuObject<T>(Action<GameObject> prefab = null) where T : Component
+        internal static T MenuObject<T>(Action<GameObject> prefab = null) where T : Component
         {
             var go = new GameObject(typeof(T).Name);
             go.SetActive(false);
@@ -108,8 +116,6 @@ namespace CasualPoker.Tests
         {
             using (var server = GameServerProcess.Start(Path.Combine(dataPath, "users.json")))
             {
-                Environment.SetEnvironmentVariable(NorleTia.Network.ServerURLInitializer.SERVER_URL_VARIABLE, server.url);
-                ServerUrl.InitServerURL();
                 MainController main = RunStartToMainMenu();
                 var names = new[] { "Bank", "Quests", "Clans", "RewardSequence" };
                 // the bottom panel, as ScrollScreenController initializes it, and the menu's NotifsController
@@ -152,8 +158,6 @@ namespace CasualPoker.Tests
             var server = GameServerProcess.Start(Path.Combine(dataPath, "users.json"));
             try
             {
-                Environment.SetEnvironmentVariable(NorleTia.Network.ServerURLInitializer.SERVER_URL_VARIABLE, server.url);
-                ServerUrl.InitServerURL();
                 MainController main = RunStartToMainMenu();
                 var errorWindow = MenuObject<ErrorModalWindow>(go => go.AddComponent<UIPanel>());
                 WinManager.instance.RegisterWindow(errorWindow);
@@ -441,13 +445,12 @@ namespace CasualPoker.Tests
 
             /// <summary>
             /// Builds stubs/GameServer into a folder of its own (so no other build's output is touched), starts it on
-            /// a free loopback port and waits for its "listening" line.
+            /// a free loopback port, waits for its "listening" line and points the program at it.
             /// </summary>
             public static GameServerProcess Start(string statePath)
             {
                 string project = Path.Combine(RepoRoot(), "stubs", "GameServer", "GameServer.csproj");
-                string artifacts = Path.Combine(Path.GetTempPath(), "casualpoker-gameserver-" +
-                    ((uint)AppContext.BaseDirectory.GetHashCode()).ToString("x"));
+                string artifacts = Path.Combine(AppContext.BaseDirectory, "gameserver");
                 Run("dotnet", "build \"" + project + "\" --artifacts-path \"" + artifacts + "\" -v q -nologo");
                 string dll = Path.Combine(artifacts, "bin", "GameServer", "debug", "GameServer.dll");
 
@@ -474,6 +477,9 @@ namespace CasualPoker.Tests
                     server.Dispose();
                     throw new InvalidOperationException("GameServer did not start: " + server.Output());
                 }
+                // the setting that points the program at it
+                Environment.SetEnvironmentVariable(NorleTia.Network.ServerURLInitializer.SERVER_URL_VARIABLE, server.url);
+                ServerUrl.InitServerURL();
                 return server;
             }
 
