@@ -92,7 +92,10 @@ namespace CasualPoker.View.SceneViews.MainMenu
 			{
 				modalData.AddButton(but2);
 			}
-			_openWindowHelper.ShowWindow(ModalInfo.CreateInfo(modalData));
+			// Opened outside the helper, as the cancel notice is, so the Undefined state that ends the
+			// challenge right after does not close it.
+			_openWindowHelper.CloseOpenedWindow();
+			Singleton<WinManager>.instance.ShowWindow(ModalInfo.CreateInfo(modalData));
 		}
 
 		private void ShowWaitingWindow()
