@@ -4,6 +4,7 @@ using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Bank;
 using CasualPoker.Logic.Controllers.Errors;
 using CasualPoker.Logic.Controllers.Money;
+using CasualPoker.Logic.Controllers.States;
 using CasualPoker.Logic.Controllers.UserLogic;
 using CasualPoker.Model;
 using CasualPoker.Model.Bank;
@@ -13,6 +14,7 @@ using CasualPoker.Model.Events;
 using CasualPoker.Model.Res;
 using CasualPoker.Model.RewardSequences;
 using CasualPoker.Purchases;
+using CasualPoker.View.Bank;
 using CasualPoker.View.Bonus.Capsules;
 using CasualPoker.View.Bonus.Purchase;
 using CasualPoker.View.Leagues.LeagueFinishing;
@@ -74,7 +76,7 @@ namespace CasualPoker.Tests
 
         private PurchaseService MakeShop(TestStore store, bool withCards = true)
         {
-            var user = new UserController(_server.session, new MoneyPredictionController(_server, new NeedMoneyView()));
+            var user = new UserController(_server.session, new MoneyPredictionController(_server, null));
             var shop = new PurchaseService(user, _server, store == null ? null : new StoreFactory(store));
             if (withCards)
             {
@@ -178,28 +180,28 @@ namespace CasualPoker.Tests
         }
 
         [Fact]
-        public void NeedMoneyShowsTheShortfall()
+        public void NeedMoneyOpensTheCardOfferWithTheCardTheServerNames()
         {
-            var view = new NeedMoneyView();
-            var money = new MoneyPredictionController(_server, view);
-            var have = new ComplexMoneyData();
-            have.SetValue(MoneyData.Soft(50));
-            money.UpdateValuesFromServer(have);
+            var offer = BankShownWindow.Register(EWindowType.BankCardOffer);
+            TestServer server = HeroGameView.Server();
+            using (var game = new HeroGameView(server))
+            {
+                Assert.True(FramesUntil(() => game.main.gameState == EGameState.MainMenu));
+                server.Receive("client.bank.cards", CARDS);
+                IMoneyController money = game.main.userController.moneyController;
 
-            Assert.False(money.TryBuy(MoneyData.Soft(120), "shop"));
-            Assert.Equal(MoneyData.Soft(70), view.shown);
-            Assert.Equal("shop", view.place);
-            Assert.Equal(50, money.money.soft);
+                // a buy 120 short of the player's 1000
+                Assert.False(money.TryBuy(MoneyData.Soft(1120), "shop"));
+                Variant need = server.LastData("bank.need.money");
+                Assert.Equal(120, (int)need["value"]);
+                Assert.Equal("shop", (string)need["place"]);
+                var info = (BankCardOfferInfo)Assert.Single(offer.shown);
+                Assert.Null(info.card);
 
-            Assert.True(money.TryBuy(MoneyData.Soft(20), "shop"));
-            Assert.Equal(30, money.money.soft);
-        }
-
-        private sealed class NeedMoneyView : IMoneyView
-        {
-            public MoneyData shown;
-            public string place;
-            public void ShowNeedMoney(MoneyData md, string buyPlace) { shown = md; place = buyPlace; }
+                server.Receive("client.bank.need", "{'list':['soft1']}");
+                Assert.Equal("soft1", info.card.name);
+                Assert.Equal(1000, money.money.soft);
+            }
         }
 
         /// <summary>A store set by the test itself: it offers every asked id and takes payment unless told not to.</summary>
@@ -238,18 +240,20 @@ namespace CasualPoker.Tests
         }
     }
 
-    /// <summary>A window the test registers for one type; it keeps what it was asked to show.</summary>
-    internal sealed class BankShownWindow : BaseWindow
+    /// <summary>A window the test registers for one type; it keeps what it was asked to show, and shows and closes at once.</summary>
+    internal sealed class BankShownWindow : PokerBaseWindow
     {
-        public WindowType type;
+        public EWindowType type;
         public readonly List<BaseWindowInfo> shown = new List<BaseWindowInfo>();
-        public override WindowType windowType => type;
+        protected override EWindowType pokerWindowType => type;
         protected override void onShow(BaseWindowInfo info) { shown.Add(info); }
+        protected override IOpenCloseAnimation CreateOpenCloseAnimation() { return new WindowEmptyAnimation(); }
 
         public static BankShownWindow Register(EWindowType type)
         {
             var window = new GameObject(type.ToString()).AddComponent<BankShownWindow>();
-            window.type = PokerWindowType.Get(type);
+            window.type = type;
+            Launcher.Placeholders.Fill(window);
             WinManager.instance.RegisterWindow(window);
             return window;
         }

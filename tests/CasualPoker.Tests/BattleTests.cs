@@ -3,12 +3,20 @@ using System.Collections.Generic;
 using System.Linq;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Errors;
+using CasualPoker.Logic.Controllers.Money;
 using CasualPoker.Logic.Controllers.States;
 using CasualPoker.Logic.Controllers.States.GameStart;
 using CasualPoker.Logic.Controllers.Timing;
+using CasualPoker.Logic.Controllers.UserLogic;
 using CasualPoker.Model;
 using CasualPoker.Model.Battle;
 using CasualPoker.Model.Battle.Actions;
+using CasualPoker.View.SceneViews.MainMenu;
+using CasualPoker.View.Windows;
+using CasualPoker.View.Windows.FriendBattle;
+using CasualPoker.View.Windows.LookingForOpponent;
+using CasualPoker.View.Windows.Modal;
+using NorleTia.WinSystem;
 using TinyJSON;
 using Xunit;
 
@@ -68,34 +76,19 @@ namespace CasualPoker.Tests
     public class BattleTests : EngineScope
     {
         private readonly BattleServer _server = new BattleServer();
-        private readonly Menu _pvp = new Menu(), _direct;
+        private readonly Game _game = new Game();
+        private UserController _user;
         private bool? _startResult;
 
-        public BattleTests() { _direct = _pvp; }
-
-        /// <summary>The menu's views as MainMenuState and the game start states see them: arena screen, challenge windows.</summary>
-        private sealed class Menu : IGameView, IGameEvents, IPvpStartBattleView, IDirectStartBattleView
+        /// <summary>The game view and events as MainController sees them, with the menu's views that MainViewController makes.</summary>
+        private sealed class Game : IGameView, IGameEvents
         {
-            public event Action OnClearData, OnRestartRequested, OnFinishBattle, OnRequestPvpBattle, OnSendCancel, OnReadyToStartBattle, OnSendConfim;
-            public event Action<int> OnRequestGameWithOpponent;
-            public readonly List<EPvpGameStartState> states = new List<EPvpGameStartState>();
-            public readonly List<EDirectGameStartState> directStates = new List<EDirectGameStartState>();
-            public FoundPlayerData opponent;
-            public PlayerData shownRequest;
-            public EBattleMode battleMode { get; set; }
-            public int arenaId { get; set; }
-            public void UpdateState(EPvpGameStartState state) { states.Add(state); }
-            public void OpponentFound(FoundPlayerData opponentData) { opponent = opponentData; }
-            public void RequestPvpBattle(EBattleMode mode, IGameDataController gameData, User u, int arId) { battleMode = mode; arenaId = arId; OnRequestPvpBattle(); }
-            public void ShowOpponentRequest(PlayerData o) { shownRequest = o; }
-            public void UpdateState(EDirectGameStartState state, bool isAuthorOpponent) { directStates.Add(state); }
-            public void Cancel() { OnSendCancel?.Invoke(); }
-            public void OpponentShown() { OnReadyToStartBattle(); }
-            public void Challenge(int id) { OnRequestGameWithOpponent(id); }
-            public void Confirm() { OnSendConfim(); }
+            public event Action OnClearData, OnRestartRequested, OnFinishBattle;
+            public PvpStartBattleView pvp;
+            public readonly DirectStartBattleView direct = new DirectStartBattleView();
             public void FinishBattle() { OnFinishBattle(); }
-            public IDirectStartBattleView directStartBattleView => this;
-            public IPvpStartBattleView pvpStartBattleView => this;
+            public IDirectStartBattleView directStartBattleView => direct;
+            public IPvpStartBattleView pvpStartBattleView => pvp;
             public INameProvider nameProvider => null;
             public ITokenSaver tokenSaver => null;
             public IFirstBattleLogic firstBattleLogic => null;
@@ -108,37 +101,63 @@ namespace CasualPoker.Tests
             public string defaultLang => "en";
         }
 
-        /// <summary>The main menu state, as MainController.SetMenuState runs it; _startResult is set when it ends in a battle.</summary>
+        /// <summary>
+        /// The main menu state, as MainController.SetMenuState runs it after the login (the user's profile and options);
+        /// _startResult is set when it ends in a battle.
+        /// </summary>
         private MainMenuState StartController()
         {
+            if (_user == null)
+            {
+                _user = new UserController(_server.session, new MoneyPredictionController(_server, null));
+                _server.Receive("client.user.profile", HeroServer.Profile());
+                _server.Receive("client.user.option.getAll", "{'list':[]}");
+                _game.pvp = new PvpStartBattleView(new TutorBattleStartController(new HeroBattleActivityController(_server.battle, _user)));
+            }
             _startResult = null;
             MainMenuState menu = null;
             menu = new MainMenuState(ok => _startResult = ok && menu.executeResult == MainMenuState.EResult.StartBattle,
-                _pvp, _pvp, _server.session, _server.battle, BattleServer.ME);
+                _game, _game, _server.session, _server.battle, BattleServer.ME);
             menu.Run();
             return menu;
         }
 
-        [Fact]
-        public void PvpRequestOnAnArenaFindsTheOpponentAndStartsTheBattle()
-        {
-            StartController();
-            Assert.Equal(new[] { "game.start.user.checkRequest" }, _server.sentCommands);
+        private static bool Opened(BaseWindow window) => WinManager.instance.IsWindowOpened(window.windowType);
 
-            _pvp.RequestPvpBattle(EBattleMode.Rating, _server.gameData, null, 3);
+        [Fact]
+        public void ARatingRequestAsksForTheTutorialOnceThenSearchesUntilCancelledOrTheOpponentIsShown()
+        {
+            var question = BankShownWindow.Register(EWindowType.InfoWindow);
+            var search = BankShownWindow.Register(EWindowType.LookingForOpponent);
+            StartController();
+            User user = _user.user;
+
+            // the arena screen's battle button (PvpScreen.OnStartBattleEvent); the hero has not fought yet
+            _game.pvp.RequestPvpBattle(EBattleMode.Rating, _server.gameData, user, 3);
+            Assert.DoesNotContain("game.start.pvp.request", _server.sentCommands);
+            // the question's first button, "battle": a modal's button closes it, then runs its callback (ModalButton.OnButtonClick)
+            question.Close();
+            ((ModalInfo)Assert.Single(question.shown)).data.buttons[0].callback();
+            Assert.Equal("play_battle_hero_1", (string)_server.LastData("user.option.set")["key"]);
             Variant request = _server.LastData("game.start.pvp.request");
             Assert.Equal("pvp_rating", (string)request["gameType"]);
             Assert.Equal(3, (int)request["idArena"]);
-            Assert.Equal(EPvpGameStartState.Wait, _pvp.states.Last());
 
+            // the search window's cancel button
+            ((LookingForOpponentInfo)search.shown.Last()).CallCancelCallback();
+            Assert.Equal("game.start.pvp.cancel", _server.sentCommands.Last());
+            Assert.False(Opened(search));
+
+            _game.pvp.RequestPvpBattle(EBattleMode.Rating, _server.gameData, user, 3);
+            Assert.Single(question.shown);
+            var searching = (LookingForOpponentInfo)search.shown.Last();
             _server.StartBattle();
-            Assert.True(_server.battle.isBattleInProgress);
-            Assert.Equal(BattleServer.RIVAL, _pvp.opponent.id);
+            Assert.Equal(BattleServer.RIVAL, searching.opponent.id);
             Assert.Null(_startResult);
-
-            _pvp.OpponentShown();
+            // the window's event at the end of the opponent-found animation
+            searching.CallOpponentShowComplete();
             Assert.True(_startResult);
-            Assert.Equal(EPvpGameStartState.CleanUp, _pvp.states.Last());
+            Assert.False(Opened(search));
         }
 
         [Fact]
@@ -150,35 +169,18 @@ namespace CasualPoker.Tests
         }
 
         [Fact]
-        public void CancelledPvpRequestIsSentAndALaterRequestStillWorks()
+        public void AfterABattleTheNextMenuTakesAChallengeAndItsWindowAcceptsIt()
         {
-            StartController();
-            _pvp.RequestPvpBattle(EBattleMode.Friends, _server.gameData, null, 1);
-            _pvp.Cancel();
-            Assert.Equal("game.start.pvp.cancel", _server.sentCommands.Last());
-            Assert.Null(_startResult);
-
-            // a cancelled search no longer reacts to the cancel button, a new one is accepted
-            _pvp.Cancel();
-            Assert.Single(_server.sentCommands, "game.start.pvp.cancel");
-            _pvp.RequestPvpBattle(EBattleMode.Friends, _server.gameData, null, 1);
-            _server.StartBattle();
-            _pvp.OpponentShown();
-            Assert.True(_startResult);
-        }
-
-        [Fact]
-        public void AfterABattleTheNextMenuTakesChallengesAgain()
-        {
+            var incoming = HeroScene.Object<BattleIncomingRequestWindow>();
             StartController();
             // a battle that starts without a request from this menu also leaves the menu
             _server.StartBattle();
             Assert.True(_startResult);
 
             bool? battleOver = null;
-            new BattleState(ok => battleOver = ok, _pvp).Run();
+            new BattleState(ok => battleOver = ok, _game).Run();
             _server.Receive("client.game.action.userCheck", "{'userId':'20'}");
-            _pvp.FinishBattle();
+            _game.FinishBattle();
             Assert.True(battleOver);
             // as MainController.OnBattleFinished: nothing queued of the old battle is applied later
             _server.battle.Reset();
@@ -186,9 +188,13 @@ namespace CasualPoker.Tests
 
             StartController();
             _server.Receive("client.game.start.user.request", "{'opponent':{'id':30,'name':'friend'}}");
-            Assert.Equal("friend", _direct.shownRequest.name);
-            _direct.Confirm();
+            Assert.True(Opened(incoming));
+            Assert.Equal("friend", incoming.GetComponentInChildren<UILabel>(true).text);
+            incoming.AcceptRequest();
             Assert.Equal(30, (int)_server.LastData("game.start.user.confirm")["opponentId"]);
+            // the end event of the window's hide clip
+            incoming.OnShowHideAnimationComplete();
+            Assert.False(Opened(incoming));
             _server.StartBattle();
             Assert.True(_startResult);
             Assert.Empty(_server.errors);
@@ -419,35 +425,48 @@ namespace CasualPoker.Tests
         [Fact]
         public void AChallengeToAFriendWaitsForTheAnswerAndStartsTheBattle()
         {
+            var waiting = HeroScene.Object<WaitForBattleResponseWindow>();
             StartController();
-            _direct.Challenge(30);
+            // the friend's challenge button (MainViewController.StartDirectBattle)
+            _game.direct.RequestGameWithOpponent(30);
             Assert.Equal(30, (int)_server.LastData("game.start.user.request")["opponentId"]);
-            Assert.Equal(EDirectGameStartState.Wait, _direct.directStates.Last());
+            Assert.True(Opened(waiting));
 
             _server.Receive("client.game.start.user.status", "{'author':'10','opponent':'30','status':'wait'}");
             Assert.Null(_startResult);
             _server.StartBattle();
             Assert.True(_startResult);
-            Assert.Equal(EDirectGameStartState.Undefined, _direct.directStates.Last());
+            Frames(10);
+            Assert.False(Opened(waiting));
         }
 
         [Theory]
-        [InlineData("cancel")]
-        [InlineData("timeout")]
-        [InlineData("error")]
-        public void AChallengeEndsOnItsFinishingStatusesOnly(string status)
+        [InlineData("cancel", false, "BattleRequestDeclinedByOpp")]
+        [InlineData("cancel", true, null)]
+        [InlineData("timeout", false, "InfoWindow")]
+        [InlineData("error", false, "InfoWindow")]
+        public void AChallengeEndsOnItsFinishingStatusesOnlyWithTheirNotice(string status, bool cancelled, string notice)
         {
+            var waiting = HeroScene.Object<WaitForBattleResponseWindow>();
+            BankShownWindow.Register(EWindowType.BattleRequestDeclinedByOpp);
+            BankShownWindow.Register(EWindowType.InfoWindow);
             StartController();
-            _direct.Challenge(30);
-            _direct.Cancel();
-            Assert.Equal(30, (int)_server.LastData("game.start.user.cancel")["opponentId"]);
+            _game.direct.RequestGameWithOpponent(30);
+            if (cancelled)
+            {
+                waiting.CancelRequest();
+                Assert.Equal(30, (int)_server.LastData("game.start.user.cancel")["opponentId"]);
+            }
 
             // a status of somebody else's challenge is ignored
             _server.Receive("client.game.start.user.status", "{'author':'40','opponent':'10','status':'" + status + "'}");
-            Assert.DoesNotContain(EDirectGameStartState.Undefined, _direct.directStates);
+            Frames(10);
+            Assert.Equal(cancelled ? null : "BattleWaiting", WinManager.instance.GetActiveWindow()?.windowType.nameId);
 
             _server.Receive("client.game.start.user.status", "{'author':'10','opponent':'30','status':'" + status + "'}");
-            Assert.Equal(EDirectGameStartState.Undefined, _direct.directStates.Last());
+            Frames(10);
+            Assert.False(Opened(waiting));
+            Assert.Equal(notice, WinManager.instance.GetActiveWindow()?.windowType.nameId);
             Assert.Null(_startResult);
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using CasualPoker.Logic.Controllers;
@@ -16,18 +17,20 @@ using CasualPoker.Model;
 using CasualPoker.Model.Ability;
 using CasualPoker.Model.Battle;
 using CasualPoker.Network;
+using CasualPoker.View;
+using CasualPoker.View.Permanent;
 using CasualPoker.View.Permanent.Hint;
 using CasualPoker.View.SceneViews.Base;
 using CasualPoker.View.SceneViews.Heroes;
 using CasualPoker.View.SceneViews.Heroes.Abilities;
 using CasualPoker.View.SceneViews.Heroes.Cards;
 using CasualPoker.View.SceneViews.Login;
+using CasualPoker.View.SceneViews.MainMenu;
 using CasualPoker.View.Windows;
 using CasualPoker.View.Windows.PlayerProfile;
 using NorleTia.WinSystem;
 using TinyJSON;
 using UnityEngine;
-using View.Permanent.BackButton;
 using Xunit;
 
 namespace CasualPoker.Tests
@@ -208,67 +211,53 @@ namespace CasualPoker.Tests
         }
     }
 
-    /// <summary>The permanent view's tutor, with its config text asset (a prefab field in Unity).</summary>
-    internal sealed class HeroTutor : TutorController
+    /// <summary>
+    /// The game view and events as MainViewController.Init gives them to MainController: the saved token, the error,
+    /// money and menu views and the permanent view's tutor (its config from the resources) as first battle logic.
+    /// </summary>
+    internal sealed class HeroGameView : IGameView, IGameEvents, IDisposable
     {
-        public void SetConfig(string json) { _config = new TextAsset(json.Replace('\'', '"')); }
-    }
+        private readonly PrefsGameSaver _tokens = new PrefsGameSaver("ws://127.0.0.1:1/ws-game-api");
+        private readonly ErrorView _errors = new ErrorView();
+        private readonly DirectStartBattleView _direct = new DirectStartBattleView();
+        private readonly MoneyView _money;
+        private readonly PermanentViewManager _permanent = Launcher.Placeholders.CreatePermanentView();
+        private PvpStartBattleView _pvp;
+        public readonly MainController main;
+        public readonly TutorController tutor;
 
-    /// <summary>The game view as MainController sees it: a saved token, the tutor as first battle logic, menu views that record.</summary>
-    internal sealed class HeroGameView : IGameView, IGameEvents, ITokenSaver, IErrorView, IPvpStartBattleView, IDirectStartBattleView
-    {
-        public readonly List<string> battleRequests = new List<string>();
-        public IFirstBattleLogic tutor;
-        public INameProvider nameProvider { get; set; }
-        public ITokenSaver tokenSaver => this;
-        public IFirstBattleLogic firstBattleLogic => tutor;
-        public IDirectStartBattleView directStartBattleView => this;
-        public IPvpStartBattleView pvpStartBattleView => this;
-        public IMainLoader mainLoader => null;
-        public IErrorView errorView => this;
-        public IMoneyView moneyView => null;
-        public INewsView newsView => null;
-        public ILocalizationController localizationController => null;
-        public IOldUserView oldUserView { get; } = new MockOldUserView();
-        public string defaultLang => "en";
-        public bool hasToken => true;
-        public string savedUserToken => "t1";
-        public void SaveToken(string token) { }
-        public void ClearToken() { }
-        public void ShowError(E_ErrorCode info) { }
-        public event Action OnClearData, OnRestartRequested, OnFinishBattle, OnRequestPvpBattle, OnSendCancel, OnReadyToStartBattle, OnSendConfim;
-        public event Action<E_ErrorCode> OnViewComplete;
-        public event Action<int> OnRequestGameWithOpponent;
-        public EBattleMode battleMode => EBattleMode.Rating;
-        public int arenaId => 1;
-        public void UpdateState(EPvpGameStartState state) { }
-        public void UpdateState(EDirectGameStartState state, bool isAuthorOpponent) { }
-        public void OpponentFound(FoundPlayerData opponentData) { }
-        public void ShowOpponentRequest(PlayerData opponent) { }
-        public void RequestPvpBattle(EBattleMode mode, IGameDataController gameData, User u, int arena) { battleRequests.Add(mode + ":" + arena); }
-    }
+        /// <summary>Starts the program's MainController over the server.</summary>
+        public HeroGameView(TestServer server)
+        {
+            _tokens.SaveToken("t1");
+            main = new MainController(this, this, server, new PingController());
+            main.OnGameStateChanged += state =>
+            {
+                if (state == EGameState.Init)
+                    _pvp = new PvpStartBattleView(new TutorBattleStartController(main.heroBattleActivityController));
+            };
+            _money = new MoneyView(main, _permanent.hintManager);
+            main.AddDispatcherHolder(_money);
+            _permanent.Init(main.pingController);
+            tutor = _permanent.tutorController;
+            tutor.Init(main, _permanent.backButtonController, _permanent.pokerWinManager, _permanent.tutorHighlightedObjects);
+            main.Init();
+        }
 
-    internal sealed class HeroNoPing : BasePingController
-    {
-        public override void Start(IErrorHandler eh, IPingSender ps) { }
-        public override void Reset() { }
-    }
-
-    public class TutorTests : EngineScope
-    {
-        private const string BATTLE_TUTOR = "{'tutors':[{'type':'tutor_battle','priority':1,'canSendTutorSteps':true,'commandsJson':[" +
-            "{'type':'rewindToServerStep','data':{}},{'type':'delay','data':{'delay':0.2,'serverStep':'B1'}}," +
-            "{'type':'delay','data':{'delay':0.2,'serverStep':'B2'}},{'type':'delay','data':{'delay':0.2,'serverStep':'B3'}}]}],'macros':{}}";
-
-        private const string NAME_TUTOR = "{'tutors':[{'type':'tutor_enterName','priority':2,'commandsJson':[" +
-            "{'type':'activateMockGameView','data':{}},{'type':'setGameViewState','data':{'state':'WaitForRealBattle'}}," +
-            "{'type':'enterNameAndRequestBattle','data':{}}]}],'macros':{}}";
-
-        private readonly HeroGameView _view = new HeroGameView();
-        private HeroTutor _tutor;
+        /// <summary>
+        /// As the program's quit (MainViewController.ApplicationQuitHandler) after a restart's clean-up: the controller
+        /// stops its timers, the tutor drops the static UI events its scenarios listen to and the permanent view closes
+        /// the windows, before the engine is cleared.
+        /// </summary>
+        public void Dispose()
+        {
+            main.Dispose();
+            tutor.Restart();
+            _permanent.Restart();
+        }
 
         /// <summary>What the server answers from the start to the menu; the login carries the tutorial step.</summary>
-        private static TestServer Server(string step, string profile = null)
+        public static TestServer Server(string step = "B3", string profile = null)
         {
             var replies = new Dictionary<string, string[]>();
             void Reply(string cmd, string data) => replies[cmd] = new[] { "client." + cmd, data };
@@ -277,7 +266,8 @@ namespace CasualPoker.Tests
             Reply("user.events", "{'listType':'all','events':{}}");
             Reply("bank.cards", "{'list':[]}");
             Reply("user.promos", "{'list':[]}");
-            Reply("user.option.getAll", "{'list':[]}");
+            // hero 1 has fought: a rating request is not asked about the tutorial first
+            Reply("user.option.getAll", "{'list':[{'key':'play_battle_hero_1','value':'1'}]}");
             Reply("rewardSequence.configuration", "{'rewards':[],'nextExp':{'epic':0,'capsule1':0,'capsule2':0}}");
             Reply("user.league.info", "{'idLeague':1,'timeRemain':1000,'idLeagueStarted':5,'leaguesStats':[]}");
             Reply("user.league.lobby", "{'idLeagueStarted':5,'users':[]}");
@@ -292,22 +282,47 @@ namespace CasualPoker.Tests
             return new TestServer(bare: true) { replies = replies };
         }
 
-        /// <summary>The program's start, with the tutor of the permanent view joined as MainViewController joins it.</summary>
+        public INameProvider nameProvider { get; set; }
+        public ITokenSaver tokenSaver => _tokens;
+        public IFirstBattleLogic firstBattleLogic => tutor;
+        public IDirectStartBattleView directStartBattleView => _direct;
+        public IPvpStartBattleView pvpStartBattleView => _pvp;
+        public IMainLoader mainLoader => null;
+        public IErrorView errorView => _errors;
+        public IMoneyView moneyView => _money;
+        public INewsView newsView => null;
+        public ILocalizationController localizationController => null;
+        public IOldUserView oldUserView { get; } = new MockOldUserView();
+        public string defaultLang => "en";
+        public event Action OnClearData, OnRestartRequested, OnFinishBattle;
+    }
+
+    public class TutorTests : EngineScope
+    {
+        private const string BATTLE_TUTOR = "{'tutors':[{'type':'tutor_battle','priority':1,'canSendTutorSteps':true,'commandsJson':[" +
+            "{'type':'rewindToServerStep','data':{}},{'type':'delay','data':{'delay':0.2,'serverStep':'B1'}}," +
+            "{'type':'delay','data':{'delay':0.2,'serverStep':'B2'}},{'type':'delay','data':{'delay':0.2,'serverStep':'B3'}}]}],'macros':{}}";
+
+        private const string NAME_TUTOR = "{'tutors':[{'type':'tutor_enterName','priority':2,'commandsJson':[" +
+            "{'type':'activateMockGameView','data':{}},{'type':'setGameViewState','data':{'state':'WaitForRealBattle'}}," +
+            "{'type':'enterNameAndRequestBattle','data':{}}]}],'macros':{}}";
+
+        private HeroGameView _view;
+
+        /// <summary>The program's start with the tutor's config in the engine's resources, as the permanent view's prefab has it.</summary>
         private MainController Start(TestServer server, string config)
         {
-            var main = new MainController(_view, _view, server, new HeroNoPing());
-            _tutor = HeroScene.Object<HeroTutor>(t => UnityEngine.Object.DontDestroyOnLoad(t.gameObject));
-            _tutor.SetConfig(config);
-            _tutor.Init(main, new BackButtonController(), new GameObject("Windows").AddComponent<PokerWindowManager>(), new Transform[0]);
-            _view.tutor = _tutor;
-            main.Init();
-            return main;
+            string resources = Directory.CreateDirectory(Path.Combine(dataPath, "Resources")).FullName;
+            File.WriteAllText(Path.Combine(resources, "TutorConfig.json"), config.Replace('\'', '"'));
+            Environment.SetEnvironmentVariable(Resources.PATH_ENV, resources);
+            _view = new HeroGameView(server);
+            return _view.main;
         }
 
-        /// <summary>The scenarios listen to static UI events: the tutor drops them, as on a restart.</summary>
         public override void Dispose()
         {
-            _tutor?.Restart();
+            _view?.Dispose();
+            Environment.SetEnvironmentVariable(Resources.PATH_ENV, null);
             base.Dispose();
         }
 
@@ -324,7 +339,7 @@ namespace CasualPoker.Tests
         [Fact]
         public void ANewUserIsSentIntoTheTutorialBattleAndTakenThroughItsSteps()
         {
-            TestServer server = Server("START");
+            TestServer server = HeroGameView.Server("START");
             MainController main = Start(server, BATTLE_TUTOR);
             Assert.True(FramesUntil(() => main.gameState == EGameState.StartFirstBattle));
             Variant start = server.LastData("game.start.pvp.request");
@@ -340,7 +355,7 @@ namespace CasualPoker.Tests
         [InlineData("B3", "B3")]
         public void AResumedTutorialBattleGoesOnAfterTheServersStep(string step, string steps)
         {
-            TestServer server = Server(step, HeroServer.Profile(battle: "b1"));
+            TestServer server = HeroGameView.Server(step, HeroServer.Profile(battle: "b1"));
             MainController main = Start(server, BATTLE_TUTOR);
             Assert.True(FramesUntil(() => main.gameState == EGameState.ResumeBattle));
             BattleStartsAndTutorialStepsAreSent(server, steps);
@@ -353,7 +368,7 @@ namespace CasualPoker.Tests
         [InlineData(3, 1, false)]
         public void AfterEnoughBattlesTheBattleButtonAsksForANameFirst(int battles, int nameChanges, bool asked)
         {
-            TestServer server = Server("B3", HeroServer.Profile(games: battles, nameChanges: nameChanges));
+            TestServer server = HeroGameView.Server("B3", HeroServer.Profile(games: battles, nameChanges: nameChanges));
             MainController main = Start(server, NAME_TUTOR);
             Assert.True(FramesUntil(() => main.gameState == EGameState.MainMenu));
             Assert.DoesNotContain("game.start.pvp.request", server.sentCommands);
@@ -366,14 +381,16 @@ namespace CasualPoker.Tests
             main.gameView.pvpStartBattleView.RequestPvpBattle(EBattleMode.Rating, main.gameDataController, main.userController.user, 1);
             Frames(10);
             Assert.Equal(asked, WinManager.instance.IsWindowOpened(window.windowType));
-            Assert.Equal(asked ? 0 : 1, _view.battleRequests.Count);
+            Assert.Equal(asked ? 0 : 1, server.AllSent("game.start.pvp.request").Count);
             if (!asked)
                 return;
 
             window.userNameInput.value = "Bob";
             EventDelegate.Execute(window.submitButton.onClick);
             Assert.Equal("Bob", (string)server.LastData("user.updateName")["login"]);
-            Assert.Equal(new[] { "Rating:1" }, _view.battleRequests);
+            Variant request = Assert.Single(server.AllSent("game.start.pvp.request"))["data"];
+            Assert.Equal("pvp_rating", (string)request["gameType"]);
+            Assert.Equal(1, (int)request["idArena"]);
             Assert.Equal("tutor_enterName", (string)server.LastData("user.option.set")["key"]);
             Assert.Same(_view, main.gameView);
         }
@@ -402,11 +419,11 @@ namespace CasualPoker.Tests
             uc.OnUserHeroesUpdated += () => _screen.ServerUpdateHeroes(uc.user.heroes);
         }
 
-        /// <summary>The deck window of the menu scene; its hand's card prefab is a draggable card.</summary>
-        private static AllAbilitiesWindow DeckWindow()
+        /// <summary>The deck window of the menu scene (its hand's card prefab is a draggable card), shown for hero 1.</summary>
+        private AllAbilitiesWindow OpenDeckWindow()
         {
             var card = HeroScene.Object<DragAbilityCard>(null, false);
-            return HeroScene.Object<AllAbilitiesWindow>(w =>
+            var window = HeroScene.Object<AllAbilitiesWindow>(w =>
             {
                 typeof(BaseAbilitiesContainer).GetField("_cardPrefab", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(w.hand, card);
                 foreach (var grid in w.GetComponentsInChildren<UIGrid>(true))
@@ -417,15 +434,16 @@ namespace CasualPoker.Tests
                     if (icon.name == "_abilityIcon")
                         icon.gameObject.AddComponent<CasualPoker.View.UIIcons.UIIconAtlasAbility>();
             });
+            WinManager.instance.ShowWindow(new AllAbilitiesWindowInfo(_screen, _server.user, HeroScene.Object<HintManager>(), _screen.allHeroes[1]));
+            Frames(10);
+            return window;
         }
 
         [Fact]
         public void ACardSwappedIntoTheDeckInTheDeckWindowIsSaved()
         {
             OpenHeroScreen();
-            var window = DeckWindow();
-            WinManager.instance.ShowWindow(new AllAbilitiesWindowInfo(_screen, _server.user, HeroScene.Object<HintManager>(), _screen.allHeroes[1]));
-            Frames(10);
+            var window = OpenDeckWindow();
             var storage = (GridAbilitiesStorage)window.storage;
             Assert.NotNull(window.hand.GetCard("peek"));
             Assert.Null(window.hand.GetCard("swap"));
@@ -474,21 +492,20 @@ namespace CasualPoker.Tests
             Assert.Equal("pvp_rating", (string)set["gameType"]);
         }
 
-        /// <summary>The ability card window's info, as the deck window makes it (its buy goes to the screen data).</summary>
-        private AbilityCardWindowInfo AbilityCard(string abilityId)
-        {
-            return AbilityCardWindowInfo.CreateDetailedView(_server.gameData.GetAbilityData(1, abilityId), _screen.GetHeroById(1).userData, null,
-                a => _screen.InterfaceAbilityBuy(1, a.id), _server.user, _screen);
-        }
-
         [Theory]
         [InlineData(1000, "wild", true, 0)]
         [InlineData(250, "wild", false, 650)]
         [InlineData(1000, "swap", false, 0)]
-        public void AnAbilityIsBoughtForItsPriceUnlessItIsOpenOrTheMoneyIsShort(int soft, string ability, bool bought, int shortfall)
+        public void AnAbilityIsBoughtInItsCardWindowForItsPriceUnlessItIsOpenOrTheMoneyIsShort(int soft, string ability, bool bought, int shortfall)
         {
             OpenHeroScreen(soft);
-            Assert.Equal(bought, AbilityCard(ability).TryToBuy());
+            var storage = (GridAbilitiesStorage)OpenDeckWindow().storage;
+            var cardWindow = BankShownWindow.Register(EWindowType.AbilityCardInfo);
+            // a click on the card in the deck window opens its card window, whose buy button calls TryToBuy
+            AbilityCard card = storage.GetCard(ability);
+            card.GetComponentInChildren<UIEventListener>(true).onClick(card.gameObject);
+            var info = (AbilityCardWindowInfo)Assert.Single(cardWindow.shown);
+            Assert.Equal(bought, info.TryToBuy());
             Assert.Equal(shortfall, _server.needMoney.Select(m => m.value).SingleOrDefault());
             Assert.Equal(soft - (bought ? 900 : 0), _server.user.moneyController.money.GetValue(MoneyData.EType.soft));
             Assert.Equal(bought, _server.sentCommands.Contains("user.abilities.buy"));
@@ -497,7 +514,7 @@ namespace CasualPoker.Tests
             Variant buy = _server.LastData("user.abilities.buy");
             Assert.Equal(1, (int)buy["idHero"]);
             Assert.Equal("wild", (string)buy["idAbility"]);
-            Assert.True(AbilityCard("wild").isOpened);
+            Assert.True(info.isOpened);
         }
 
         [Theory]

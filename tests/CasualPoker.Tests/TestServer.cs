@@ -20,7 +20,7 @@ namespace CasualPoker.Tests
     /// (<see cref="errors"/>) and the parse context (the user is <see cref="userId"/>), unless joined to a
     /// BattleController as MainController and InitState join them (<see cref="JoinBattle"/>).
     /// </summary>
-    internal class TestServer : BaseCommandDispatcher, IErrorHandler, IParseContext
+    internal class TestServer : BaseCommandDispatcher, IErrorHandler, IParseContext, IPingSender
     {
         public readonly List<ProxyObject> sent = new List<ProxyObject>();
         public readonly List<E_ErrorCode> errors = new List<E_ErrorCode>();
@@ -61,7 +61,13 @@ namespace CasualPoker.Tests
                 session.OnAuthorizationComplete();
         }
 
-        public override IPingSender pingSender => null;
+        private System.Action _pong;
+
+        /// <summary>It answers a ping on the next frame.</summary>
+        public override IPingSender pingSender => this;
+        bool IPingSender.isActive => true;
+        event System.Action IPingSender.OnPongReceived { add { _pong += value; } remove { _pong -= value; } }
+        void IPingSender.SendPing() { EngineHost.Post(() => _pong?.Invoke()); }
         protected override void InternalInit() { CallInitComplete(); }
         protected override void InternalReset() { resets++; }
 
