@@ -182,7 +182,7 @@ namespace CasualPoker.Tests
         [Fact]
         public void NeedMoneyOpensTheCardOfferWithTheCardTheServerNames()
         {
-            var offer = BankShownWindow.Register(EWindowType.BankCardOffer);
+            var offer = RecordingWindow.Register(EWindowType.BankCardOffer);
             TestServer server = HeroGameView.Server();
             using (var game = new HeroGameView(server))
             {
@@ -237,25 +237,6 @@ namespace CasualPoker.Tests
             private readonly IBillingBehavior _store;
             public StoreFactory(IBillingBehavior store) { _store = store; }
             public IBillingBehavior TryToCreate() => _store;
-        }
-    }
-
-    /// <summary>A window the test registers for one type; it keeps what it was asked to show, and shows and closes at once.</summary>
-    internal sealed class BankShownWindow : PokerBaseWindow
-    {
-        public EWindowType type;
-        public readonly List<BaseWindowInfo> shown = new List<BaseWindowInfo>();
-        protected override EWindowType pokerWindowType => type;
-        protected override void onShow(BaseWindowInfo info) { shown.Add(info); }
-        protected override IOpenCloseAnimation CreateOpenCloseAnimation() { return new WindowEmptyAnimation(); }
-
-        public static BankShownWindow Register(EWindowType type)
-        {
-            var window = new GameObject(type.ToString()).AddComponent<BankShownWindow>();
-            window.type = type;
-            Launcher.Placeholders.Fill(window);
-            WinManager.instance.RegisterWindow(window);
-            return window;
         }
     }
 
@@ -328,7 +309,7 @@ namespace CasualPoker.Tests
         [InlineData("", false)]
         public void APurchaseBonusFillsThePredictedWindowWhenItsMoneyEventComes(string hash, bool filled)
         {
-            var window = BankShownWindow.Register(EWindowType.PurchaseBonus);
+            var window = RecordingWindow.Register(EWindowType.PurchaseBonus);
             var money = new MoneyBonusController(_server.session);
             _events.RegisterBasicListener(money);
             var view = new PurchaseBonusViewController(money, null);
@@ -348,7 +329,7 @@ namespace CasualPoker.Tests
         [Fact]
         public void ALeagueBonusIsClaimedWhenItsFinishWindowCollects()
         {
-            var window = BankShownWindow.Register(EWindowType.LeagueFinishing);
+            var window = RecordingWindow.Register(EWindowType.LeagueFinishing);
             var gameData = new GameDataController();
             gameData.SetDispatcher(_server.session);
             _server.Receive("client.game.leagues", LeagueTests.LEAGUES);

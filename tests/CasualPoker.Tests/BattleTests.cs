@@ -127,8 +127,8 @@ namespace CasualPoker.Tests
         [Fact]
         public void ARatingRequestAsksForTheTutorialOnceThenSearchesUntilCancelledOrTheOpponentIsShown()
         {
-            var question = BankShownWindow.Register(EWindowType.InfoWindow);
-            var search = BankShownWindow.Register(EWindowType.LookingForOpponent);
+            var question = RecordingWindow.Register(EWindowType.InfoWindow);
+            var search = RecordingWindow.Register(EWindowType.LookingForOpponent);
             StartController();
             User user = _user.user;
 
@@ -448,8 +448,8 @@ namespace CasualPoker.Tests
         public void AChallengeEndsOnItsFinishingStatusesOnlyWithTheirNotice(string status, bool cancelled, string notice)
         {
             var waiting = HeroScene.Object<WaitForBattleResponseWindow>();
-            BankShownWindow.Register(EWindowType.BattleRequestDeclinedByOpp);
-            BankShownWindow.Register(EWindowType.InfoWindow);
+            RecordingWindow.Register(EWindowType.BattleRequestDeclinedByOpp);
+            RecordingWindow.Register(EWindowType.InfoWindow);
             StartController();
             _game.direct.RequestGameWithOpponent(30);
             if (cancelled)

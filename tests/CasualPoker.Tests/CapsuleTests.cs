@@ -16,31 +16,6 @@ using Xunit;
 
 namespace CasualPoker.Tests
 {
-    /// <summary>A window of the given type (one that needs scene data) that only records the info it is shown with.</summary>
-    internal sealed class HeroRecordingWindow : PokerBaseWindow
-    {
-        public EWindowType type;
-        public BaseWindowInfo info;
-
-        protected override EWindowType pokerWindowType => type;
-
-        protected override void onShow(BaseWindowInfo i) { info = i; }
-
-        public static HeroRecordingWindow Register(EWindowType type)
-        {
-            WinManager.instance.Restart();
-            WinManager.instance.UnregisterWindow(PokerWindowType.Get(type));
-            var go = new GameObject(type.ToString());
-            go.SetActive(false);
-            go.AddComponent<UIPanel>();
-            var window = go.AddComponent<HeroRecordingWindow>();
-            window.type = type;
-            Launcher.Placeholders.Fill(window);
-            WinManager.instance.RegisterWindow(window);
-            return window;
-        }
-    }
-
     public class CapsuleTests : EngineScope
     {
         private readonly HeroServer _server = new HeroServer();
@@ -103,7 +78,7 @@ namespace CasualPoker.Tests
         {
             _server.Login();
             var view = BonusView();
-            var window = HeroRecordingWindow.Register(EWindowType.CapsuleBonus);
+            var window = RecordingWindow.Register(EWindowType.CapsuleBonus);
             Events("all", "bonusCapsule", BonusEvent(12, 2), BonusEvent(11, 1));
             var shown = (CapsuleBonusInfo)window.info;
             Assert.Equal(11, shown.eventData.eventId);
@@ -131,7 +106,7 @@ namespace CasualPoker.Tests
                 MainController main = StartTests.RunStartToMainMenu(this);
                 // the menu scene's reward events and windows, and the bank's capsule card as BankRealScreen joins it
                 StartTests.MenuObject<AllEventsManager>();
-                var bonusWindow = HeroRecordingWindow.Register(EWindowType.CapsuleBonus);
+                var bonusWindow = RecordingWindow.Register(EWindowType.CapsuleBonus);
                 var window = StartTests.MenuObject<CapsuleWindow>(go => go.AddComponent<UIPanel>());
                 WinManager.instance.RegisterWindow(window);
                 var card = StartTests.MenuObject<BankCapsuleCard>();

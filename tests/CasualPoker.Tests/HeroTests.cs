@@ -500,7 +500,7 @@ namespace CasualPoker.Tests
         {
             OpenHeroScreen(soft);
             var storage = (GridAbilitiesStorage)OpenDeckWindow().storage;
-            var cardWindow = BankShownWindow.Register(EWindowType.AbilityCardInfo);
+            var cardWindow = RecordingWindow.Register(EWindowType.AbilityCardInfo);
             // a click on the card in the deck window opens its card window, whose buy button calls TryToBuy
             AbilityCard card = storage.GetCard(ability);
             card.GetComponentInChildren<UIEventListener>(true).onClick(card.gameObject);

@@ -257,7 +257,7 @@ namespace CasualPoker.Tests
         [Fact]
         public void AQuestProgressEventRaisesTheQuestOnceAndShowsTheProgressWindow()
         {
-            var window = BankShownWindow.Register(EWindowType.QuestProgress);
+            var window = RecordingWindow.Register(EWindowType.QuestProgress);
             var events = new EventController(_server.session);
             _server.Receive("client.user.quests.all", QUESTS);
             // sent before the listener is there: it is handed over at registration, and only once

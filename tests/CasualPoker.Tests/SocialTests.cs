@@ -102,7 +102,7 @@ namespace CasualPoker.Tests
         [Fact]
         public void ConflictShowsItsWindowAndLogsInAgainWithTheChosenProfile()
         {
-            var window = HeroRecordingWindow.Register(View.Windows.EWindowType.SocialConflict);
+            var window = RecordingWindow.Register(View.Windows.EWindowType.SocialConflict);
             Start(true);
             Login();
             _server.Receive("client.social.conflict", "{'net':'vk','current':" + Side(1, "me") + ",'another':" + Side(9, "old") + "}");

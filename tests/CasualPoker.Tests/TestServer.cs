@@ -7,6 +7,8 @@ using CasualPoker.Logic.Controllers.Errors;
 using CasualPoker.Network;
 using CasualPoker.Network.Requests;
 using CasualPoker.Network.Responses;
+using CasualPoker.View.Windows;
+using NorleTia.WinSystem;
 using TinyJSON;
 using UnityEngine;
 
@@ -106,5 +108,29 @@ namespace CasualPoker.Tests
         string IParseContext.battleID => null;
         IGameDataController IParseContext.gameData => null;
         int IParseContext.GetHeroId(int playerId) { return 0; }
+    }
+
+    /// <summary>
+    /// A window the test registers for one type, in place of one that needs scene data; it keeps what it was asked to
+    /// show, and shows and closes at once.
+    /// </summary>
+    internal sealed class RecordingWindow : PokerBaseWindow
+    {
+        public EWindowType type;
+        public readonly List<BaseWindowInfo> shown = new List<BaseWindowInfo>();
+        protected override EWindowType pokerWindowType => type;
+        public BaseWindowInfo info => shown.LastOrDefault();
+        protected override void onShow(BaseWindowInfo info) { shown.Add(info); }
+        protected override IOpenCloseAnimation CreateOpenCloseAnimation() { return new WindowEmptyAnimation(); }
+
+        public static RecordingWindow Register(EWindowType type)
+        {
+            WinManager.instance.UnregisterWindow(PokerWindowType.Get(type));
+            var window = new GameObject(type.ToString()).AddComponent<RecordingWindow>();
+            window.type = type;
+            Launcher.Placeholders.Fill(window);
+            WinManager.instance.RegisterWindow(window);
+            return window;
+        }
     }
 }
