@@ -49,9 +49,7 @@ namespace CasualPoker.Tests
         public void FreeCapsuleReminderFollowsTheNearestCapsuleTimerWhenTheAppIsPaused()
         {
             var game = new StartTests.TestGame();
-            game.tokenSaver.SaveToken("t1");
             var holder = new NotifEmittersHolder(game.main);
-            game.main.Init();
             game.dispatcher.Receive("client.session.start", "{'sid':'s1'}");
             game.dispatcher.Receive("client.user.profile", HeroServer.Profile());
             // the menu's capsule timers (NotifsController), whose reminder the emitters holder registers
@@ -76,7 +74,7 @@ namespace CasualPoker.Tests
             finally
             {
                 Application.logMessageReceived -= listen;
-                game.main.Dispose();
+                game.Dispose();
             }
         }
     

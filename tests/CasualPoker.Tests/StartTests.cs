@@ -188,7 +188,6 @@ namespace CasualPoker.Tests
         public void SocketErrorRestartsAtOnceRightAfterAResumeOtherwiseAfterTheErrorIsShown(bool justResumed)
         {
             TestGame game = NewGame();
-            game.main.Init();
             Assert.Equal(EGameState.SessionStart, game.main.gameState);
             game.states.Clear();
             if (justResumed)
@@ -205,7 +204,7 @@ namespace CasualPoker.Tests
 
             if (!justResumed)
             {
-                Assert.Equal(new[] { E_ErrorCode.Socket }, game.errorView.shown);
+                Assert.Equal(new[] { ErrorWindow.Message(E_ErrorCode.Socket) }, game.errorView.shown);
                 Assert.Empty(game.states);
                 game.errorView.PressRestart();
             }
@@ -227,11 +226,9 @@ namespace CasualPoker.Tests
         public void ServerErrorIsShownAndTheGameRestartsWhenTheErrorIsClosed(string cmd, int code, E_ErrorCode shown)
         {
             TestGame game = NewGame();
-            game.tokenSaver.SaveToken("saved-token");
-            game.main.Init();
             game.dispatcher.Receive("client.session.start", "{\"sid\":\"s1\"}");
             Assert.Equal(EGameState.Login, game.main.gameState);
-            Assert.Equal("saved-token", (string)game.dispatcher.AllSent("user.login.byToken")[0]["data"]["token"]);
+            Assert.Equal("t1", (string)game.dispatcher.AllSent("user.login.byToken")[0]["data"]["token"]);
             game.states.Clear();
 
             game.dispatcher.Receive(cmd, "{\"code\":" + code + ",\"message\":\"test\"}");
@@ -242,7 +239,7 @@ namespace CasualPoker.Tests
                 Assert.Equal(EGameState.Login, game.main.gameState);
                 return;
             }
-            Assert.Equal(new[] { shown }, game.errorView.shown);
+            Assert.Equal(new[] { ErrorWindow.Message(shown) }, game.errorView.shown);
             game.errorView.PressRestart();
             Assert.Equal(new[] { EGameState.Reset, EGameState.Init, EGameState.SessionStart }, game.states);
         }
@@ -253,7 +250,6 @@ namespace CasualPoker.Tests
         public void PingWithoutPongShowsTheBadConnectionBadgeUntilThePongThenAnErrorAfterTheTimeout()
         {
             TestGame game = NewGame();
-            game.main.Init();
             var go = new GameObject("ConnectionIndicator");
             go.SetActive(false);
             var indicator = go.AddComponent<ConnectionIndicator>();
@@ -276,7 +272,7 @@ namespace CasualPoker.Tests
             Assert.Equal(2, game.dispatcher.pings);
             Frames(151);
             Assert.Equal(EConnectionState.Error, game.main.pingController.connectionState);
-            Assert.Equal(new[] { E_ErrorCode.PingTimeout }, game.errorView.shown);
+            Assert.Equal(new[] { ErrorWindow.Message(E_ErrorCode.PingTimeout) }, game.errorView.shown);
         }
 
         // ---- job 21: exception reports ----
@@ -285,8 +281,6 @@ namespace CasualPoker.Tests
         public void LoggedErrorsAreReportedToTheServerOneAfterAnother()
         {
             TestGame game = NewGame();
-            game.tokenSaver.SaveToken("saved-token");
-            game.main.Init();
             var logger = new CPExceptionLogger(game.main.exceptionSender, "3.4.10", 1, 15);
             logger.SetLogFilter(new DefLogFilter());
             try
@@ -335,58 +329,51 @@ namespace CasualPoker.Tests
         public override void Dispose()
         {
             if (_game != null)
-                _game.main.Dispose();
+                _game.Dispose();
             base.Dispose();
         }
 
-        /// <summary>MainController as MainViewController builds it, over a test dispatcher; the player's part is the error view.</summary>
-        internal class TestGame : IGameView, IGameEvents
+        /// <summary>
+        /// The program's MainController as MainViewController joins it (HeroGameView), started over the ping server; the
+        /// player's part is the error window.
+        /// </summary>
+        internal sealed class TestGame : IDisposable
         {
             public readonly PingServer dispatcher = new PingServer();
-            public readonly TestErrorView errorView = new TestErrorView();
-            public readonly PrefsGameSaver tokenSaver = new PrefsGameSaver("ws://127.0.0.1:1/ws-game-api");
             public readonly List<EGameState> states = new List<EGameState>();
-            public readonly MainController main;
+            public readonly HeroGameView view;
+            public readonly ErrorWindow errorView;
 
             public TestGame()
             {
-                main = new MainController(this, this, dispatcher, new PingController());
+                view = new HeroGameView(dispatcher);
+                errorView = new ErrorWindow();
                 main.OnGameStateChanged += states.Add;
             }
 
-            public INameProvider nameProvider { get { return null; } }
-            ITokenSaver IGameView.tokenSaver { get { return tokenSaver; } }
-            public IFirstBattleLogic firstBattleLogic { get { return null; } }
-            public IDirectStartBattleView directStartBattleView { get { return null; } }
-            public IPvpStartBattleView pvpStartBattleView { get { return null; } }
-            public IMainLoader mainLoader { get { return null; } }
-            IErrorView IGameView.errorView { get { return errorView; } }
-            public IMoneyView moneyView { get { return null; } }
-            public INewsView newsView { get { return null; } }
-            public ILocalizationController localizationController { get { return null; } }
-            public IOldUserView oldUserView { get { return null; } }
-            public string defaultLang { get { return "en"; } }
+            public MainController main => view.main;
+            public ITokenSaver tokenSaver => view.tokenSaver;
 
-            public event Action OnClearData { add { } remove { } }
-            public event Action OnRestartRequested { add { } remove { } }
-            public event Action OnFinishBattle { add { } remove { } }
+            public void Dispose()
+            {
+                view.Dispose();
+            }
         }
 
-        internal class TestErrorView : IErrorView
+        /// <summary>The error window that ErrorView opens, recorded: the errors shown, and the player's "Restart".</summary>
+        internal sealed class ErrorWindow
         {
-            public readonly List<E_ErrorCode> shown = new List<E_ErrorCode>();
+            private readonly RecordingWindow _window = RecordingWindow.Register(View.Windows.EWindowType.ErrorWindow);
 
-            public event Action<E_ErrorCode> OnViewComplete;
+            /// <summary>The messages shown.</summary>
+            public string[] shown => _window.shown.Select(i => ((ModalInfo)i).data.message).ToArray();
 
-            public void ShowError(E_ErrorCode info)
-            {
-                shown.Add(info);
-            }
+            public static string Message(E_ErrorCode code) => Locale.GetText("ET_ERROR_MESSAGE_" + code);
 
             /// <summary>The player presses "Restart" on the error shown last.</summary>
             public void PressRestart()
             {
-                OnViewComplete(shown[shown.Count - 1]);
+                ((ModalInfo)_window.info).data.buttons[1].callback();
             }
         }
 
