@@ -43,7 +43,7 @@ namespace Launcher
         }
 
         /// <summary>How deep blank components get blank parts of their own.</summary>
-        private const int MAX_DEPTH = 4;
+        private const int MAX_DEPTH = 7;
 
         /// <summary>
         /// Sets each null serialized field of the component as a scene would: a GameObject or a component of the

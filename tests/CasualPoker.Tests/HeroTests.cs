@@ -91,32 +91,6 @@ namespace CasualPoker.Tests
     /// <summary>What a scene or prefab gives the game's components: blank parts for their serialized fields.</summary>
     internal static class HeroScene
     {
-        public static void Fill(Component c, int depth = 0)
-        {
-            for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    Type ft = f.FieldType;
-                    if ((!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) || f.GetValue(c) != null)
-                        continue;
-                    if (ft == typeof(string))
-                        f.SetValue(c, "");
-                    else if (ft.IsArray)
-                        f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
-                    else if ((ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)) && !ft.IsAbstract && depth < 7)
-                    {
-                        var go = new GameObject(f.Name);
-                        go.SetActive(false);
-                        go.transform.SetParent(c.transform, false);
-                        Component part = ft == typeof(GameObject) || ft == typeof(Transform) ? go.transform : go.AddComponent(ft);
-                        if (ft.Assembly == typeof(TutorController).Assembly)
-                            Fill(part, depth + 1);
-                        go.SetActive(true);
-                        f.SetValue(c, ft == typeof(GameObject) ? (object)go : part);
-                    }
-                }
-        }
-
         /// <summary>An object with the component and its parts; a window is registered with the window manager, as the scene's registrator does.</summary>
         public static T Object<T>(Action<T> prefabData = null, bool active = true) where T : Component
         {
@@ -125,7 +99,7 @@ namespace CasualPoker.Tests
             if (typeof(BaseWindow).IsAssignableFrom(typeof(T)))
                 go.AddComponent<UIPanel>();
             var c = go.AddComponent<T>();
-            Fill(c);
+            Launcher.Placeholders.Fill(c);
             prefabData?.Invoke(c);
             var window = c as BaseWindow;
             if (window != null)
