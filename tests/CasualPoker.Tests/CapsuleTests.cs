@@ -105,11 +105,10 @@ namespace CasualPoker.Tests
             {
                 MainController main = StartTests.RunStartToMainMenu(this);
                 // the menu scene's reward events and windows, and the bank's capsule card as BankRealScreen joins it
-                StartTests.MenuObject<AllEventsManager>();
+                HeroScene.Object<AllEventsManager>();
                 var bonusWindow = RecordingWindow.Register(EWindowType.CapsuleBonus);
-                var window = StartTests.MenuObject<CapsuleWindow>(go => go.AddComponent<UIPanel>());
-                WinManager.instance.RegisterWindow(window);
-                var card = StartTests.MenuObject<BankCapsuleCard>();
+                var window = HeroScene.Object<CapsuleWindow>();
+                var card = HeroScene.Object<BankCapsuleCard>();
                 Frames(2);
                 card.Init(main.gameDataController, main.userController.moneyController,
                     new RealCardEventListener(main.commandDispatcher, MainViewController.instance.allEventsManager));

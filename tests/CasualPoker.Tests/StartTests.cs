@@ -97,18 +97,6 @@ namespace CasualPoker.Tests
             return main;
         }
 
-        /// <summary>A component of the main menu scene, its serialized fields filled by the launcher's placeholders.</summary>
-        internal static T MenuObject<T>(Action<GameObject> prefab = null) where T : Component
-        {
-            var go = new GameObject(typeof(T).Name);
-            go.SetActive(false);
-            prefab?.Invoke(go);
-            var c = go.AddComponent<T>();
-            Launcher.Placeholders.Fill(c);
-            go.SetActive(true);
-            return c;
-        }
-
         // ---- job 19: the main menu's badges and reminders; each pause closes the game on the server ----
 
         [Fact]
@@ -119,10 +107,10 @@ namespace CasualPoker.Tests
                 MainController main = RunStartToMainMenu();
                 var names = new[] { "Bank", "Quests", "Clans", "RewardSequence" };
                 // the bottom panel, as ScrollScreenController initializes it, and the menu's NotifsController
-                var buttons = MenuObject<BottomPanelButtonController>();
+                var buttons = HeroScene.Object<BottomPanelButtonController>();
                 buttons.gameObject.tag = "BottomPanelButtonController";
                 buttons.Init(names.ToDictionary(n => n, n => new BottomPanelButtonParams()));
-                var notifs = MenuObject<NotifsController>();
+                var notifs = HeroScene.Object<NotifsController>();
                 Frames(2);
                 Assert.False(notifs.enabled);
                 Assert.All(names, n => Assert.Equal(1, buttons.GetButton(n).transform.Find("_notifParent").childCount));
@@ -159,8 +147,7 @@ namespace CasualPoker.Tests
             try
             {
                 MainController main = RunStartToMainMenu();
-                var errorWindow = MenuObject<ErrorModalWindow>(go => go.AddComponent<UIPanel>());
-                WinManager.instance.RegisterWindow(errorWindow);
+                var errorWindow = HeroScene.Object<ErrorModalWindow>();
                 var states = new List<EGameState>();
                 main.OnGameStateChanged += states.Add;
 
