@@ -219,21 +219,6 @@ namespace CasualPoker.Tests
             Assert.Equal(9, (int)_server.LastData("clan.profile")["idClan"]);
         }
 
-        private sealed class Buttons : ClanProfileActionButtons
-        {
-            public void Make()
-            {
-                _enterButton = new GameObject("enter");
-                _sendRequestButton = new GameObject("request");
-                _leaveButton = new GameObject("leave");
-                _liquidateButton = new GameObject("liquidate");
-                _editButton = new GameObject("edit");
-            }
-
-            public string shown => string.Join(",", new[] { _enterButton, _sendRequestButton, _leaveButton, _liquidateButton, _editButton }
-                .Where(b => b.activeSelf).Select(b => b.name));
-        }
-
         [Theory]
         [InlineData(0, "Member", "open", 2, "enter")]
         [InlineData(0, "Member", "closed", 2, "request")]
@@ -250,10 +235,11 @@ namespace CasualPoker.Tests
             _server.Receive("client.user.profile", Profile(1, userClan));
             _server.Receive("client.clan.profile", Clan(7).Replace("'type':'open'", "'type':'" + type + "'")
                 .Replace("'members_total':2", "'members_total':" + members).Replace("'role':'Leader'", "'role':'" + role + "'"));
-            var buttons = new GameObject("buttons").AddComponent<Buttons>();
-            buttons.Make();
+            var buttons = HeroScene.Object<ClanProfileActionButtons>();
             buttons.UpdateView(_clan.profiles.TryGetClan(7), _users.user, gameData.settings.clanSettings);
-            Assert.Equal(expected, buttons.shown);
+            var names = new[] { "_enterButton", "enter", "_sendRequestButton", "request", "_leaveButton", "leave", "_liquidateButton", "liquidate", "_editButton", "edit" };
+            Assert.Equal(expected, string.Join(",", Enumerable.Range(0, 5)
+                .Where(i => buttons.transform.Find(names[2 * i]).gameObject.activeSelf).Select(i => names[2 * i + 1])));
         }
 }
 }
