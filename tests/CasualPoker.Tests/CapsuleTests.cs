@@ -46,7 +46,7 @@ namespace CasualPoker.Tests
         public void TheBanksSlotsShowTheCapsulesByTimeAndOpenTheReadyOneOnAClick()
         {
             _server.Login();
-            // the bank screen's timers (BankRealScreen.InitAll) and the menu's badge (NotifsController)
+            // the bank screen's timers, as BankRealScreen.InitAll makes them (no emitters holder), and a capsule-time badge on them
             var ctc = new CapsuleTimeController(null, _server.session);
             _server.user.eventController.RegisterBasicListener(ctc);
             var slots = HeroScene.Object<CapsuleTimeSlotController>();
