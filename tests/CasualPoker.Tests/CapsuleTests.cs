@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using CasualPoker.Logic.Controllers;
+using CasualPoker.Logic.Controllers.Money;
 using CasualPoker.Model;
 using CasualPoker.View;
 using CasualPoker.View.Bank;
@@ -132,19 +133,26 @@ namespace CasualPoker.Tests
         [Fact]
         public void ACapsuleTheMoneyDoesNotCoverStaysInItsWindowAndTheShortfallIsAskedFor()
         {
-            _server.Login(HeroServer.Profile(soft: 300));
-            _server.Receive("client.bank.cards", "{'list':[{'category':'capsulesUsual','cards':[{'name':'gold1','title':'Gold','description':'d','price':{'type':'soft','value':500},'bonus':{'res':'capsule','capsuleId':2}}]}]}");
-            var window = HeroScene.Object<CapsuleWindow>();
+            var offer = RecordingWindow.Register(EWindowType.BankCardOffer);
+            TestServer server = HeroGameView.Server(profile: HeroServer.Profile(soft: 300));
+            using (var game = new HeroGameView(server))
+            {
+                Assert.True(FramesUntil(() => game.main.gameState == Logic.Controllers.States.EGameState.MainMenu));
+                server.Receive("client.bank.cards", "{'list':[{'category':'capsulesUsual','cards':[{'name':'gold1','title':'Gold','description':'d','price':{'type':'soft','value':500},'bonus':{'res':'capsule','capsuleId':2}}]}]}");
+                var window = HeroScene.Object<CapsuleWindow>();
 
-            // as BankCapsuleCard.HandleCardClick opens it; its success callback is not reached
-            WinManager.instance.ShowWindow(new CapsuleWindowBuyInfo(_server.gameData.GetCapsuleById(2), _server.user.bankController.GetCardById("gold1"), _server.user.moneyController, null));
-            Frames(10);
-            window.GetComponentInChildren<CapsuleWindowButton>().OnButtonClick();
-            Frames(10);
-            Assert.True(WinManager.instance.IsWindowOpened(window.windowType));
-            Assert.Equal(300, _server.user.moneyController.money.GetValue(MoneyData.EType.soft));
-            Assert.Equal(200, _server.needMoney.Single().value);
-            Assert.DoesNotContain("bank.buy.capsule", _server.sentCommands);
+                // as BankCapsuleCard.HandleCardClick opens it; its success callback is not reached
+                IMoneyController money = game.main.userController.moneyController;
+                WinManager.instance.ShowWindow(new CapsuleWindowBuyInfo(game.main.gameDataController.GetCapsuleById(2), game.main.userController.bankController.GetCardById("gold1"), money, null));
+                Frames(10);
+                window.GetComponentInChildren<CapsuleWindowButton>().OnButtonClick();
+                Frames(10);
+                Assert.True(WinManager.instance.IsWindowOpened(window.windowType));
+                Assert.Equal(300, money.money.GetValue(MoneyData.EType.soft));
+                Assert.Equal(200, (int)server.LastData("bank.need.money")["value"]);
+                Assert.IsType<BankCardOfferInfo>(offer.info);
+                Assert.DoesNotContain("bank.buy.capsule", server.sentCommands);
+            }
         }
     }
 }

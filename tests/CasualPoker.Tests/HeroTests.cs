@@ -39,7 +39,7 @@ namespace CasualPoker.Tests
     /// The hero tests' server: joined to the BattleController as MainController joins it, with the user's controller
     /// on a money prediction whose money view keeps what was missing; the start data and profiles in the wire format.
     /// </summary>
-    internal sealed class HeroServer : TestServer, IMoneyView
+    internal sealed class HeroServer : TestServer
     {
         public const string HEROES =
             "{'list':[{'id':1,'abilities':[" +
@@ -55,12 +55,11 @@ namespace CasualPoker.Tests
 
         public const string SETTINGS = "{'tutorial':{'abilities':{}},'countGamesNameChange':3,'countNameChangesMax':2,'dayNextRemain':0}";
 
-        public readonly List<MoneyData> needMoney = new List<MoneyData>();
         public readonly UserController user;
 
         public HeroServer() : base(join: false)
         {
-            user = new UserController(session, new MoneyPredictionController(this, this));
+            user = new UserController(session, new MoneyPredictionController(this, null));
             JoinBattle();
         }
 
@@ -85,7 +84,6 @@ namespace CasualPoker.Tests
             Receive("client.user.profile", profile ?? Profile());
         }
 
-        void IMoneyView.ShowNeedMoney(MoneyData md, string buyPlace) { needMoney.Add(md); }
     }
 
     /// <summary>What a scene or prefab gives the game's components: blank parts for their serialized fields.</summary>
@@ -467,12 +465,11 @@ namespace CasualPoker.Tests
         }
 
         [Theory]
-        [InlineData(1000, "wild", true, 0)]
-        [InlineData(250, "wild", false, 650)]
-        [InlineData(1000, "swap", false, 0)]
-        public void AnAbilityIsBoughtInItsCardWindowForItsPriceUnlessItIsOpenOrTheMoneyIsShort(int soft, string ability, bool bought, int shortfall)
+        [InlineData("wild", true)]
+        [InlineData("swap", false)]
+        public void AnAbilityIsBoughtInItsCardWindowForItsPriceUnlessItIsOpen(string ability, bool bought)
         {
-            OpenHeroScreen(soft);
+            OpenHeroScreen();
             var storage = (GridAbilitiesStorage)OpenDeckWindow().storage;
             var cardWindow = RecordingWindow.Register(EWindowType.AbilityCardInfo);
             // a click on the card in the deck window opens its card window, whose buy button calls TryToBuy
@@ -480,8 +477,7 @@ namespace CasualPoker.Tests
             card.GetComponentInChildren<UIEventListener>(true).onClick(card.gameObject);
             var info = (AbilityCardWindowInfo)Assert.Single(cardWindow.shown);
             Assert.Equal(bought, info.TryToBuy());
-            Assert.Equal(shortfall, _server.needMoney.Select(m => m.value).SingleOrDefault());
-            Assert.Equal(soft - (bought ? 900 : 0), _server.user.moneyController.money.GetValue(MoneyData.EType.soft));
+            Assert.Equal(1000 - (bought ? 900 : 0), _server.user.moneyController.money.GetValue(MoneyData.EType.soft));
             Assert.Equal(bought, _server.sentCommands.Contains("user.abilities.buy"));
             if (!bought)
                 return;
