@@ -1,5 +1,6 @@
 // Stand-in only (no Unity counterpart): the frame loop that Unity's player runs — posted work, Start, Update, coroutines, LateUpdate, destroys.
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
@@ -89,8 +90,9 @@ namespace UnityEngine {
 
         /// <summary>For tests: destroys every object, clears time, posted work, scenes, loaded resources and the PlayerPrefs cache.</summary>
         public static void Reset() {
-            foreach (var go in s_objects.ToArray()) {
-                if (!go._destroyed && go.transform.parent == null) { go.DestroyNow(); }
+            // An object made while others are destroyed (a singleton asked for in an OnDestroy) is destroyed too.
+            for (var roots = Roots(); roots.Length > 0; roots = Roots()) {
+                foreach (var go in roots) { go.DestroyNow(); }
             }
             s_objects.Clear();
             s_behaviours.Clear();
@@ -104,6 +106,10 @@ namespace UnityEngine {
             SceneManagement.SceneManager.ResetScenes();
             PlayerPrefs.Reload();
             Resources.ClearCache();
+        }
+
+        private static GameObject[] Roots() {
+            return s_objects.Where(go => !go._destroyed && go.transform.parent == null).ToArray();
         }
 
         internal static void Quit() { s_quit = true; }
