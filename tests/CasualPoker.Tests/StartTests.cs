@@ -49,7 +49,6 @@ namespace CasualPoker.Tests
         {
             using (var server = GameServerProcess.Start(Path.Combine(dataPath, "users.json")))
             {
-
                 MainController first = RunStartToMainMenu();
                 int userId = first.userController.playerData.id;
                 Assert.Equal(2, first.gameDataController.allHeroes.Count);
