@@ -12,7 +12,7 @@ namespace CasualPoker.Tests
         [Fact]
         public void TheMainMenuStartsItsMusicAndTheMusicSwitchStopsItAndStartsItAgain()
         {
-            using (var server = StartTests.GameServerProcess.Start(Path.Combine(dataPath, "users.json")))
+            using (StartTests.GameServerProcess.Start(Path.Combine(dataPath, "users.json")))
             {
                 MainController main = StartTests.RunStartToMainMenu(this);
                 Assert.Equal("MainMenu", CPAudioController.musicChannel.currentClip?.name);
