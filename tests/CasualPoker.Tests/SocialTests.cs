@@ -10,7 +10,6 @@ using CasualPoker.View.Windows;
 using CasualPoker.View.Windows.SocialConflict;
 using NorleTia.Social;
 using NorleTia.WinSystem;
-using UnityEngine;
 using Xunit;
 
 namespace CasualPoker.Tests
@@ -59,14 +58,8 @@ namespace CasualPoker.Tests
         public void ARefusedSignInFromTheFriendsTabClosesItsWaitWindow()
         {
             Start(false);
-            var go = new GameObject("WaitWindow");
-            go.SetActive(false);
-            go.AddComponent<UIPanel>();
-            var wait = go.AddComponent<WaitWindow>();
-            Launcher.Placeholders.Fill(wait);
-            WinManager.instance.RegisterWindow(wait);
-            var tab = new GameObject("FriendsTab").AddComponent<FriendsTabView>();
-            Launcher.Placeholders.Fill(tab);
+            var wait = HeroScene.Object<WaitWindow>();
+            var tab = HeroScene.Object<FriendsTabView>();
             tab.Init(_manager, new RatingsController(_server.session), 1);
 
             tab.Login();
