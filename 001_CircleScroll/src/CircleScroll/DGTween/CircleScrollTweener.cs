@@ -44,8 +44,9 @@ namespace CircleScroll.DGTween
         private void OnTweenComplete()
         {
             _tweener = null;
-            _onComplete.Fire();
+            var onComplete = _onComplete;
             _onComplete = null;
+            onComplete.Fire();
         }
     }
 }
