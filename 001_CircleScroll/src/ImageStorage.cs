@@ -106,6 +106,13 @@ public class ImageStorage : Singleton<ImageStorage>
 
     public void Reset()
     {
+        foreach (var pair in _images)
+        {
+            if (pair.Value.useCounter == 0)
+            {
+                UnityEngine.Object.Destroy(pair.Value.texture);
+            }
+        }
         _images.Clear();
     }
 }
