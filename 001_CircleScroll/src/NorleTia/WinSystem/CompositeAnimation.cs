@@ -7,6 +7,10 @@ namespace NorleTia.WinSystem {
     public class CompositeAnimation : IOpenCloseAnimation {
         private Action _onShowComplete;
         private Action _onCloseComplete;
+        private bool _isStartingShow;
+        private bool _showCompletedWhileStarting;
+        private bool _isStartingClose;
+        private bool _closeCompletedWhileStarting;
 
         private IOpenCloseAnimation[] _animArray;
 
@@ -53,18 +57,30 @@ namespace NorleTia.WinSystem {
         /// </summary>
         public void Show(Action onComplete) {
             _onShowComplete = onComplete;
+            _isStartingShow = true;
+            _showCompletedWhileStarting = false;
 
             foreach (var anim in _animArray) {
                 anim.Show(OnShowComplete);
             }
+
+            _isStartingShow = false;
+            if (_showCompletedWhileStarting)
+                OnShowComplete();
         }
 
         public void Close(Action onComplete) {
             _onCloseComplete = onComplete;
+            _isStartingClose = true;
+            _closeCompletedWhileStarting = false;
 
             foreach (var anim in _animArray) {
                 anim.Close(OnCloseComplete);
             }
+
+            _isStartingClose = false;
+            if (_closeCompletedWhileStarting)
+                OnCloseComplete();
         }
 
         /// <summary>
@@ -72,6 +88,11 @@ namespace NorleTia.WinSystem {
         /// still in progress, and it is cleared so it fires once.
         /// </summary>
         private void OnShowComplete() {
+            if (_isStartingShow) {
+                _showCompletedWhileStarting = true;
+                return;
+            }
+
             if (isShowInProgress)
                 return;
 
@@ -82,6 +103,11 @@ namespace NorleTia.WinSystem {
         }
 
         private void OnCloseComplete() {
+            if (_isStartingClose) {
+                _closeCompletedWhileStarting = true;
+                return;
+            }
+
             if (isCloseInProgress)
                 return;
 
