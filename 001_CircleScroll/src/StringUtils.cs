@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using UnityEngine;
@@ -310,6 +311,9 @@ public static class StringUtils {
     public static string GetCommonStartPartOfAll(IEnumerable<string> allStrings) {
         var sb = new StringBuilder();
         var n = 0;
+        if (!allStrings.Any()) {
+            return sb.ToString();
+        }
         while (true) {
             var ch = '\0';
             foreach (var s in allStrings) {
