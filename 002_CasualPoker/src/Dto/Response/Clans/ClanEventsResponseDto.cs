@@ -97,9 +97,9 @@ namespace CasualPoker.Dto.Response.Clans
 							resultEvent.battle_time = pJson["battle_time"];
 						}
 
-						// A missing "user" makes user null, and this line then throws, which
-						// clears the whole batch.
-						if (resultEvent.user.id == userId)
+						// A missing "user" makes user null, and such an event is then never
+						// treated as the local user's own.
+						if (resultEvent.user != null && resultEvent.user.id == userId)
 						{
 							// Messages and battle requests from the local user get their own types
 							// so they can be shown differently.
