@@ -144,9 +144,9 @@ namespace CasualPoker.Logic.Controllers.Events {
 		}
 
 		private void RemoveEvent(int id, EEventType type) {
-			// Looks up the type with the indexer, so the type must already have stored events. The
+			// Looks up the type through GetTypeEvents, which creates an empty store if it is missing. The
 			// info store is only checked if the id was not in the basic store.
-			bool removed = _basicEvents[type].Remove(id) || _infoEvents[type].Remove(id);
+			bool removed = GetTypeEvents(_basicEvents, type).Remove(id) || GetTypeEvents(_infoEvents, type).Remove(id);
 		}
 
 		private static void AddListener(Dictionary<EEventType,List<IEventListener>> listeners, IEventListener listener) {
