@@ -28,6 +28,8 @@ namespace CasualPoker.Logic.Controllers
         };
 
         Dictionary<RatingsType, LeaguePlayerData[]> _cache;
+
+        readonly HashSet<RatingsType> _preloadEmpty = new HashSet<RatingsType>();
         
         public RatingsController(ICommandDispatcher dispatcher)
         {
@@ -76,7 +78,7 @@ namespace CasualPoker.Logic.Controllers
         /// <summary>
         /// Loads one missing type per call and returns; the handler added for it calls Preload
         /// again when data arrives, so types load in sequence. OnPreloadComplete fires only once
-        /// every listed type is cached.
+        /// every listed type is cached or came back empty.
         /// </summary>
         public void Preload()
         {
@@ -84,7 +86,7 @@ namespace CasualPoker.Logic.Controllers
             OnDataReady -= OnPreloadHandler;
             foreach (var type in PRELOAD_LIST)
             {
-                if (!_cache.ContainsKey(type))
+                if (!_cache.ContainsKey(type) && !_preloadEmpty.Contains(type))
                 {
                     switch (type)
                     {
@@ -97,6 +99,7 @@ namespace CasualPoker.Logic.Controllers
                 }
             }
 
+            _preloadEmpty.Clear();
             OnPreloadComplete?.Fire();
         }
 
@@ -144,6 +147,8 @@ namespace CasualPoker.Logic.Controllers
 
         void OnPreloadHandler(LeaguePlayerData[] ratingsPlayerDatas, RatingsType ratingsType)
         {
+            if (ratingsPlayerDatas == null || ratingsPlayerDatas.Length == 0)
+                _preloadEmpty.Add(ratingsType);
             Preload();
         }
     }
