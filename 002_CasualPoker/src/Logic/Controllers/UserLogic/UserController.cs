@@ -289,7 +289,7 @@ namespace CasualPoker.Logic.Controllers.UserLogic
 			var dto = responseDto as GetCurrentUserResponseDto;
 
 			// The first profile after login creates the user; later ones only update it.
-			if (this.inited)
+			if (_user != null)
 			{
 				UpdateUserData(dto);
 			}
