@@ -18,11 +18,12 @@ namespace CasualPoker.Logic.Tutor.Scenario.Commands
 
 			foreach (var obj in _showData.highlightedObjects)
 			{
-				// IsChildOf is also true for the object itself. Several matches can call
-				// FinishClickCommand more than once.
+				// IsChildOf is also true for the object itself. The first match finishes
+				// the step, so FinishClickCommand is called only once.
 				if (clickedTransform.IsChildOf(obj.GetObject()))
 				{
 					FinishClickCommand();
+					return;
 				}
 			}
 		}
