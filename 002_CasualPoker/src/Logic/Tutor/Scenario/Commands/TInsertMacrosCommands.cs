@@ -37,9 +37,12 @@ namespace CasualPoker.Logic.Tutor.Scenario.Commands
 				_arguments = new Dictionary<string, object>();
 				// The key is read as "argumets" and must be spelled this way in scenario data.
 				ProxyObject args = data["argumets"] as ProxyObject;
-				foreach (var pair in args)
+				if (args != null)
 				{
-					_arguments.Add(pair.Key, pair.Value);
+					foreach (var pair in args)
+					{
+						_arguments.Add(pair.Key, pair.Value);
+					}
 				}
 			}
 		}
