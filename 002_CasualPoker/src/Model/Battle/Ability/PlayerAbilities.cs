@@ -17,16 +17,16 @@ namespace CasualPoker.Model.Battle.Ability {
         return false;
       }
 
-      // Throws if nextAbilityData is null, even though CloneWithDisabledAbilities handles a null
+      // Handles a null nextAbilityData, which CloneWithDisabledAbilities may produce for the
       // next ability.
-      return nextAbilityData.Equals(oth.nextAbilityData)
+      return object.Equals(nextAbilityData, oth.nextAbilityData)
              && EqualHelper.AreEqual(currentAbilities, oth.currentAbilities);
     }
 
     public override int GetHashCode() {
       // Hashes only the array length, so equal objects always give the same hash even when slots
       // differ.
-      return nextAbilityData.GetHashCode() ^ currentAbilities.Length * 997;
+      return (nextAbilityData != null ? nextAbilityData.GetHashCode() : 0) ^ currentAbilities.Length * 997;
     }
 
     public PlayerAbilities Clone() {
