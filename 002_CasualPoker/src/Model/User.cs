@@ -120,7 +120,7 @@ namespace CasualPoker.Model
             }
             else
             {
-                // A hero not already in the list is not added, and the update is dropped.
+                // A hero not already in the list is appended to it.
                 for(int i = 0; i < heroes.Length; i++)
                 {
                     if(heroes[i].heroId == data.heroId)
@@ -129,6 +129,10 @@ namespace CasualPoker.Model
                         return;
                     }
                 }
+                UserHeroData[] list = heroes;
+                Array.Resize(ref list, list.Length + 1);
+                list[list.Length - 1] = data;
+                heroes = list;
             }
         }
     }
