@@ -45,7 +45,7 @@ namespace CasualPoker.Network.Requests
         {
             _data = data;
             // UTC time with an offset suffix.
-            time = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:sszzz");
+            time = DateTimeOffset.UtcNow.ToString("yyyy-MM-ddTHH:mm:sszzz");
             _sIdCounter++;
             id = _sIdCounter;
         }
