@@ -19,8 +19,8 @@ namespace NorleTia.Social
         public string userToken { get { return "com.ixvevik.pokerhero.token"; } }
 
         /// <summary>
-        /// onComplete runs only on the interactive path. When already authenticated, the platform
-        /// is activated but onComplete is never called.
+        /// onComplete runs on both paths. When already authenticated, the platform
+        /// is activated and onComplete is called with true.
         /// </summary>
         public void Init(Action<bool> onComplete)
         {
@@ -28,6 +28,7 @@ namespace NorleTia.Social
             if (native.IsAuthenticated())
             {
                 Activate();
+                onComplete.Fire(true);
             }
             else
             {
