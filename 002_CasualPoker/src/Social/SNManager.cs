@@ -111,7 +111,7 @@ namespace CasualPoker.Social
         
         public void Login()
         {
-            if (state <= SNManagerStates.NotInitialized)
+            if (state <= SNManagerStates.Initializing)
             {
                 Debug.LogError("[SNManager] Not initialized");
                 return;
