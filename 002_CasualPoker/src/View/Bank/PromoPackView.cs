@@ -71,6 +71,7 @@ namespace CasualPoker.View.Bank {
     }
 
     public void Deactivate() {
+      RemoveTimer();
       _promo = null;
       gameObject.SetActive(false);
     }
@@ -177,7 +178,7 @@ namespace CasualPoker.View.Bank {
 
     /// <summary>
     /// Reads _promo with no null check. The callers add the timer only while a promo is set, and
-    /// OnDisable removes it.
+    /// OnDisable or Deactivate removes it.
     /// </summary>
     private void OnTickTimer() {
       _timeLabel.text = LocalizationHelper.GetFormatTime(_promo.timeRemain.GetTimeToFinishAsInt(), true);
