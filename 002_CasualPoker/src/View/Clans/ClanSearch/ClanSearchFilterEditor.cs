@@ -181,6 +181,7 @@ namespace CasualPoker.View.Clans.ClanSearch
         {
             _minMembers.UpdateIndexToNearestValue(_data.membersMin);
             _maxMembers.UpdateIndexToNearestValue(_data.membersMax);
+            _minLeague.SetValues(_leagues, _data.leagueMin);
 
             // The switch is updated only when it disagrees with the data. This stops it from
             // re-firing OnOnlyAvailableValueChange.
