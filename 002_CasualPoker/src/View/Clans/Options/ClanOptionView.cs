@@ -214,6 +214,8 @@ namespace CasualPoker.View.Clans.Options
             }
 
             data = co;
+            var leagueIndex = Array.FindIndex(_leagues, l => l.id == data.leagueMin);
+            _leagueMinComponent.SetValues(_leagues, leagueIndex >= 0 ? leagueIndex : 0);
             _titleInput.value = data.title;
             _descInput.value = data.description;
             
