@@ -17,8 +17,11 @@ namespace CasualPoker.View.Command.UserActionCommands {
 		}
 
 		protected override void InternalExecute() {
-			for (var i = 0; i < _activeCommands.Count; i++) {
-				_activeCommands[i].Execute(OnCommandComplete);
+			var commands = _activeCommands.ToArray();
+			for (var i = 0; i < commands.Length; i++) {
+				if (_activeCommands.Contains(commands[i])) {
+					commands[i].Execute(OnCommandComplete);
+				}
 			}
 		}
 
