@@ -73,8 +73,9 @@ namespace CasualPoker.View.Command.UserActionCommands {
 			// Called on every queue change and handled response, so a deferred command starts as
 			// soon as both conditions hold.
 			if (_currentCommand != null && !_currentCommand.isExecuting && _uiQueue.isQueueEmpty && !_battleController.hasResponses) {
-				_currentCommand.Execute(CommandCompleteHandler);
-				OnStartExecuting.Fire(_currentCommand);
+				var command = _currentCommand;
+				command.Execute(CommandCompleteHandler);
+				OnStartExecuting.Fire(command);
 			}
 		}
 
