@@ -38,6 +38,17 @@ public abstract class IconAtlasLoader : SceneBundleBehaviour
         _loaders = new List<SimpleBundleLoader>(bundles.Length);
         _atlases = new List<UIAtlas>(bundles.Length);
 
+        // With an empty group no handler ever runs, so StartLoading registers the binder and
+        // issues completion itself.
+        if (bundles.Length == 0)
+        {
+            _binder = new BinderAtlasBase(iconGroup, _atlases.ToArray());
+            Singleton<MainViewController>.instance.icons.Register(_binder);
+
+            IssueOnLoadComplete();
+            return;
+        }
+
         // All loaders are created and subscribed before any starts, because a bundle that is
         // already loaded completes synchronously inside LoadAndRetain.
         foreach (var bundle in bundles)
@@ -87,8 +98,6 @@ public abstract class IconAtlasLoader : SceneBundleBehaviour
                 _atlases.Add(atlas);
         }
 
-        // With an empty group no handler ever runs, so no binder is registered and completion is
-        // never issued.
         if (_loadedCount >= _loaders.Count)
         {
             _binder = new BinderAtlasBase(iconGroup, _atlases.ToArray());
