@@ -130,7 +130,7 @@ namespace CasualPoker.View.GameScroll
 
         private void SetScrollToStartScreen()
         {
-            // The last screen marked as start wins; with none marked, Value throws.
+            // The last screen marked as start wins; with none marked, the scroll is left where it is.
             int? startInd = null;
             for(var i = 0; i < _filteredScreensData.Count; i++)
             {
@@ -139,7 +139,9 @@ namespace CasualPoker.View.GameScroll
                 }
             }
 
-            _scroll.ScrollTo( startInd.Value, true );
+            if (startInd.HasValue) {
+                _scroll.ScrollTo( startInd.Value, true );
+            }
         }
 
         private Dictionary<string, BottomPanelButtonParams> GetButtonParams()
