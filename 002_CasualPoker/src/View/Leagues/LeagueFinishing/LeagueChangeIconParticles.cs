@@ -23,8 +23,8 @@ namespace CasualPoker.View.Leagues.LeagueFinishing
 			var sb1 = components[0].isInFrontSorting ? components[0] : components[1];
 			var sb2 = components[0].isInFrontSorting ? components[1] : components[0];
 			
-			AddParticles(iconParent, sb1, _behindParticlesPrefabs);
-			AddParticles(iconParent, sb2, _inFrontParticlesPrefabs);
+			AddParticles(iconParent, sb1, _inFrontParticlesPrefabs);
+			AddParticles(iconParent, sb2, _behindParticlesPrefabs);
 		}
 		
 		/// <summary>
