@@ -88,6 +88,7 @@ namespace CasualPoker.View.Permanent.Broadcasting
 			if (isPaused && _broadcastPlatform != null && _broadcastPlatform.isBroadcasting)
 			{
 				_broadcastPlatform.StopBroadcasting();
+				enabled = true;
 			}
 		}
 
