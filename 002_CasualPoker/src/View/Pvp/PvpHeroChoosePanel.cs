@@ -29,6 +29,7 @@ namespace CasualPoker.View.Pvp
         private HeroScreenData _heroData;
         private List<PvpHeroButton> _buttons;
         private int _curHeroId;
+        private int _expBonus;
 
         IExpAnimHero IExpAnimHeroes.GetHero(int heroId)
         {
@@ -41,10 +42,11 @@ namespace CasualPoker.View.Pvp
             _heroData.OnServerUpdateAllHeroes += OnServerUpdateAllHeroes;
             _heroData.OnServerUserHeroDataUpdated += OnServerUserHeroDataUpdated;
 
-            // The button count is fixed here; if a later server update brings more heroes than at
-            // Init, SetButtonsData indexes past the list.
+            // The initial button count is set here; if a later server update brings more heroes than
+            // at Init, SetButtonsData adds the missing buttons.
             var heroesCount = heroData.allHeroes.Count;
             var expBonus = GameDataHelper.GetHeroExpBonus(gd, uc);
+            _expBonus = expBonus;
             InitButtons(heroesCount, expBonus);
             SetButtonsData();
             // The first selection starts from heroId 0, so it sets the view without firing
@@ -104,6 +106,12 @@ namespace CasualPoker.View.Pvp
         /// </summary>
         private void SetButtonsData()
         {
+            var missing = _heroData.allHeroes.Count - _buttons.Count;
+            if (missing > 0)
+            {
+                AddButtons(missing);
+            }
+
             var i = 0;
             foreach (var kvp in _heroData.allHeroes)
             {
@@ -151,6 +159,19 @@ namespace CasualPoker.View.Pvp
                 // inward.
                 button.Init(expBonus, i == 0);
             }
+        }
+
+        private void AddButtons(int count)
+        {
+            var added = NGUIUtilsALNOMEXDependent.AddChildren(_heroGrid, _heroPrefab, count);
+            foreach (var button in added)
+            {
+                button.ClickEvent += OnClickEvent;
+                button.ClickEditDeckEvent += OnClickEditDeckEvent;
+                button.Init(_expBonus, _buttons.Count == 0);
+                _buttons.Add(button);
+            }
+            _heroGrid.Reposition();
         }
 
         private void OnClickEditDeckEvent(PvpHeroButton b)
