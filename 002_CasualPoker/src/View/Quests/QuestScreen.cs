@@ -145,6 +145,12 @@ namespace CasualPoker.View.Quests
                     hashByIds.Add(slot.data.id, slot);
             }
             var free = new List<QuestSlot>(_slots);
+            foreach (var quest in _questController.quests)
+            {
+                QuestSlot keptSlot;
+                if (hashByIds.TryGetValue(quest.id, out keptSlot))
+                    free.Remove(keptSlot);
+            }
             
             for (var i = 0; i < _questController.quests.Length; i++)
             {
