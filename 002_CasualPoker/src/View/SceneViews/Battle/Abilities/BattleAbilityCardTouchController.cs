@@ -116,6 +116,11 @@ namespace CasualPoker.View.SceneViews.Battle.Abilities {
                     break;
             }
             eventToCall?.Invoke();
+            if (newState == EState.Dragging && _state == EState.Dragging) {
+                // Runs once straight away so the card jumps to the finger instead of waiting
+                // for the next drag event.
+                DragUpdate();
+            }
         }
 
         /// <summary>
@@ -146,9 +151,6 @@ namespace CasualPoker.View.SceneViews.Battle.Abilities {
                     UICamera.onDrag += OnGlobalDrag;
                     UICamera.onPress += OnGlobalPress;
                     _globalState.SetDraggingCard(this);
-                    // Runs once straight away so the card jumps to the finger instead of waiting
-                    // for the next drag event.
-                    DragUpdate();
                     break;
                 case EState.Applied:
                     break;
