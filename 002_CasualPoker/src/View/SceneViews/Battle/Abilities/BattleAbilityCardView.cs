@@ -167,7 +167,7 @@ namespace CasualPoker.View.SceneViews.Battle.Abilities {
         private void AlignMainTransOnLastViewPosition() {
             _mainTrans.position = touchController.dragTrans.position;
             var myScale = touchController.dragTrans.lossyScale;
-            var transScale = _mainTrans.lossyScale;
+            var transScale = _mainTrans.parent != null ? _mainTrans.parent.lossyScale : Vector3.one;
             // Dividing lossy scales per axis turns the child's world scale back into a local
             // scale. For example, a drag scale of 0.8 under a parent of 2 gives 0.4.
             _mainTrans.localScale = new Vector3(myScale.x / transScale.x, myScale.y / transScale.y, myScale.z / transScale.z);
