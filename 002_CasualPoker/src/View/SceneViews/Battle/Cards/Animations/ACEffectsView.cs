@@ -76,6 +76,8 @@ namespace CasualPoker.View.SceneViews.Battle.Cards.Animations
 		public void ResetEffects ()
 		{
 			DisableAllEffects ();
+			_lastUserEffects.Clear ();
+			_lastRivalEffects.Clear ();
 			RunAnimation (AdvancedCardViewHashes.effectsDefault);
 		}
 
