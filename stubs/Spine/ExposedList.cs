@@ -3,7 +3,8 @@ namespace Spine
 {
 	public class ExposedList<T>
 	{
-		/// <summary>Exactly Count long, so callers may walk the whole array.</summary>
+		/// <summary>The backing array; callers read its first Count entries. Here it is exactly Count long.</summary>
 		public T[] Items = new T[0];
+		public int Count { get { return Items.Length; } }
 	}
 }

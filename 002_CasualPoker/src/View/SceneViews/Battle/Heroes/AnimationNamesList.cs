@@ -15,9 +15,9 @@ namespace CasualPoker.View.SceneViews.Battle.Heroes
         {
             Animation[] anims = skeletonData.Animations.Items;
 
-            _names = new String[anims.Length];
+            _names = new String[skeletonData.Animations.Count];
 
-            for (int i = 0; i < anims.Length; i++)
+            for (int i = 0; i < _names.Length; i++)
             {
                 _names[i] = anims[i].Name;
             }
