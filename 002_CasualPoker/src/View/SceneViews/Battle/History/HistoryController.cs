@@ -243,6 +243,7 @@ namespace CasualPoker.View.SceneViews.Battle.History
 			{
 				latestSlot.touchController.OnZoom -= ShowHistoryView;
 				UICamera.onDragEnd -= HideHistoryView;
+				UICamera.onPress -= CheckTouchCount;
 			}
 			foreach (BaseCardSlot slot in _slots)
 			{
