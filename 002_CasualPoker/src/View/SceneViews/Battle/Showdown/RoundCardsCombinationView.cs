@@ -64,7 +64,7 @@ namespace CasualPoker.View.SceneViews.Battle.Showdown
         public void ShowCombination(FinishRoundCardInfo info, bool isUser)
         {
             // Cards not in the winning combination fade in while the winning cards blink. An empty
-            // combination gives a null set, and Contains then throws.
+            // combination gives an empty set, so every card fades in.
             var set = CreateCardsHashSet(info.combinationCards);
             foreach (var card in _activeCards)
             {
@@ -118,7 +118,7 @@ namespace CasualPoker.View.SceneViews.Battle.Showdown
         private static HashSet<Card> CreateCardsHashSet(AdvancedCard[] cards)
         {
             if (cards == null || cards.Length == 0)
-                return null;
+                return new HashSet<Card>();
             HashSet<Card> hs = new HashSet<Card>();
             for (int i = 0; i < cards.Length; i++)
             {
@@ -153,8 +153,8 @@ namespace CasualPoker.View.SceneViews.Battle.Showdown
                 _positions = GameObjectUtils.AddChildSimple(_owner.transform, _owner._positionsPrefab);
                 FillGridHelper.Fill(_positions, data, FillGrid);
                 // In a draw, both players' combinations are merged and shown in the user's style.
-                // The merge needs the user's combination to be non-empty, because an empty one
-                // gives a null set.
+                // An empty user combination gives an empty set, which the rival's cards are
+                // then added to.
                 if (data.isDraw)
                 {
                     var set = CreateCardsHashSet(data.userCardInfo.combinationCards);
