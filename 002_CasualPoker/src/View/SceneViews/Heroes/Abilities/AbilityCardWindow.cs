@@ -198,7 +198,7 @@ namespace CasualPoker.View.SceneViews.Heroes.Abilities
 			_cardView.SetData(_cardInfo.data, _cardInfo.isOpened);
 		}
 
-		int IHasHeroId.heroId { get { return _cardInfo != null ? _cardInfo.userHeroData.heroId : 0; } }
+		int IHasHeroId.heroId { get { return _cardInfo != null && _cardInfo.userHeroData != null ? _cardInfo.userHeroData.heroId : 0; } }
 		
 		[UsedImplicitly]
 		private void AnimatorEventUnlock()
