@@ -59,7 +59,12 @@ namespace CasualPoker.View.SceneViews.MainMenu
 		protected override void ClearAll()
 		{
 			base.ClearAll();
-			// The quest notifier is not disposed here.
+			// Each notifier is disposed here.
+			if (_questNotif != null)
+			{
+				_questNotif.Dispose();
+				_questNotif = null;
+			}
 			if (_timeNotif != null)
 			{
 				_timeNotif.Dispose();
