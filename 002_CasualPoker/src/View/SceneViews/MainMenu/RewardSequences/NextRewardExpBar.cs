@@ -44,10 +44,11 @@ namespace CasualPoker.View.SceneViews.MainMenu.RewardSequences
 		}
 
 		void OnViewExpUpdate( long exp ) {
-			// Searching again only when the value passes the next threshold or drops below the
-			// previous one.
-			if( _nextReward == null || _nextReward.exp < exp || _prevExp > exp ) {
-				if( _nextReward != null && _nextReward.exp < exp ) {
+			// Searching again only when the value passes the next threshold, drops below the
+			// previous one, or moves back across the final one.
+			var passedNext = _nextReward != null && _nextReward.exp < exp;
+			if( _nextReward == null || passedNext != _passedLast || _prevExp > exp ) {
+				if( passedNext && !_passedLast ) {
 					// Turning the effect off and on restarts it when a threshold is crossed.
 					_newRewardEffect.SetActive( false );
 					_newRewardEffect.SetActive( true );
@@ -100,6 +101,7 @@ namespace CasualPoker.View.SceneViews.MainMenu.RewardSequences
 					break;
 				}
 			}
+			_passedLast = _nextReward.exp < exp;
 		}
 
 
@@ -110,6 +112,7 @@ namespace CasualPoker.View.SceneViews.MainMenu.RewardSequences
 		SequenceProgressAnimation _progressAnimation;
 		long _prevExp;
 		RSItem _nextReward;
+		bool _passedLast;
 		RSItem[] _items;
 	}
 }
