@@ -143,9 +143,9 @@ namespace CasualPoker.View.Windows
 			if(isInMain != shouldBeInMainParent) {
 				var parent = shouldBeInMainParent ? mainWinParent : GetNotActiveWindowParent();
 				SetParent(window, parent);
-				if(!shouldBeInMainParent) {
-					_inNotActiveParentWindows.Add(window);
-				}
+			}
+			if(!shouldBeInMainParent) {
+				_inNotActiveParentWindows.Add(window);
 			}
 		}
 
