@@ -196,11 +196,12 @@ public class ImageLoader : MonoBehaviour
 
     private void Reset()
     {
-        // The request is cleared first, so a callback that calls LoadPhoto sees no load in
-        // progress.
+        // The request and the callback are cleared first, so a callback that calls LoadPhoto sees
+        // no load in progress and keeps its new callback.
         ClearWWW();
-        _onFinishExternal.Fire();
+        var onFinish = _onFinishExternal;
         _onFinishExternal = null;
+        onFinish.Fire();
     }
 
     private void ReleaseTexture()
