@@ -77,7 +77,7 @@ namespace CasualPoker.View.SceneViews.Heroes
 		private bool CheckHeroUpdate(UserHeroData userHeroData)
 		{
 			HeroCardData data = GetHeroById(userHeroData.heroId);
-			if (data.userData.Equals(userHeroData))
+			if (data != null && data.userData.Equals(userHeroData))
 			{
 				return false;
 			}
