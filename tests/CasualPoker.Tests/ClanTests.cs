@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using CasualPoker.Logic.Controllers;
 using CasualPoker.Logic.Controllers.Clans;
 using CasualPoker.Logic.Controllers.Money;
@@ -7,8 +8,11 @@ using CasualPoker.Logic.Controllers.UserLogic;
 using CasualPoker.Model;
 using CasualPoker.Model.Clans;
 using CasualPoker.View.Clans.ClanCapsule;
+using CasualPoker.View.Clans.ClanIcons;
+using CasualPoker.View.Clans.Options;
 using CasualPoker.View.Clans.Profile;
 using CasualPoker.View.Clans.Roles;
+using CasualPoker.View.Common;
 using CasualPoker.View.SceneViews.MainMenu;
 using CasualPoker.View.Windows.PlayerProfile;
 using CasualPoker.Model.Clans.Events;
@@ -69,6 +73,17 @@ namespace CasualPoker.Tests
             Assert.Equal(new long[] { 3, 5 }, _clan.allEvents.Select(e => e.id).ToArray());
             Assert.Equal(ClanEventType.user_own_message, _clan.allEvents[0].type);
             Assert.Equal(ClanEventType.user_message, _clan.allEvents[1].type);
+        }
+
+        [Fact]
+        public void AnEventWithoutAUserIsKeptWithTheRestOfItsList()
+        {
+            _server.Receive("client.user.profile", Profile(1, 7));
+            string edit = "{'id':4,'type':'clan_edit','message':'','time_add':0,'params':{'author':{'id':2,'name':'b'}}}";
+            _server.Receive("client.clan.events.getList", "{'listType':'all','list':[" + edit + "," + Event(5, "user_message", 1) + "]}");
+            Assert.Equal(new long[] { 4, 5 }, _clan.allEvents.Select(e => e.id).ToArray());
+            Assert.Null(_clan.allEvents[0].user);
+            Assert.Equal(ClanEventType.user_own_message, _clan.allEvents[1].type);
         }
     
         internal const string SETTINGS =
@@ -240,6 +255,25 @@ namespace CasualPoker.Tests
             var names = new[] { "_enterButton", "enter", "_sendRequestButton", "request", "_leaveButton", "leave", "_liquidateButton", "liquidate", "_editButton", "edit" };
             Assert.Equal(expected, string.Join(",", Enumerable.Range(0, 5)
                 .Where(i => buttons.transform.Find(names[2 * i]).gameObject.activeSelf).Select(i => names[2 * i + 1])));
+        }
+
+        [Fact]
+        public void SavingAnEditedClanKeepsItsMinimumLeagueWhenTheSelectorIsUntouched()
+        {
+            var gameData = new GameDataController();
+            gameData.SetDispatcher(_server.session);
+            _server.Receive("client.game.leagues", LeagueTests.LEAGUES);
+            _server.Receive("client.user.profile", Profile(1, 7));
+            _server.Receive("client.clan.profile", Clan(7).Replace("'league_min':0", "'league_min':2"));
+            // the prefab's icon list holds the clan's icon 3
+            var view = HeroScene.Object<ClanOptionView>(v => typeof(PrefabIconsList).GetField("_icons", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(
+                typeof(PrefabIcon).GetField("_iconsList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(v.GetComponentInChildren<PrefabIcon>(true)),
+                new[] { new PrefabIconsList.Icon { id = 3 } }));
+            view.InitAsEdit(gameData.leagues);
+            view.ShowClanEdit(_clan.profiles.TryGetClan(7).options);
+            view.OnClickEditClan();
+            Assert.Equal(2, view.data.leagueMin);
+            Assert.Equal("Aces", view.data.title);
         }
 }
 }
