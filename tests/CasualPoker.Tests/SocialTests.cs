@@ -55,6 +55,19 @@ namespace CasualPoker.Tests
         }
 
         [Fact]
+        public void ALoginWhileStillInitializingLeavesTheManagerInitializedPastTheInitTimeout()
+        {
+            var events = new SNDispatcherEvents(_tokens, () => _restarts++);
+            events.SetDispatcher(_server.session);
+            _manager = new SNManager("vk", _users.user, events, new SimpleSocialConflictResolver(), null);
+            _manager.Init();
+            _manager.Login();
+            Assert.True(FramesUntil(() => _manager.state == SNManagerStates.Initialized, 5f));
+            Frames(30, 1f);
+            Assert.Equal(SNManagerStates.Initialized, _manager.state);
+        }
+
+        [Fact]
         public void ARefusedSignInFromTheFriendsTabClosesItsWaitWindow()
         {
             Start(false);
