@@ -133,6 +133,22 @@ namespace CasualPoker.Tests
         }
 
         [Fact]
+        public void ImageLoader_AFinishCallbackThatLoadsAnotherPictureIsCalledOnce()
+        {
+            var storage = ImageStorage.instance;
+            storage.Reset();
+            storage.SaveAndRetainTexture("mem://a", new Texture2D(4, 4));
+            storage.ReleaseTexture("mem://a");
+            var loader = Loader();
+            int first = 0, second = 0;
+            // Only the first call loads again, so a callback fired twice is counted instead of recursing without end.
+            loader.LoadPhoto("mem://a", () => { if (++first == 1) loader.LoadPhoto(null, () => second++); });
+            Assert.Equal(new[] { 1, 1 }, new[] { first, second });
+            Assert.True(loader.defaultImage.activeSelf);
+            storage.Reset();
+        }
+
+        [Fact]
         public void ImageLoader_FailedDownloadsShowDefault_AndFreeTheSlot()
         {
             // One download at a time: the second loader waits for the slot. Given a new url while
@@ -194,6 +210,27 @@ namespace CasualPoker.Tests
             net.SignOut();
             Assert.Equal(DeviceSocialNet.EState.Undefined, net.state);
             Assert.Throws<Exception>(() => net.SignOut());
+        }
+
+        [Fact]
+        public void DeviceSocialNet_AndroidSignInCompletesWhenThePlayerIsAlreadySignedIn()
+        {
+            GooglePlayGames.PlayGamesPlatform.grantSignInForTests = true;
+            try
+            {
+                var first = new DeviceSocialNet(new AndroidSocialPlatform());
+                first.Authenticate();
+                Assert.True(FramesUntil(() => first.isAuthSuccess, 2f));
+                var second = new DeviceSocialNet(new AndroidSocialPlatform());
+                second.Authenticate();
+                Assert.True(FramesUntil(() => second.isAuthSuccess, 2f));
+            }
+            finally
+            {
+                GooglePlayGames.PlayGamesPlatform.grantSignInForTests = false;
+                GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
+                UnityEngine.Social.Active = null;
+            }
         }
 
         [Fact]
