@@ -333,6 +333,32 @@ namespace CasualPoker.Tests
             BattleStartsAndTutorialStepsAreSent(server, steps);
         }
 
+        [Fact]
+        public void AScenarioWhoseMacrosStepHasNoArgumentsRunsTheMacrosSteps()
+        {
+            const string config = "{'tutors':[{'type':'tutor_battle','priority':1,'canSendTutorSteps':true,'commandsJson':[" +
+                "{'type':'rewindToServerStep','data':{}},{'type':'delay','data':{'delay':0.2,'serverStep':'B1'}}," +
+                "{'type':'insertMacrosCommands','data':{'macrosName':'two'}}]}]," +
+                "'macros':{'two':{'arguments':{},'commands':[{'type':'delay','data':{'delay':0.2,'serverStep':'B2'}}," +
+                "{'type':'delay','data':{'delay':0.2,'serverStep':'B3'}}]}}}";
+            TestServer server = HeroGameView.Server("START");
+            MainController main = Start(server, config);
+            Assert.True(FramesUntil(() => main.gameState == EGameState.StartFirstBattle));
+            BattleStartsAndTutorialStepsAreSent(server, "B1,B2,B3");
+        }
+
+        [Fact]
+        public void AProfilePushedWhileTheStartLoadsTheUserDataKeepsTheUsersHeroes()
+        {
+            TestServer server = HeroGameView.Server();
+            server.replies["user.heroes.info"] = server.replies["user.heroes.info"]
+                .Concat(new[] { "client.user.profile", HeroServer.Profile(soft: 700) }).ToArray();
+            MainController main = Start(server, BATTLE_TUTOR);
+            Assert.True(FramesUntil(() => main.gameState == EGameState.MainMenu), "state: " + main.gameState);
+            Assert.Equal(new[] { "peek" }, main.userController.user.GetHeroData(1).heroHand);
+            Assert.Equal(700, main.userController.moneyController.money.GetValue(MoneyData.EType.soft));
+        }
+
         [Theory]
         [InlineData(3, 0, true)]
         [InlineData(5, 0, true)]
