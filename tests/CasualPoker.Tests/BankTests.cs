@@ -74,6 +74,29 @@ namespace CasualPoker.Tests
             Assert.Single(_server.sent);
         }
 
+        [Fact]
+        public void APromoShownAndWithdrawnWhileTheBankIsHiddenLeavesNoFailingTimer()
+        {
+            var user = new UserController(_server.session, new MoneyPredictionController(_server, null));
+            _server.Receive("client.bank.cards", CARDS);
+            var screen = HeroScene.Object<BankScreen>(s => s.GetComponentInChildren<UIScrollView>(true).gameObject.AddComponent<UIPanel>(), active: false);
+            screen.Init(null, user.bankController, null, user.moneyController, null);
+            var exceptions = new List<string>();
+            Application.LogCallback listen = (text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text); };
+            Application.logMessageReceived += listen;
+            try
+            {
+                _server.Receive("client.user.promos", PROMOS);
+                _server.Receive("client.user.promos", "{'list':[]}");
+                Frames(30);
+            }
+            finally
+            {
+                Application.logMessageReceived -= listen;
+            }
+            Assert.Empty(exceptions);
+        }
+
         private PurchaseService MakeShop(TestStore store, bool withCards = true)
         {
             var user = new UserController(_server.session, new MoneyPredictionController(_server, null));
@@ -302,6 +325,15 @@ namespace CasualPoker.Tests
 
             Events("all", "bonusCapsule", Bonus(9, "'capsuleId':3,"));
             Assert.Equal(9, capsules.TryGetEvent().eventId);
+        }
+
+        [Fact]
+        public void APartialListDeletingAnEventOfATypeWithNothingStoredStillCompletes()
+        {
+            int received = 0;
+            _events.OnEventsReceived += () => received++;
+            Events("partial", "bonusCapsule", "{'id':1,'needConfirm':true,'isDeleted':true}");
+            Assert.Equal(1, received);
         }
 
         [Theory]
