@@ -6,6 +6,9 @@ using CasualPoker.Model.Battle.Ability;
 using CasualPoker.Model.Battle.Ability.Confirmation;
 using CasualPoker.Model.Battle.Ability.Confirmation.IncomingConfirmationParams;
 using CasualPoker.Model.Battle.Ability.Confirmation.OutgoingConfirmationParams;
+using CasualPoker.View.SceneViews.Battle.Abilities;
+using CasualPoker.View.SceneViews.Battle.History;
+using CasualPoker.View.SceneViews.Battle.Showdown;
 using TinyJSON;
 using Xunit;
 
@@ -174,6 +177,27 @@ namespace CasualPoker.Tests
             Variant sent = _s.LastData("game.action.abilityConfirm");
             Assert.Equal("_SKIP_", (string)sent["ability"]);
             Assert.Equal("{\"board\":[],\"deck\":[],\"users\":{}}", JSON.Dump(sent["abilityParams"]["cards"]));
+        }
+
+        [Fact]
+        public void TheHistoryDestroyedWhileOpenLeavesNoPressListener()
+        {
+            // The card prefab's icon carries its atlas component, as in the scene.
+            var history = HeroScene.Object<HistoryController>(h =>
+            {
+                foreach (var icon in h.GetComponentsInChildren<ExtShaderUISprite>(true))
+                    if (icon.name == "_abilityIcon")
+                        icon.gameObject.AddComponent<CasualPoker.View.UIIcons.UIIconAtlasAbility>();
+            });
+            history.Init(HeroScene.Object<BAAnimationContext>(), HeroScene.Object<RoundWinnerPopUp>(), _s.gameData, _s.battle);
+            _s.battle.OnHistoryRestored += history.Restore; // as BattleSceneLogic joins them
+            _s.Play("client.game.history", "{'list':[{'type':'ability','params':{'idUser':20,'code':'burn'}},{'type':'ability','params':{'idUser':10,'code':'peek'}}]}");
+            var newest = history.grid.transform.GetComponentsInChildren<BattleAbilityCardView>().Single(c => c.name == "0");
+            UICamera.Notify(newest.touchController.gameObject, "OnPress", true);
+
+            UnityEngine.Object.Destroy(history);
+            Frames(1);
+            Assert.Null(Record.Exception(() => UICamera.onPress?.Invoke(null, false)));
         }
 
         [Fact]
