@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CircleScroll;
 using CircleScroll.DGTween;
+using CasualPoker.View.Windows;
 using DG.Tweening;
 using NorleTia.WinSystem;
 using UnityEngine;
@@ -134,6 +135,22 @@ namespace CasualPoker.Tests
             wm.ShowWindow(new TestInfo(x));
             wm.Restart();
             Assert.False(wm.HasAnyWindowsOrOpenRequests());
+        }
+
+        [Fact]
+        public void PokerWindowManager_AWindowParkedThroughTwoOpeningsReturnsToTheMainParentWhenItCloses()
+        {
+            var manager = HeroScene.Object<PokerWindowManager>();
+            var first = RecordingWindow.Register(EWindowType.InfoWindow);
+            RecordingWindow.Register(EWindowType.WaitWindow);
+            RecordingWindow.Register(EWindowType.SocialConflict);
+            wm.ShowWindow(new TestInfo(PokerWindowType.Get(EWindowType.InfoWindow)));
+            wm.ShowWindow(new TestInfo(PokerWindowType.Get(EWindowType.WaitWindow), urgent: true));
+            wm.ShowWindow(new TestInfo(PokerWindowType.Get(EWindowType.SocialConflict), urgent: true));
+            Assert.False(first.transform.IsChildOf(manager.mainWinParent.transform));
+
+            Assert.True(wm.CloseWindow(first.windowType));
+            Assert.Same(manager.mainWinParent.transform, first.transform.parent);
         }
 
         [Fact]
