@@ -255,6 +255,18 @@ namespace CasualPoker.Tests
         }
 
         [Fact]
+        public void ANewQuestListedBeforeTheShownOnesGetsAFreeSlot()
+        {
+            _server.Receive("client.user.quests.all", QUESTS);
+            var screen = HeroScene.Object<QuestScreen>();
+            screen.Init(null, _quests, null);
+            _server.Receive("client.user.quests.all", QUESTS.Replace("'quests':[", "'quests':[{'id':7,'class':'play','required':2,'progress':0,'description':'d','bonuses':[]},"));
+            // the blank slot prefab beside the grid holds no quest
+            var shown = screen.GetComponentsInChildren<QuestSlot>(true).Where(s => s.go.activeSelf && s.data != null).Select(s => s.data.id);
+            Assert.Equal(new[] { 5, 6, 7 }, shown.OrderBy(id => id).ToArray());
+        }
+
+        [Fact]
         public void AQuestProgressEventRaisesTheQuestOnceAndShowsTheProgressWindow()
         {
             var window = RecordingWindow.Register(EWindowType.QuestProgress);
