@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Threading.Tasks;
 using NorleTia.Text;
 using SimpleJSON;
 using UnityEngine;
@@ -87,6 +88,14 @@ namespace CasualPoker.Tests
             Assert.Equal("34 846", "x34 846!$!!$".ExtractNumbersChars());
             Assert.Equal("fl", StringUtils.GetCommonStartPartOfAll(new[] { "flower", "flow", "flight" }));
             Assert.Equal("", StringUtils.GetCommonStartPartOfAll(new[] { "flower", "" }));
+        }
+
+        [Fact]
+        public void StringUtils_CommonStartPartOfNoStringsIsEmpty()
+        {
+            string common = null;
+            Assert.True(Task.Run(() => common = StringUtils.GetCommonStartPartOfAll(new string[0])).Wait(2000), "it returns");
+            Assert.Equal("", common);
         }
 
         static LocaleProviderResource.LanguageCode Lang(string code, string hours, string minutes)
