@@ -21,6 +21,7 @@ using CasualPoker.Dto.Request.Main;
 using CasualPoker.Network;
 using CasualPoker.View;
 using CasualPoker.View.GameLoading;
+using CasualPoker.View.GameLoading.Scene;
 using CasualPoker.View.GameScroll;
 using CasualPoker.View.SceneViews.MainMenu;
 using CasualPoker.View.Windows.Modal;
@@ -59,6 +60,13 @@ namespace CasualPoker.Tests
                 Assert.Equal(2, first.gameDataController.leagues.Length);
                 Assert.Equal(30, first.gameDataController.settings.clanSettings.clanMembersLimit);
                 Assert.Contains("user.create -> client.user.profile", server.Output());
+
+                // a menu icon atlas loader whose bundle group has no bundles on this server still completes
+                var atlasLoader = HeroScene.Object<IconAtlasLoaderArenaBuyin>();
+                bool atlasesLoaded = false;
+                atlasLoader.OnLoadComplete += l => atlasesLoaded = true;
+                atlasLoader.StartLoading(first, MainViewController.instance.bundleGameManager);
+                Assert.True(atlasesLoaded);
 
                 // The program quits (its quit handler disposes the main controller) and starts again.
                 first.Dispose();
