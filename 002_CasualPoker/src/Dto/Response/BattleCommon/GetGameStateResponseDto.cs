@@ -41,11 +41,11 @@ namespace CasualPoker.Dto.Response.BattleCommon
 			// converts them to local time.
 			startTime = DateTime.ParseExact(jsonData["timeStart"].ToString(), "yyyy-MM-ddTHH:mm:sszzz", new DateTimeFormatInfo());
 			lastActionTime = DateTime.ParseExact(jsonData["timeActionLast"].ToString(), "yyyy-MM-ddTHH:mm:sszzz", new DateTimeFormatInfo());
-			bank = (int) int.Parse(jsonData["bank"]);
-			dealerId = (int) int.Parse(jsonData["dealerId"]);
-			blindSmall = (int) int.Parse(jsonData["blindSmall"]);
-			blindBig = (int) int.Parse(jsonData["blindBig"]);
-			round = (int) int.Parse(jsonData["round"]);
+			bank = int.Parse(jsonData["bank"]);
+			dealerId = int.Parse(jsonData["dealerId"]);
+			blindSmall = int.Parse(jsonData["blindSmall"]);
+			blindBig = int.Parse(jsonData["blindBig"]);
+			round = int.Parse(jsonData["round"]);
 
 			var state = (string) jsonData["state"];
 			// Unknown or missing state text maps to Undefined rather than failing.
@@ -74,16 +74,16 @@ namespace CasualPoker.Dto.Response.BattleCommon
 				if (playerJson.TryGetValue("beforeHeroAbility", out var beforeHeroAbility))
 				{
 					var beforeHeroAbilityJson = beforeHeroAbility as ProxyObject;
-					cash = (int) int.Parse(beforeHeroAbilityJson["cash"].ToString());
-					mana = (int) int.Parse(beforeHeroAbilityJson["mana"].ToString());
+					cash = int.Parse(beforeHeroAbilityJson["cash"].ToString());
+					mana = int.Parse(beforeHeroAbilityJson["mana"].ToString());
 				}
 				else
 				{
-					cash = (int) int.Parse(playerJson["cash"].ToString());
-					mana = (int) int.Parse(playerJson["mana"].ToString());
+					cash = int.Parse(playerJson["cash"].ToString());
+					mana = int.Parse(playerJson["mana"].ToString());
 				}
-				int bets = (int) int.Parse(playerJson["bets"].ToString());
-				int heroId = (int) int.Parse(playerJson["hero"]["id"].ToString());
+				int bets = int.Parse(playerJson["bets"].ToString());
+				int heroId = int.Parse(playerJson["hero"]["id"].ToString());
 				List<AdvancedCard> playerCards = AdvancedCardParseUtil.ParseListOfCards(playerJson.GetSave("cards"), pc.userID);
 				// A missing league ID falls back to whatever GetValueSave returns by default.
 				int leagueId = playerJson.GetValueSave<int>("idLeague");

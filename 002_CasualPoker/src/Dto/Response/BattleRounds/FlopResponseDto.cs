@@ -20,12 +20,12 @@ namespace CasualPoker.Dto.Response.BattleRounds
 
 		public FlopResponseDto(Variant data, IParseContext pc) : base(EClientCommand.GameStageFlop)
 		{
-			bank = (int) int.Parse(data["bank"]);
+			bank = int.Parse(data["bank"]);
 			cardFirst = AdvancedCardParseUtil.ParseAdvancedCard(data["card1"], pc.userID);
 			cardSecond = AdvancedCardParseUtil.ParseAdvancedCard(data["card2"], pc.userID);
 			cardThird = AdvancedCardParseUtil.ParseAdvancedCard(data["card3"], pc.userID);
-			bigBlind = (int) int.Parse(data["blindBig"]);
-			smallBlind = (int) int.Parse(data["blindSmall"]);
+			bigBlind = int.Parse(data["blindBig"]);
+			smallBlind = int.Parse(data["blindSmall"]);
 		}
 	}
 }

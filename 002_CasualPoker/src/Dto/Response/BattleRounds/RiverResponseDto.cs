@@ -18,10 +18,10 @@ namespace CasualPoker.Dto.Response.BattleRounds
 
 		public RiverResponseDto(Variant data, IParseContext pc) : base(EClientCommand.GameStageRiver)
 		{
-			bank = (int) int.Parse(data["bank"]);
+			bank = int.Parse(data["bank"]);
 			card = AdvancedCardParseUtil.ParseAdvancedCard(data["card"], pc.userID);
-			bigBlind = (int) int.Parse(data["blindBig"]);
-			smallBlind = (int) int.Parse(data["blindSmall"]);
+			bigBlind = int.Parse(data["blindBig"]);
+			smallBlind = int.Parse(data["blindSmall"]);
 		}
 	}
 }
