@@ -171,9 +171,9 @@ namespace CasualPoker.View.SceneViews.Battle.History
 			{
 				latestSlot.touchController.OnZoom += ShowHistoryView;
 			}
-			// This trims to five cards (ABILITIES_CARDS_COUNT), working from the oldest. Dispose
+			// This trims to ABILITIES_CARDS_COUNT cards, working from the oldest. Dispose
 			// returns ability cards to the pool and destroys round cards.
-			for (int i = _slots.Count - 1; i >= 5; i--)
+			for (int i = _slots.Count - 1; i >= ABILITIES_CARDS_COUNT; i--)
 			{
 				_slots[i].Dispose();
 				_slots.RemoveAt(i);
@@ -188,7 +188,7 @@ namespace CasualPoker.View.SceneViews.Battle.History
 			KillTweener();
 			// Every card except the newest is parked at x = 300 (CARD_POSITION_HIDE), the
 			// collapsed state.
-			SetCardsPosition(300f);
+			SetCardsPosition(CARD_POSITION_HIDE);
 		}
 
 		private void ShowHistoryView()
@@ -257,9 +257,9 @@ namespace CasualPoker.View.SceneViews.Battle.History
 			KillTweener();
 			// With show = true the tween runs x from 300 down to 0, sliding the older cards into
 			// view. Hiding runs x from 0 to 300.
-			int from = (!show) ? 300 : 0;
-			int to = (!show) ? 0 : 300;
-			_tweener = DOTween.To(SetCardsPosition, to, from, 0.5f);
+			int to = (!show) ? CARD_POSITION_HIDE : CARD_POSITION_SHOW;
+			int from = (!show) ? CARD_POSITION_SHOW : CARD_POSITION_HIDE;
+			_tweener = DOTween.To(SetCardsPosition, from, to, 0.5f);
 		}
 
 		private void KillTweener()
