@@ -10,8 +10,7 @@ namespace CasualPoker.Dto
         public static AbilityData GetAbility(this IParseContext pc, int playerId, string abilityId)
         {
             var heroId = pc.GetHeroId(playerId);
-            var hero = pc.gameData.GetAbilityData(heroId, abilityId);
-            return hero;
+            return pc.gameData.GetAbilityData(heroId, abilityId);
         }
 
         /// <summary>

@@ -47,7 +47,7 @@ namespace CasualPoker.View.SceneViews.MainMenu.RewardSequences
 		{
 			// The inner loop may read up to index 8 + 3 = 11, so fewer items would go out of
 			// range.
-			if (items.Count < 13) // CHECK_NOT_RECEIVED_COUNT(4) + BOTTOM_CHECK_COUNT(9) = 13
+			if (items.Count < CHECK_NOT_RECEIVED_COUNT + BOTTOM_CHECK_COUNT)
 			{
 				Debug.LogError("[SequenceScrollBounds] item count is not enough: " + items.Count);
 				return _singleRewardBottomShiftMargin;
