@@ -20,15 +20,15 @@ namespace CasualPoker.Dto.Response.BattleCommon
             ProxyObject dataObj = data as ProxyObject;
 
             this.abilitiesToConfirmData = CheckForConsistency(dataObj, CONFIRM_KEY)
-                ? new AbilityConfirmResponseDto((Variant) data[CONFIRM_KEY], pc)
+                ? new AbilityConfirmResponseDto(data[CONFIRM_KEY], pc)
                 : null;
 
             this.availableAbilitiesData = CheckForConsistency(dataObj, ABILITIES_KEY)
-                ? new DoActionAbilityResponseDto((Variant) data[ABILITIES_KEY], pc)
+                ? new DoActionAbilityResponseDto(data[ABILITIES_KEY], pc)
                 : null;
 
             this.availableActionsData = CheckForConsistency(dataObj, POKER_ACTIONS_KEY)
-                ? new GetAvailableActionsResponseDto((Variant) data[POKER_ACTIONS_KEY])
+                ? new GetAvailableActionsResponseDto(data[POKER_ACTIONS_KEY])
                 : null;
         }
 
