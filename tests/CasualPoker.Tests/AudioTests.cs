@@ -6,7 +6,7 @@ using Xunit;
 
 namespace CasualPoker.Tests
 {
-    /// <summary>Sound per game event (job 22): CPAudioController on the MainController, joined by MainViewController at the start.</summary>
+    /// <summary>Sound per game event: CPAudioController on the MainController, joined by MainViewController at the start.</summary>
     public class AudioTests : EngineScope
     {
         [Fact]

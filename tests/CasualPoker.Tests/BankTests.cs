@@ -79,7 +79,7 @@ namespace CasualPoker.Tests
         {
             var user = new UserController(_server.session, new MoneyPredictionController(_server, null));
             _server.Receive("client.bank.cards", CARDS);
-            var screen = HeroScene.Object<BankScreen>(s => s.GetComponentInChildren<UIScrollView>(true).gameObject.AddComponent<UIPanel>(), active: false);
+            var screen = TestScene.Object<BankScreen>(s => s.GetComponentInChildren<UIScrollView>(true).gameObject.AddComponent<UIPanel>(), active: false);
             screen.Init(null, user.bankController, null, user.moneyController, null);
             var exceptions = new List<string>();
             Application.LogCallback listen = (text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text); };
@@ -206,8 +206,8 @@ namespace CasualPoker.Tests
         public void NeedMoneyOpensTheCardOfferWithTheCardTheServerNames()
         {
             var offer = RecordingWindow.Register(EWindowType.BankCardOffer);
-            TestServer server = HeroGameView.Server();
-            using (var game = new HeroGameView(server))
+            TestServer server = TestGameView.Server();
+            using (var game = new TestGameView(server))
             {
                 Assert.True(FramesUntil(() => game.main.gameState == EGameState.MainMenu));
                 server.Receive("client.bank.cards", CARDS);

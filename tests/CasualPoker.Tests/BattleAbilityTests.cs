@@ -183,13 +183,13 @@ namespace CasualPoker.Tests
         public void TheHistoryDestroyedWhileOpenLeavesNoPressListener()
         {
             // The card prefab's icon carries its atlas component, as in the scene.
-            var history = HeroScene.Object<HistoryController>(h =>
+            var history = TestScene.Object<HistoryController>(h =>
             {
                 foreach (var icon in h.GetComponentsInChildren<ExtShaderUISprite>(true))
                     if (icon.name == "_abilityIcon")
                         icon.gameObject.AddComponent<CasualPoker.View.UIIcons.UIIconAtlasAbility>();
             });
-            history.Init(HeroScene.Object<BAAnimationContext>(), HeroScene.Object<RoundWinnerPopUp>(), _s.gameData, _s.battle);
+            history.Init(TestScene.Object<BAAnimationContext>(), TestScene.Object<RoundWinnerPopUp>(), _s.gameData, _s.battle);
             _s.battle.OnHistoryRestored += history.Restore; // as BattleSceneLogic joins them
             _s.Play("client.game.history", "{'list':[{'type':'ability','params':{'idUser':20,'code':'burn'}},{'type':'ability','params':{'idUser':10,'code':'peek'}}]}");
             var newest = history.grid.transform.GetComponentsInChildren<BattleAbilityCardView>().Single(c => c.name == "0");

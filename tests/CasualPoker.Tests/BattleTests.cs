@@ -171,7 +171,7 @@ namespace CasualPoker.Tests
         [Fact]
         public void AfterABattleTheNextMenuTakesAChallengeAndItsWindowAcceptsIt()
         {
-            var incoming = HeroScene.Object<BattleIncomingRequestWindow>();
+            var incoming = TestScene.Object<BattleIncomingRequestWindow>();
             StartController();
             // a battle that starts without a request from this menu also leaves the menu
             _server.StartBattle();
@@ -425,7 +425,7 @@ namespace CasualPoker.Tests
         [Fact]
         public void AChallengeToAFriendWaitsForTheAnswerAndStartsTheBattle()
         {
-            var waiting = HeroScene.Object<WaitForBattleResponseWindow>();
+            var waiting = TestScene.Object<WaitForBattleResponseWindow>();
             StartController();
             // the friend's challenge button (MainViewController.StartDirectBattle)
             _game.direct.RequestGameWithOpponent(30);
@@ -447,7 +447,7 @@ namespace CasualPoker.Tests
         [InlineData("error", false, "InfoWindow")]
         public void AChallengeEndsOnItsFinishingStatusesOnlyWithTheirNotice(string status, bool cancelled, string notice)
         {
-            var waiting = HeroScene.Object<WaitForBattleResponseWindow>();
+            var waiting = TestScene.Object<WaitForBattleResponseWindow>();
             RecordingWindow.Register(EWindowType.BattleRequestDeclinedByOpp);
             RecordingWindow.Register(EWindowType.InfoWindow);
             StartController();

@@ -50,8 +50,8 @@ namespace CasualPoker.Tests
             // the bank screen's timers, as BankRealScreen.InitAll makes them (no emitters holder), and a capsule-time badge on them
             var ctc = new CapsuleTimeController(null, _server.session);
             _server.user.eventController.RegisterBasicListener(ctc);
-            var slots = HeroScene.Object<CapsuleTimeSlotController>();
-            slots.Init(ctc, HeroScene.Object<HintManager>(), _server.gameData);
+            var slots = TestScene.Object<CapsuleTimeSlotController>();
+            slots.Init(ctc, TestScene.Object<HintManager>(), _server.gameData);
             var notif = new CapsuleTimeNotif(ctc);
             Events("all", "capsuleTime", TimeEvent(8, 5000), TimeEvent(7, 600), TimeEvent(5, 0));
             Assert.Equal(1, notif.notifCount);
@@ -106,10 +106,10 @@ namespace CasualPoker.Tests
             {
                 MainController main = StartTests.RunStartToMainMenu(this);
                 // the menu scene's reward events and windows, and the bank's capsule card as BankRealScreen joins it
-                HeroScene.Object<AllEventsManager>();
+                TestScene.Object<AllEventsManager>();
                 var bonusWindow = RecordingWindow.Register(EWindowType.CapsuleBonus);
-                var window = HeroScene.Object<CapsuleWindow>();
-                var card = HeroScene.Object<BankCapsuleCard>();
+                var window = TestScene.Object<CapsuleWindow>();
+                var card = TestScene.Object<BankCapsuleCard>();
                 Frames(2);
                 card.Init(main.gameDataController, main.userController.moneyController,
                     new RealCardEventListener(main.commandDispatcher, MainViewController.instance.allEventsManager));
@@ -134,12 +134,12 @@ namespace CasualPoker.Tests
         public void ACapsuleTheMoneyDoesNotCoverStaysInItsWindowAndTheShortfallIsAskedFor()
         {
             var offer = RecordingWindow.Register(EWindowType.BankCardOffer);
-            TestServer server = HeroGameView.Server(profile: HeroServer.Profile(soft: 300));
-            using (var game = new HeroGameView(server))
+            TestServer server = TestGameView.Server(profile: HeroServer.Profile(soft: 300));
+            using (var game = new TestGameView(server))
             {
                 Assert.True(FramesUntil(() => game.main.gameState == Logic.Controllers.States.EGameState.MainMenu));
                 server.Receive("client.bank.cards", "{'list':[{'category':'capsulesUsual','cards':[{'name':'gold1','title':'Gold','description':'d','price':{'type':'soft','value':500},'bonus':{'res':'capsule','capsuleId':2}}]}]}");
-                var window = HeroScene.Object<CapsuleWindow>();
+                var window = TestScene.Object<CapsuleWindow>();
 
                 // as BankCapsuleCard.HandleCardClick opens it; its success callback is not reached
                 IMoneyController money = game.main.userController.moneyController;

@@ -250,7 +250,7 @@ namespace CasualPoker.Tests
             _server.Receive("client.user.profile", Profile(1, userClan));
             _server.Receive("client.clan.profile", Clan(7).Replace("'type':'open'", "'type':'" + type + "'")
                 .Replace("'members_total':2", "'members_total':" + members).Replace("'role':'Leader'", "'role':'" + role + "'"));
-            var buttons = HeroScene.Object<ClanProfileActionButtons>();
+            var buttons = TestScene.Object<ClanProfileActionButtons>();
             buttons.UpdateView(_clan.profiles.TryGetClan(7), _users.user, gameData.settings.clanSettings);
             var names = new[] { "_enterButton", "enter", "_sendRequestButton", "request", "_leaveButton", "leave", "_liquidateButton", "liquidate", "_editButton", "edit" };
             Assert.Equal(expected, string.Join(",", Enumerable.Range(0, 5)
@@ -266,7 +266,7 @@ namespace CasualPoker.Tests
             _server.Receive("client.user.profile", Profile(1, 7));
             _server.Receive("client.clan.profile", Clan(7).Replace("'league_min':0", "'league_min':2"));
             // the prefab's icon list holds the clan's icon 3
-            var view = HeroScene.Object<ClanOptionView>(v => typeof(PrefabIconsList).GetField("_icons", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(
+            var view = TestScene.Object<ClanOptionView>(v => typeof(PrefabIconsList).GetField("_icons", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(
                 typeof(PrefabIcon).GetField("_iconsList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(v.GetComponentInChildren<PrefabIcon>(true)),
                 new[] { new PrefabIconsList.Icon { id = 3 } }));
             view.InitAsEdit(gameData.leagues);

@@ -87,7 +87,7 @@ namespace CasualPoker.Tests
     }
 
     /// <summary>What a scene or prefab gives the game's components: blank parts for their serialized fields.</summary>
-    internal static class HeroScene
+    internal static class TestScene
     {
         /// <summary>An object with the component and its parts; a window is registered with the window manager, as the scene's registrator does.</summary>
         public static T Object<T>(Action<T> prefabData = null, bool active = true) where T : Component
@@ -125,7 +125,7 @@ namespace CasualPoker.Tests
         public void TheNameWindowAsksForANameAndSendsWhatThePlayerTyped()
         {
             _server.Login();
-            EnterNameWindow window = HeroScene.NameWindow();
+            EnterNameWindow window = TestScene.NameWindow();
             bool? done = null;
             new UpdateUserName(ok => done = ok, window, _server.session, true).Run();
             Frames(10);
@@ -156,7 +156,7 @@ namespace CasualPoker.Tests
         public void ACancelledRenameSendsNothingAndClosesTheWindow()
         {
             _server.Login();
-            EnterNameWindow window = HeroScene.NameWindow();
+            EnterNameWindow window = TestScene.NameWindow();
             bool? done = null;
             new UpdateUserName(ok => done = ok, window, _server.session, false).Run();
             Frames(10);
@@ -187,7 +187,7 @@ namespace CasualPoker.Tests
     /// The game view and events as MainViewController.Init gives them to MainController: the saved token, the error,
     /// money and menu views and the permanent view's tutor (its config from the resources) as first battle logic.
     /// </summary>
-    internal sealed class HeroGameView : IGameView, IGameEvents, IDisposable
+    internal sealed class TestGameView : IGameView, IGameEvents, IDisposable
     {
         private readonly PrefsGameSaver _tokens = new PrefsGameSaver("ws://127.0.0.1:1/ws-game-api");
         private readonly ErrorView _errors = new ErrorView();
@@ -199,7 +199,7 @@ namespace CasualPoker.Tests
         public readonly TutorController tutor;
 
         /// <summary>Starts the program's MainController over the server.</summary>
-        public HeroGameView(TestServer server)
+        public TestGameView(TestServer server)
         {
             _tokens.SaveToken("t1");
             main = new MainController(this, this, server, new PingController());
@@ -279,7 +279,7 @@ namespace CasualPoker.Tests
             "{'type':'activateMockGameView','data':{}},{'type':'setGameViewState','data':{'state':'WaitForRealBattle'}}," +
             "{'type':'enterNameAndRequestBattle','data':{}}]}],'macros':{}}";
 
-        private HeroGameView _view;
+        private TestGameView _view;
 
         /// <summary>The program's start with the tutor's config in the engine's resources, as the permanent view's prefab has it.</summary>
         private MainController Start(TestServer server, string config)
@@ -287,7 +287,7 @@ namespace CasualPoker.Tests
             string resources = Directory.CreateDirectory(Path.Combine(dataPath, "Resources")).FullName;
             File.WriteAllText(Path.Combine(resources, "TutorConfig.json"), config.Replace('\'', '"'));
             Environment.SetEnvironmentVariable(Resources.PATH_ENV, resources);
-            _view = new HeroGameView(server);
+            _view = new TestGameView(server);
             return _view.main;
         }
 
@@ -311,7 +311,7 @@ namespace CasualPoker.Tests
         [Fact]
         public void ANewUserIsSentIntoTheTutorialBattleAndTakenThroughItsSteps()
         {
-            TestServer server = HeroGameView.Server("START");
+            TestServer server = TestGameView.Server("START");
             MainController main = Start(server, BATTLE_TUTOR);
             Assert.True(FramesUntil(() => main.gameState == EGameState.StartFirstBattle));
             Variant start = server.LastData("game.start.pvp.request");
@@ -327,7 +327,7 @@ namespace CasualPoker.Tests
         [InlineData("B3", "B3")]
         public void AResumedTutorialBattleGoesOnAfterTheServersStep(string step, string steps)
         {
-            TestServer server = HeroGameView.Server(step, HeroServer.Profile(battle: "b1"));
+            TestServer server = TestGameView.Server(step, HeroServer.Profile(battle: "b1"));
             MainController main = Start(server, BATTLE_TUTOR);
             Assert.True(FramesUntil(() => main.gameState == EGameState.ResumeBattle));
             BattleStartsAndTutorialStepsAreSent(server, steps);
@@ -341,7 +341,7 @@ namespace CasualPoker.Tests
                 "{'type':'insertMacrosCommands','data':{'macrosName':'two'}}]}]," +
                 "'macros':{'two':{'arguments':{},'commands':[{'type':'delay','data':{'delay':0.2,'serverStep':'B2'}}," +
                 "{'type':'delay','data':{'delay':0.2,'serverStep':'B3'}}]}}}";
-            TestServer server = HeroGameView.Server("START");
+            TestServer server = TestGameView.Server("START");
             MainController main = Start(server, config);
             Assert.True(FramesUntil(() => main.gameState == EGameState.StartFirstBattle));
             BattleStartsAndTutorialStepsAreSent(server, "B1,B2,B3");
@@ -350,7 +350,7 @@ namespace CasualPoker.Tests
         [Fact]
         public void AProfilePushedWhileTheStartLoadsTheUserDataKeepsTheUsersHeroes()
         {
-            TestServer server = HeroGameView.Server();
+            TestServer server = TestGameView.Server();
             server.replies["user.heroes.info"] = server.replies["user.heroes.info"]
                 .Concat(new[] { "client.user.profile", HeroServer.Profile(soft: 700) }).ToArray();
             MainController main = Start(server, BATTLE_TUTOR);
@@ -366,12 +366,12 @@ namespace CasualPoker.Tests
         [InlineData(3, 1, false)]
         public void AfterEnoughBattlesTheBattleButtonAsksForANameFirst(int battles, int nameChanges, bool asked)
         {
-            TestServer server = HeroGameView.Server("B3", HeroServer.Profile(games: battles, nameChanges: nameChanges));
+            TestServer server = TestGameView.Server("B3", HeroServer.Profile(games: battles, nameChanges: nameChanges));
             MainController main = Start(server, NAME_TUTOR);
             Assert.True(FramesUntil(() => main.gameState == EGameState.MainMenu));
             Assert.DoesNotContain("game.start.pvp.request", server.sentCommands);
             Frames(2);
-            EnterNameWindow window = HeroScene.NameWindow();
+            EnterNameWindow window = TestScene.NameWindow();
             _view.nameProvider = window;
 
             // the arena screen's battle button (PvpScreen.OnStartBattleEvent)
@@ -420,8 +420,8 @@ namespace CasualPoker.Tests
         /// <summary>The deck window of the menu scene (its hand's card prefab is a draggable card), shown for hero 1.</summary>
         private AllAbilitiesWindow OpenDeckWindow()
         {
-            var card = HeroScene.Object<DragAbilityCard>(null, false);
-            var window = HeroScene.Object<AllAbilitiesWindow>(w =>
+            var card = TestScene.Object<DragAbilityCard>(null, false);
+            var window = TestScene.Object<AllAbilitiesWindow>(w =>
             {
                 typeof(BaseAbilitiesContainer).GetField("_cardPrefab", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(w.hand, card);
                 foreach (var grid in w.GetComponentsInChildren<UIGrid>(true))
@@ -432,7 +432,7 @@ namespace CasualPoker.Tests
                     if (icon.name == "_abilityIcon")
                         icon.gameObject.AddComponent<CasualPoker.View.UIIcons.UIIconAtlasAbility>();
             });
-            WinManager.instance.ShowWindow(new AllAbilitiesWindowInfo(_screen, _server.user, HeroScene.Object<HintManager>(), _screen.allHeroes[1]));
+            WinManager.instance.ShowWindow(new AllAbilitiesWindowInfo(_screen, _server.user, TestScene.Object<HintManager>(), _screen.allHeroes[1]));
             Frames(10);
             return window;
         }

@@ -258,7 +258,7 @@ namespace CasualPoker.Tests
         public void ANewQuestListedBeforeTheShownOnesGetsAFreeSlot()
         {
             _server.Receive("client.user.quests.all", QUESTS);
-            var screen = HeroScene.Object<QuestScreen>();
+            var screen = TestScene.Object<QuestScreen>();
             screen.Init(null, _quests, null);
             _server.Receive("client.user.quests.all", QUESTS.Replace("'quests':[", "'quests':[{'id':7,'class':'play','required':2,'progress':0,'description':'d','bonuses':[]},"));
             // the blank slot prefab beside the grid holds no quest

@@ -140,7 +140,7 @@ namespace CasualPoker.Tests
         [Fact]
         public void PokerWindowManager_AWindowParkedThroughTwoOpeningsReturnsToTheMainParentWhenItCloses()
         {
-            var manager = HeroScene.Object<PokerWindowManager>();
+            var manager = TestScene.Object<PokerWindowManager>();
             var first = RecordingWindow.Register(EWindowType.InfoWindow);
             RecordingWindow.Register(EWindowType.WaitWindow);
             RecordingWindow.Register(EWindowType.SocialConflict);

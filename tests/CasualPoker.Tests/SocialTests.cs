@@ -71,8 +71,8 @@ namespace CasualPoker.Tests
         public void ARefusedSignInFromTheFriendsTabClosesItsWaitWindow()
         {
             Start(false);
-            var wait = HeroScene.Object<WaitWindow>();
-            var tab = HeroScene.Object<FriendsTabView>();
+            var wait = TestScene.Object<WaitWindow>();
+            var tab = TestScene.Object<FriendsTabView>();
             tab.Init(_manager, new RatingsController(_server.session), 1);
 
             tab.Login();

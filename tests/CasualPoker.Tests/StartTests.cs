@@ -38,8 +38,8 @@ using Xunit;
 namespace CasualPoker.Tests
 {
     /// <summary>
-    /// The start (job 1) against the game server stand-in, the restarts after errors (job 1), ping and the
-    /// connection indicator (job 20) and exception reports (job 21).
+    /// The start against the game server stand-in, the restarts after errors, ping and the connection
+    /// indicator, and exception reports.
     /// </summary>
     public class StartTests : EngineScope
     {
@@ -62,7 +62,7 @@ namespace CasualPoker.Tests
                 Assert.Contains("user.create -> client.user.profile", server.Output());
 
                 // a menu icon atlas loader whose bundle group has no bundles on this server still completes
-                var atlasLoader = HeroScene.Object<IconAtlasLoaderArenaBuyin>();
+                var atlasLoader = TestScene.Object<IconAtlasLoaderArenaBuyin>();
                 bool atlasesLoaded = false;
                 atlasLoader.OnLoadComplete += l => atlasesLoaded = true;
                 atlasLoader.StartLoading(first, MainViewController.instance.bundleGameManager);
@@ -104,7 +104,7 @@ namespace CasualPoker.Tests
             return main;
         }
 
-        // ---- job 19: the main menu's badges and reminders; each pause closes the game on the server ----
+        // ---- the main menu's badges and reminders; each pause closes the game on the server ----
 
         [Fact]
         public void TheMenuAttachesItsBadgesAndEachPauseSchedulesTheRemindersWithDataAndClosesTheGame()
@@ -114,10 +114,10 @@ namespace CasualPoker.Tests
                 MainController main = RunStartToMainMenu();
                 var names = new[] { "Bank", "Quests", "Clans", "RewardSequence" };
                 // the bottom panel, as ScrollScreenController initializes it, and the menu's NotifsController
-                var buttons = HeroScene.Object<BottomPanelButtonController>();
+                var buttons = TestScene.Object<BottomPanelButtonController>();
                 buttons.gameObject.tag = "BottomPanelButtonController";
                 buttons.Init(names.ToDictionary(n => n, n => new BottomPanelButtonParams()));
-                var notifs = HeroScene.Object<NotifsController>();
+                var notifs = TestScene.Object<NotifsController>();
                 Frames(2);
                 Assert.False(notifs.enabled);
                 Assert.All(names, n => Assert.Equal(1, buttons.GetButton(n).transform.Find("_notifParent").childCount));
@@ -145,7 +145,7 @@ namespace CasualPoker.Tests
             }
         }
 
-        // ---- job 1: restart after a socket error or an urgent error ----
+        // ---- restart after a socket error or an urgent error ----
 
         [Fact]
         public void ADroppedConnectionShowsTheSocketErrorAndWhatTheGameSendsOrLogsAfterItThrowsNothingBack()
@@ -154,7 +154,7 @@ namespace CasualPoker.Tests
             try
             {
                 MainController main = RunStartToMainMenu();
-                var errorWindow = HeroScene.Object<ErrorModalWindow>();
+                var errorWindow = TestScene.Object<ErrorModalWindow>();
                 var states = new List<EGameState>();
                 main.OnGameStateChanged += states.Add;
 
@@ -238,7 +238,7 @@ namespace CasualPoker.Tests
             Assert.Equal(new[] { EGameState.Reset, EGameState.Init, EGameState.SessionStart }, game.states);
         }
 
-        // ---- job 20: ping and the connection indicator ----
+        // ---- ping and the connection indicator ----
 
         [Fact]
         public void PingWithoutPongShowsTheBadConnectionBadgeUntilThePongThenAnErrorAfterTheTimeout()
@@ -269,7 +269,7 @@ namespace CasualPoker.Tests
             Assert.Equal(new[] { ErrorWindow.Message(E_ErrorCode.PingTimeout) }, game.errorView.shown);
         }
 
-        // ---- job 21: exception reports ----
+        // ---- exception reports ----
 
         [Fact]
         public void LoggedErrorsAreReportedToTheServerOneAfterAnother()
@@ -328,19 +328,19 @@ namespace CasualPoker.Tests
         }
 
         /// <summary>
-        /// The program's MainController as MainViewController joins it (HeroGameView), started over the ping server; the
+        /// The program's MainController as MainViewController joins it (TestGameView), started over the ping server; the
         /// player's part is the error window.
         /// </summary>
         internal sealed class TestGame : IDisposable
         {
             public readonly PingServer dispatcher = new PingServer();
             public readonly List<EGameState> states = new List<EGameState>();
-            public readonly HeroGameView view;
+            public readonly TestGameView view;
             public readonly ErrorWindow errorView;
 
             public TestGame()
             {
-                view = new HeroGameView(dispatcher);
+                view = new TestGameView(dispatcher);
                 errorView = new ErrorWindow();
                 main.OnGameStateChanged += states.Add;
             }
