@@ -97,8 +97,9 @@ namespace NorleTia.WinSystem {
                 return;
 
             if (_onShowComplete != null) {
-                _onShowComplete();
+                var onComplete = _onShowComplete;
                 _onShowComplete = null;
+                onComplete();
             }
         }
 
@@ -112,8 +113,9 @@ namespace NorleTia.WinSystem {
                 return;
 
             if (_onCloseComplete != null) {
-                _onCloseComplete();
+                var onComplete = _onCloseComplete;
                 _onCloseComplete = null;
+                onComplete();
             }
         }
     }
