@@ -109,7 +109,7 @@ namespace CasualPoker.View.Pvp
             var missing = _heroData.allHeroes.Count - _buttons.Count;
             if (missing > 0)
             {
-                AddButtons(missing);
+                AddButtons(missing, _expBonus);
             }
 
             var i = 0;
@@ -149,29 +149,22 @@ namespace CasualPoker.View.Pvp
 
         private void InitButtons(int heroesCount, int expBonus)
         {
-            _buttons = NGUIUtilsALNOMEXDependent.AddChildren(_heroGrid, _heroPrefab, heroesCount);
-            for (var i = 0; i < _buttons.Count; i++)
-            {
-                var button = _buttons[i];
-                button.ClickEvent += OnClickEvent;
-                button.ClickEditDeckEvent += OnClickEditDeckEvent;
-                // Only the first button flips its hint, so the hint of the edge button opens
-                // inward.
-                button.Init(expBonus, i == 0);
-            }
+            _buttons = new List<PvpHeroButton>(heroesCount);
+            AddButtons(heroesCount, expBonus);
         }
 
-        private void AddButtons(int count)
+        private void AddButtons(int count, int expBonus)
         {
             var added = NGUIUtilsALNOMEXDependent.AddChildren(_heroGrid, _heroPrefab, count);
             foreach (var button in added)
             {
                 button.ClickEvent += OnClickEvent;
                 button.ClickEditDeckEvent += OnClickEditDeckEvent;
-                button.Init(_expBonus, _buttons.Count == 0);
+                // Only the first button flips its hint, so the hint of the edge button opens
+                // inward.
+                button.Init(expBonus, _buttons.Count == 0);
                 _buttons.Add(button);
             }
-            _heroGrid.Reposition();
         }
 
         private void OnClickEditDeckEvent(PvpHeroButton b)
