@@ -42,10 +42,7 @@ public abstract class IconAtlasLoader : SceneBundleBehaviour
         // issues completion itself.
         if (bundles.Length == 0)
         {
-            _binder = new BinderAtlasBase(iconGroup, _atlases.ToArray());
-            Singleton<MainViewController>.instance.icons.Register(_binder);
-
-            IssueOnLoadComplete();
+            RegisterBinderAndComplete();
             return;
         }
 
@@ -100,11 +97,16 @@ public abstract class IconAtlasLoader : SceneBundleBehaviour
 
         if (_loadedCount >= _loaders.Count)
         {
-            _binder = new BinderAtlasBase(iconGroup, _atlases.ToArray());
-            Singleton<MainViewController>.instance.icons.Register(_binder);
-
-            IssueOnLoadComplete();
+            RegisterBinderAndComplete();
         }
+    }
+
+    private void RegisterBinderAndComplete()
+    {
+        _binder = new BinderAtlasBase(iconGroup, _atlases.ToArray());
+        Singleton<MainViewController>.instance.icons.Register(_binder);
+
+        IssueOnLoadComplete();
     }
 }
 
