@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using CasualPoker.Model.Ability;
 
 namespace CasualPoker.Model
@@ -129,10 +130,7 @@ namespace CasualPoker.Model
                         return;
                     }
                 }
-                UserHeroData[] list = heroes;
-                Array.Resize(ref list, list.Length + 1);
-                list[list.Length - 1] = data;
-                heroes = list;
+                heroes = heroes.Concat(new[] { data }).ToArray();
             }
         }
     }
