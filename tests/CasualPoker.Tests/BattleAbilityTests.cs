@@ -7,9 +7,13 @@ using CasualPoker.Model.Battle.Ability.Confirmation;
 using CasualPoker.Model.Battle.Ability.Confirmation.IncomingConfirmationParams;
 using CasualPoker.Model.Battle.Ability.Confirmation.OutgoingConfirmationParams;
 using CasualPoker.View.SceneViews.Battle.Abilities;
+using CasualPoker.View.SceneViews.Battle.Buttons;
+using CasualPoker.View.SceneViews.Battle.Cards.Animations;
+using CasualPoker.View.SceneViews.Battle.ChooseCards;
 using CasualPoker.View.SceneViews.Battle.History;
 using CasualPoker.View.SceneViews.Battle.Showdown;
 using TinyJSON;
+using UnityEngine;
 using Xunit;
 
 namespace CasualPoker.Tests
@@ -143,6 +147,34 @@ namespace CasualPoker.Tests
             Assert.Equal("b1", (string)sent["gameId"]);
             Assert.Equal("swap", (string)sent["ability"]);
             Assert.Equal(new[] { "3C", "4C" }, ((ProxyArray)sent["abilityParams"]["cardsSkip"]).Select(v => (string)v));
+        }
+
+        [Fact]
+        public void ADeckCardIsConfirmedOnlyOnceASuitIsChosenClubsIncluded()
+        {
+            _s.Play("client.game.action.doActionAbilityConfirm", "{'userId':'10','ability':'swap','abilityParams':{'confirmationType':'ChangeCardAny2DeckChoose'," +
+                    "'cards':{'user':[" + BattleServer.Card("AS", 0) + "]},'deck':['8C','8D']}}");
+            var view = TestScene.Object<AbilitiesConfirmationView>();
+            var keeper = new CardKeeper();
+            var slot = TestScene.Object<CardAnimation>();
+            slot.Init(TestScene.Object<CardAnimationHelper>(), new CasualPoker.Model.Battle.Anim.CardPosition(CasualPoker.Model.Battle.Anim.ECardPlace.User, 0));
+            keeper.RegisterCard(slot);
+            view.userActionButtons.Init();
+            view.Init(keeper);
+            BaseOutConfirmationParams sent = null;
+            view.ShowCardsToChoose(_confirmAbility, _confirmParams, (a, p) => sent = p);
+            var buttons = view.userActionButtons;
+            var hint = buttons.GetComponentsInChildren<UILabel>(true).Single(l => l.name == "_descriptionLabel").gameObject;
+
+            view.chooseCardsView.GetCardsForPos(ChooseCardsInfo.EScreenPos.bottomSimpleCardsGrid).Single().gameObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+            Frames(2);
+            Assert.True(hint.activeSelf); // no suit chosen yet: the deck hint, and no confirm
+            var tiles = view.chooseCardsView.GetComponentInChildren<DeckChooseGrid>().GetComponentInChildren<UIGrid>().GetComponentsInChildren<ChooseSimpleCardView>();
+            tiles[0].gameObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); // Clubs
+            Frames(2);
+            Assert.False(hint.activeSelf);
+            buttons.GetComponentsInChildren<CenterButtonView>(true).Single().gameObject.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+            Assert.Equal("8C", Assert.IsType<DeckChooseOutParams>(sent).card.strName);
         }
 
         public static IEnumerable<object[]> Confirmations()

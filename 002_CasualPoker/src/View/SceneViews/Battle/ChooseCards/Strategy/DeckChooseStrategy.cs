@@ -73,8 +73,8 @@ namespace CasualPoker.View.SceneViews.Battle.ChooseCards.Strategy
             if (isSelectionReady)
             {
                 _deckChooseGrid.Show();
-                // While the selected suit equals Clubs confirm is replaced by the hint.
-                if (_deckChooseGrid.selectedSuit != Card.ESuit.Clubs)
+                // While no suit is selected confirm is replaced by the hint.
+                if (_deckChooseGrid.selectedSuit != Card.ESuit.None)
                 {
                     _view.actionButtons.ShowTwoSelectionButtonsWithConfirmButton("-1", OnMinusClick,
                         "+1",
