@@ -24,7 +24,7 @@ public static class BoundsHelper
 		return new Rect(b.min.x, b.min.y, b.size.x, b.size.y);
 	}
 
-	public static void ResetMinMax(this Bounds b)
+	public static void ResetMinMax(this ref Bounds b)
 	{
 		b.SetMinMax(new Vector3(float.MaxValue, float.MaxValue), new Vector3(float.MinValue, float.MinValue));
 	}

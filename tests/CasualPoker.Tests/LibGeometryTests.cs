@@ -101,6 +101,10 @@ namespace CasualPoker.Tests
             var b = new Bounds(new Vector3(1, 1, 1), new Vector3(4, 2, 2));
             BoundsHelper.Scale(ref b, 2f);
             Near(new Vector3(8, 4, 4), b.size);
+            b.ResetMinMax();
+            b.Encapsulate(new Vector3(1, 2, 0));
+            b.Encapsulate(new Vector3(3, 5, 0));
+            SameRect(MM(1, 2, 3, 5), b.ToRect2D());
             var c = BoundsHelper.Create(new Vector3(4, 0, 2), new Vector3(0, 2, 0));
             SameRect(new Rect(0, 0, 4, 2), c.ToRect2D());
 
