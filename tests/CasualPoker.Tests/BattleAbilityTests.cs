@@ -6,6 +6,7 @@ using CasualPoker.Model.Battle.Ability;
 using CasualPoker.Model.Battle.Ability.Confirmation;
 using CasualPoker.Model.Battle.Ability.Confirmation.IncomingConfirmationParams;
 using CasualPoker.Model.Battle.Ability.Confirmation.OutgoingConfirmationParams;
+using CasualPoker.Model.Battle.Anim;
 using CasualPoker.View.SceneViews.Battle.Abilities;
 using CasualPoker.View.SceneViews.Battle.Buttons;
 using CasualPoker.View.SceneViews.Battle.Cards.Animations;
@@ -157,7 +158,7 @@ namespace CasualPoker.Tests
             var view = TestScene.Object<AbilitiesConfirmationView>();
             var keeper = new CardKeeper();
             var slot = TestScene.Object<CardAnimation>();
-            slot.Init(TestScene.Object<CardAnimationHelper>(), new CasualPoker.Model.Battle.Anim.CardPosition(CasualPoker.Model.Battle.Anim.ECardPlace.User, 0));
+            slot.Init(TestScene.Object<CardAnimationHelper>(), new CardPosition(ECardPlace.User, 0));
             keeper.RegisterCard(slot);
             view.userActionButtons.Init();
             view.Init(keeper);
